@@ -1,0 +1,9 @@
+/// <summary>
+/// JPG is 0, so an unset format means JPG.
+/// </summary>
+public enum AndroidCameraImageFormat
+{
+
+	JPG,
+	PNG
+}

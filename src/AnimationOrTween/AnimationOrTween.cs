@@ -1,0 +1,25 @@
+using UnityEngine;
+namespace AnimationOrTween
+{
+	/// <summary>
+	/// Reverse is -1, Toggle 0 and Forward 1, so the default value is Toggle.
+	/// </summary>
+	public enum Direction
+	{
+		Reverse = -1,
+		Toggle,
+		Forward
+	}
+	public enum EnableCondition
+	{
+		DoNothing,
+		EnableThenPlay,
+		IgnoreDisabledState
+	}
+	public enum DisableCondition
+	{
+		DisableAfterReverse = -1,
+		DoNotDisable,
+		DisableAfterForward
+	}
+}

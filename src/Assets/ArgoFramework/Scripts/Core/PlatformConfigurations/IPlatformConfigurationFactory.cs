@@ -1,0 +1,10 @@
+namespace Assets.ArgoFramework.Scripts.Core.PlatformConfigurations
+{
+	/// <summary>
+	/// Returns the configuration for a given target platform.
+	/// </summary>
+	public interface IPlatformConfigurationFactory
+	{
+		PlatformConfiguration GetPlatformConfiguration (PlatformType platformType);
+	}
+}

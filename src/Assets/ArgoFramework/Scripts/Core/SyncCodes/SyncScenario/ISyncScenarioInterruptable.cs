@@ -1,0 +1,10 @@
+namespace Assets.ArgoFramework.Scripts.Core.SyncCodes.SyncScenario
+{
+	/// <summary>
+	/// Whether a scenario may currently be interrupted.
+	/// </summary>
+	public interface ISyncScenarioInterruptable
+	{
+		bool IsCanBeInterrupted();
+	}
+}

@@ -1,0 +1,43 @@
+using Assets.ArgoFramework.Scripts.Core.SocialPlatforms.Features.Leaderboards.Requests;
+
+namespace Assets.Extensions.Argo.Amazon.SocialProviders.Features.Leaderboards.Requests
+{
+    /// <summary>
+    /// Submits one score. The outcome comes from the static submit event.
+    /// </summary>
+    public class GCSocialUpdateScoreRequest :
+        SocialUpdateScoreRequest<GCSocialLeaderboardProvider, GameCircleSocialPlatformProvider,
+            IGameCircleSocialSettings>
+    {
+        private bool isSubscribed;
+
+        public GCSocialUpdateScoreRequest(string leaderboardID, long value, GCSocialLeaderboardProvider provider) :
+            base(provider)
+        {
+            if (!IsAuthorized)
+            {
+                Complete(false);
+                return;
+            }
+
+            AGSLeaderboardsClient.SubmitScoreCompleted += onScoreSubmited;
+            isSubscribed = true;
+
+            AGSLeaderboardsClient.SubmitScore(leaderboardID, value);
+        }
+
+        private void onScoreSubmited(AGSSubmitScoreResponse response)
+        {
+            // Any submit response completes this request, including one raised for another pending
+            // submit.
+            Complete(!response.IsError());
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            if (isSubscribed)
+                AGSLeaderboardsClient.SubmitScoreCompleted -= onScoreSubmited;
+        }
+    }
+}

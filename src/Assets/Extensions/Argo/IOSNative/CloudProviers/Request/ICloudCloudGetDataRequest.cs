@@ -1,0 +1,54 @@
+using Assets.ArgoFramework.Scripts.Core.Clouds.Datas;
+using Assets.ArgoFramework.Scripts.Core.Clouds.Requests;
+
+namespace Assets.Extensions.Argo.IOSNative.CloudProviers.Request
+{
+    /// <summary>
+    /// Reads one key from iCloud. Fails at once when the provider is not enabled.
+    /// </summary>
+    public class ICloudCloudGetDataRequest<TCloudData> : CloudGetDataRequest<TCloudData, ICloudCloudProvider, IICloudCloudSettings>
+        where TCloudData : CloudData
+    {
+        private TCloudData data;
+        private bool isSubscrebed;
+
+        public ICloudCloudGetDataRequest(string key, ICloudCloudProvider provider) : base(provider)
+        {
+            if (!Provider.Enable)
+            {
+                Complete(false);
+            }
+            else
+            {
+                isSubscrebed = true;
+                // Subscribes before requesting so a reply raised during the call is caught.
+                iCloudManager.OnCloudDataReceivedAction += OnCloudDataReceivedAction;
+                iCloudManager.Instance.requestDataForKey(key);
+            }
+        }
+        
+        public override TCloudData Data
+        {
+            get { return data; }
+        }
+
+        public override void Dispose()
+        {
+            if (isSubscrebed)
+            {
+                iCloudManager.OnCloudDataReceivedAction -= OnCloudDataReceivedAction;
+            }
+            base.Dispose();
+        }
+
+        /// <summary>
+        /// Completes as successful on the first data event received after subscribing. The payload
+        /// is converted to TCloudData by ICloudDataProvider.
+        /// </summary>
+        protected virtual void OnCloudDataReceivedAction(iCloudData cloudData)
+        {
+            data = ICloudDataProvider.Create<TCloudData>(cloudData);
+            Complete(true);
+        }
+    }
+}

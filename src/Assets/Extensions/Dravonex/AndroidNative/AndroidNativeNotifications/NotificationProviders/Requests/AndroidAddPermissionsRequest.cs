@@ -1,0 +1,17 @@
+using Assets.DravonexFramework.Scripts.Core.Notifications;
+using Assets.DravonexFramework.Scripts.Core.Notifications.Requests;
+
+namespace Assets.Extensions.Dravonex.AndroidNative.AndroidNativeNotifications.NotificationProviders.Requests
+{
+    public class AndroidAddPermissionsRequest : AddPermissionsRequest<AndroidNotificationProvider, IAndroidNotificationSettings>
+    {
+        #region Public Methods
+
+        public AndroidAddPermissionsRequest(NotificationPermissions permissions, AndroidNotificationProvider provider) : base(provider)
+        {
+            Complete(true);
+        }
+
+        #endregion
+    }
+}

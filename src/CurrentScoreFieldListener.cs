@@ -1,0 +1,23 @@
+using Assets.ArgoFramework.Scripts.Core.Singletons;
+using Assets.Scripts.Scenes;
+
+/// <summary>
+/// Слушает обновления значения и отображает его, если есть компонент UILabel
+/// </summary>
+public class CurrentScoreFieldListener : FieldListener
+{
+    protected override long Value
+    {
+        get
+        {
+            // The score label shows the current stars count.
+            return Singleton<Game>.Instance.CurrentStarsCount;
+        }
+    }
+
+    protected override void Subscribe()
+    {
+        // Never unsubscribed, so the game singleton keeps a reference to this listener.
+        Singleton<Game>.Instance.CurrentStarsCountChanged += OnValueChanged;
+    }
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class DiscreteProgressPoint: MonoBehaviour
+{
+    public ToggleWidget Background;
+    public DravonexSprite ActiveMark;
+    public DravonexSprite DoneMark;
+
+    /// <summary>
+    /// Only Done toggles the background on; Active differs from NotStarted only by its mark.
+    /// </summary>
+    public void SetState(DiscreteProgressPointState state)
+    {
+        switch (state)
+        {
+            case DiscreteProgressPointState.NotStarted:
+                Background.SetToggle(false);
+
+                ActiveMark.gameObject.SetActive(false);
+                DoneMark.gameObject.SetActive(false);
+                break;
+            case DiscreteProgressPointState.Active:
+                Background.SetToggle(false);
+
+                ActiveMark.gameObject.SetActive(true);
+                DoneMark.gameObject.SetActive(false);
+                break;
+            case DiscreteProgressPointState.Done:
+                Background.SetToggle(true);
+
+                ActiveMark.gameObject.SetActive(false);
+                DoneMark.gameObject.SetActive(true);
+                break;
+        }
+    }
+}

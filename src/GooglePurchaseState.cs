@@ -1,0 +1,9 @@
+/// <summary>
+/// Purchased is zero, so an unset value reads as purchased.
+/// </summary>
+public enum GooglePurchaseState
+{
+	PURCHASED,
+	CANCELED,
+	REFUNDED
+}

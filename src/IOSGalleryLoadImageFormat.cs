@@ -1,0 +1,8 @@
+/// <summary>
+/// PNG is zero and so is the default format.
+/// </summary>
+public enum IOSGalleryLoadImageFormat
+{
+	PNG,
+	JPEG
+}

@@ -1,0 +1,20 @@
+using Assets.DravonexFramework.Scripts.Core.Audio;
+using Assets.DravonexFramework.Scripts.Core.Singletons;
+using UnityEngine;
+
+public class LoadPreviousSceneButton : MonoBehaviour
+{
+    public LoadPreviousSceneButtonStyle Style;
+
+    public DravonexSprite Background;
+    public DravonexSprite Icon;
+
+    /// <summary>
+    /// The tap sound is requested before the scene change starts.
+    /// </summary>
+    void OnClick()
+    {
+        UIAudioPlayer.Instance.PlaySound("DEFAULT_TAP");
+        Singleton<SceneManager>.Instance.LoadPreviousScene();
+    }
+}

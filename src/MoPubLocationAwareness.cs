@@ -1,0 +1,9 @@
+/// <summary>
+/// TRUNCATED is zero, so an unset value is truncated, not disabled or normal.
+/// </summary>
+public enum MoPubLocationAwareness
+{
+	TRUNCATED,
+	DISABLED,
+	NORMAL
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// ACTIVE is zero and INACTIVE is one.
+/// </summary>
+public enum ShiftAndFadeWidgetStateType
+{
+	ACTIVE,
+	INACTIVE
+}

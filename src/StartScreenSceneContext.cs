@@ -1,0 +1,5 @@
+/// <summary>
+/// Carries no data, since the start scene only opens MainScene.
+/// </summary>
+public class StartScreenSceneContext
+{}
