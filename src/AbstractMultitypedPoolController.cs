@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DravonexFramework;
-using Assets.DravonexFramework.Scripts.Core.Collections;
+using ArgoFramework;
+using Assets.ArgoFramework.Scripts.Core.Collections;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using Assets.DravonexFramework.Scripts.Core.Singletons;
-using DravonexFramework;
+using Assets.ArgoFramework.Scripts.Core.Singletons;
+using ArgoFramework;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
 
@@ -22,8 +22,8 @@ public class AppLogWidget : PrefabSingleton<AppLogWidget, AppLogWidget.AppLogWid
     /// </summary>
     private const int pageSize = 50;
 
-    public Assets.DravonexFramework.Scripts.Core.AppLogger.LogListWidget LogListWidget;
-    public Assets.DravonexFramework.Scripts.Core.AppLogger.UI.LogFilterWidget LogFilterWidget;
+    public Assets.ArgoFramework.Scripts.Core.AppLogger.LogListWidget LogListWidget;
+    public Assets.ArgoFramework.Scripts.Core.AppLogger.UI.LogFilterWidget LogFilterWidget;
     public GameObject Content;
     public GameObject RuntimeModeMarker;
     public GameObject HistoryModeMarker;

@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
-using Assets.DravonexFramework.Scripts.Core.AppResolutionProviders;
-using Assets.DravonexFramework.Scripts.Core.Clouds;
-using Assets.DravonexFramework.Scripts.Core.Configuration;
-using Assets.DravonexFramework.Scripts.Core.IoC;
-using Assets.DravonexFramework.Scripts.Core.PlatformConfigurations;
-using Assets.DravonexFramework.Scripts.Core.Plugins;
-using Assets.DravonexFramework.Scripts.Core.Singletons;
-using DravonexFramework;
+using Assets.ArgoFramework.Scripts.Core.AppResolutionProviders;
+using Assets.ArgoFramework.Scripts.Core.Clouds;
+using Assets.ArgoFramework.Scripts.Core.Configuration;
+using Assets.ArgoFramework.Scripts.Core.IoC;
+using Assets.ArgoFramework.Scripts.Core.PlatformConfigurations;
+using Assets.ArgoFramework.Scripts.Core.Plugins;
+using Assets.ArgoFramework.Scripts.Core.Singletons;
+using ArgoFramework;
 using UnityEngine;
 
 

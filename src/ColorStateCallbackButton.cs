@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Assets.DravonexFramework.Scripts.Core;
+using Assets.ArgoFramework.Scripts.Core;
 using UnityEngine;
 
 /// <summary>

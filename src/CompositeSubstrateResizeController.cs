@@ -17,10 +17,10 @@ public class CompositeSubstrateResizeController: MonoBehaviour
     /// </summary>
     public int DeltaWidth = 22;
 
-    public DravonexSprite Background;
-    public DravonexSprite Foreground;
-    public DravonexSprite ForegroundLine;
-    public DravonexSprite Frame;
+    public ArgoSprite Background;
+    public ArgoSprite Foreground;
+    public ArgoSprite ForegroundLine;
+    public ArgoSprite Frame;
 
     /// <summary>
     /// Значение для ширины на момент запуска.

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Assets.DravonexFramework.Scripts.Core.Helpers;
+using Assets.ArgoFramework.Scripts.Core.Helpers;
 using UnityEngine;
 
 /// <summary>
@@ -8,8 +8,8 @@ using UnityEngine;
 /// </summary>
 public class DiscreteProgressBar: MonoBehaviour
 {
-    public DravonexSprite Background;
-    public DravonexSprite IndicatorBackground;
+    public ArgoSprite Background;
+    public ArgoSprite IndicatorBackground;
 
     public DiscreteProgressPoint DiscreteProgressPointPrefab;
     public GameObject PointsContainer;

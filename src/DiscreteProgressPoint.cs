@@ -3,8 +3,8 @@ using UnityEngine;
 public class DiscreteProgressPoint: MonoBehaviour
 {
     public ToggleWidget Background;
-    public DravonexSprite ActiveMark;
-    public DravonexSprite DoneMark;
+    public ArgoSprite ActiveMark;
+    public ArgoSprite DoneMark;
 
     /// <summary>
     /// Only Done toggles the background on; Active differs from NotStarted only by its mark.

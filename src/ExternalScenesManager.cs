@@ -1,8 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
-using Assets.DravonexFramework.Scripts.Core.Singletons;
-using Assets.DravonexFramework.Scripts.Core.SyncCodes;
-using DravonexFramework;
+using Assets.ArgoFramework.Scripts.Core.Singletons;
+using Assets.ArgoFramework.Scripts.Core.SyncCodes;
+using ArgoFramework;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,5 @@
-using Assets.DravonexFramework.Scripts.Core.Helpers;
-using Assets.DravonexFramework.Scripts.Core.Singletons;
+using Assets.ArgoFramework.Scripts.Core.Helpers;
+using Assets.ArgoFramework.Scripts.Core.Singletons;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,5 @@
-using Assets.DravonexFramework.Scripts.Core.Singletons;
-using Assets.DravonexFramework.Scripts.Core.SyncCodes;
+using Assets.ArgoFramework.Scripts.Core.Singletons;
+using Assets.ArgoFramework.Scripts.Core.SyncCodes;
 using System.Collections;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-using Assets.DravonexFramework.Scripts.Core.Helpers;
+using Assets.ArgoFramework.Scripts.Core.Helpers;
 using UnityEngine;
 using System;
 

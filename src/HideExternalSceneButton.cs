@@ -1,4 +1,4 @@
-using Assets.DravonexFramework.Scripts.Core.Singletons;
+using Assets.ArgoFramework.Scripts.Core.Singletons;
 using UnityEngine;
 
 /// <summary>

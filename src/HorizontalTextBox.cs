@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class HorizontalTextBox : MonoBehaviour 
 {
-    public DravonexSprite Background;
+    public ArgoSprite Background;
     public UILabel Text;
 
     public int TopOffset = 3;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class LabelBackground : MonoBehaviour 
 {
-    public DravonexSprite Background;
+    public ArgoSprite Background;
     public float BackgroundEmptyWidth = 110f;
     public float BackgroundMinWidth = 110f;
     public float BackgroundMaxWidth = 550f;

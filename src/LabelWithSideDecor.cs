@@ -4,11 +4,11 @@ using UnityEngine;
 /// <summary>
 /// Box with label and side deco elements
 /// </summary>
-public class LabelWithSideDecor : DravonexWidget 
+public class LabelWithSideDecor : ArgoWidget 
 {
     public UILabel ActionDescription;
-    public DravonexSprite ActionDescriptionLeftDecor;
-    public DravonexSprite ActionDescriptionRightDecor;
+    public ArgoSprite ActionDescriptionLeftDecor;
+    public ArgoSprite ActionDescriptionRightDecor;
 
     /// <summary>
     /// Horizontal offset for decors relative to the label edges

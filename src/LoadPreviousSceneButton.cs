@@ -1,13 +1,13 @@
-using Assets.DravonexFramework.Scripts.Core.Audio;
-using Assets.DravonexFramework.Scripts.Core.Singletons;
+using Assets.ArgoFramework.Scripts.Core.Audio;
+using Assets.ArgoFramework.Scripts.Core.Singletons;
 using UnityEngine;
 
 public class LoadPreviousSceneButton : MonoBehaviour
 {
     public LoadPreviousSceneButtonStyle Style;
 
-    public DravonexSprite Background;
-    public DravonexSprite Icon;
+    public ArgoSprite Background;
+    public ArgoSprite Icon;
 
     /// <summary>
     /// The tap sound is requested before the scene change starts.

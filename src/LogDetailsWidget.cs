@@ -1,10 +1,10 @@
-using DravonexFramework;
+using ArgoFramework;
 using UnityEngine;
 
 public class LogDetailsWidget : MonoBehaviour
 {
     public UILabel LogType;
-    public DravonexSprite LogTypeSubstarte;
+    public ArgoSprite LogTypeSubstarte;
     public UILabel LogText;
     public UILabel LogStackTrace;
     

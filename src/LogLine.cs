@@ -1,4 +1,4 @@
-using DravonexFramework;
+using ArgoFramework;
 using UnityEngine;
 
 public class LogLine : MonoBehaviour

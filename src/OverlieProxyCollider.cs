@@ -1,4 +1,4 @@
-using Assets.PriteLor.Scripts.Core.Helpers;
+using Assets.ArgoFramework.Scripts.Core.Helpers;
 using System.Collections.Generic;
 using UnityEngine;
 

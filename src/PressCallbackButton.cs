@@ -1,4 +1,4 @@
-using Assets.DravonexFramework.Scripts.Core;
+using Assets.ArgoFramework.Scripts.Core;
 
 /// <summary>
 /// Calls the handler on both press and release, passing whether the button is down.

@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
-using Assets.DravonexFramework.Scripts.Core.Singletons;
-using Assets.DravonexFramework.Scripts.Core.SyncCodes;
+using Assets.ArgoFramework.Scripts.Core.Singletons;
+using Assets.ArgoFramework.Scripts.Core.SyncCodes;
 using UnityEngine;
 
 /// <summary>
@@ -143,13 +143,13 @@ public abstract class SceneController<TContext> : MonoBehaviour, ISceneControlle
     /// </summary>
     private IEnumerator showUI()
     {
-        yield return DravonexTagManager.ChangeVisibilityForObjectsWithTag<FirstPlaneMenuObjectTag>(true, 0.1f);
-        yield return DravonexTagManager.ChangeVisibilityForObjectsWithTag<BgPlaneUIObjectTag>(true, 0.3f);
+        yield return ArgoTagManager.ChangeVisibilityForObjectsWithTag<FirstPlaneMenuObjectTag>(true, 0.1f);
+        yield return ArgoTagManager.ChangeVisibilityForObjectsWithTag<BgPlaneUIObjectTag>(true, 0.3f);
     }
 
     private IEnumerator hideUI()
     {
-        yield return DravonexTagManager.ChangeVisibilityForObjectsWithTag<BgPlaneUIObjectTag>(false, 0.3f);
-        yield return DravonexTagManager.ChangeVisibilityForObjectsWithTag<FirstPlaneMenuObjectTag>(false, 0.1f);
+        yield return ArgoTagManager.ChangeVisibilityForObjectsWithTag<BgPlaneUIObjectTag>(false, 0.3f);
+        yield return ArgoTagManager.ChangeVisibilityForObjectsWithTag<FirstPlaneMenuObjectTag>(false, 0.1f);
     }
 }

@@ -1,5 +1,5 @@
 using System.Collections;
-using Assets.DravonexFramework.Scripts.Core.Singletons;
+using Assets.ArgoFramework.Scripts.Core.Singletons;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,4 @@
-using Assets.DravonexFramework.Scripts.Core;
+using Assets.ArgoFramework.Scripts.Core;
 
 /// <summary>
 /// Calls the handler with no arguments on each click.

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using DravonexFramework;
+using ArgoFramework;
 
 /// <summary>
 /// Fills pools from an inspector list, keyed by each item's runtime type.

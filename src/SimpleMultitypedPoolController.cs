@@ -1,5 +1,5 @@
 using System;
-using Assets.DravonexFramework.Scripts.Core.Collections;
+using Assets.ArgoFramework.Scripts.Core.Collections;
 
 /// <summary>
 /// Pools keyed by concrete slot type; TakeSlot&lt;TSlotImpl&gt; must name the exact runtime type of

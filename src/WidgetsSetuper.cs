@@ -25,7 +25,7 @@ public class WidgetsSetuper : MonoBehaviour
         }
     }
 
-    public static void SetSprite(DravonexSprite target, string spriteName)
+    public static void SetSprite(ArgoSprite target, string spriteName)
     {
         if (null != target)
         {
@@ -41,7 +41,7 @@ public class WidgetsSetuper : MonoBehaviour
         }
     }
 
-    public static void SetAlpha(DravonexSprite target, float value)
+    public static void SetAlpha(ArgoSprite target, float value)
     {
         if (null != target)
         {
@@ -92,7 +92,7 @@ public class WidgetsSetuper : MonoBehaviour
         }
     }
 
-    public static void SetColor(DravonexSprite target, Color color)
+    public static void SetColor(ArgoSprite target, Color color)
     {
         if (null != target)
         {
@@ -109,7 +109,7 @@ public class WidgetsSetuper : MonoBehaviour
         }
     }
 
-    public static void SetFillAmount(DravonexSprite target, float value)
+    public static void SetFillAmount(ArgoSprite target, float value)
     {
         if (null != target)
         {

@@ -1,7 +1,7 @@
-using DravonexFramework;
-using Assets.DravonexFramework.Scripts.Core.Singletons;
-using Assets.DravonexFramework.Scripts.Core.Storyline;
-using Assets.DravonexFramework.Scripts.Core.SyncCodes.SyncScenario;
+using ArgoFramework;
+using Assets.ArgoFramework.Scripts.Core.Singletons;
+using Assets.ArgoFramework.Scripts.Core.Storyline;
+using Assets.ArgoFramework.Scripts.Core.SyncCodes.SyncScenario;
 using Assets.Scripts.CommonImpl.Dialogs;
 using Assets.Scripts.Scenes.Levels;
 using Assets.Scripts.Scenes.Levels.Waves;

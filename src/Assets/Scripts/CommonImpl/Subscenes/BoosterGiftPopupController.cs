@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using Assets.DravonexFramework.Scripts.Core.Singletons;
-using Assets.DravonexFramework.Scripts.Core.Tween;
+using Assets.ArgoFramework.Scripts.Core.Singletons;
+using Assets.ArgoFramework.Scripts.Core.Tween;
 using Assets.Scripts.CommonImpl.Teaching;
 using Assets.Scripts.Scenes.Gifts;
 using Assets.Scripts.Scenes.Gifts.Types;

@@ -1,7 +1,7 @@
 using System.Collections;
-using DravonexFramework;
-using Assets.DravonexFramework.Scripts.Core.Singletons;
-using Assets.DravonexFramework.Scripts.Core.SyncCodes;
+using ArgoFramework;
+using Assets.ArgoFramework.Scripts.Core.Singletons;
+using Assets.ArgoFramework.Scripts.Core.SyncCodes;
 using Assets.Scripts.CommonImpl.Billing;
 using Assets.Scripts.CommonImpl.Players;
 using Assets.Scripts.CommonUIImpl.CustomPopups;

@@ -1,11 +1,11 @@
-using Assets.DravonexFramework.Scripts.Core.AppResolutionProviders;
-using Assets.DravonexFramework.Scripts.Core.SocialPlatforms;
-using Assets.Extensions.Dravonex.Facebook.SocialProviders.Settings;
+using Assets.ArgoFramework.Scripts.Core.AppResolutionProviders;
+using Assets.ArgoFramework.Scripts.Core.SocialPlatforms;
+using Assets.Extensions.Argo.Facebook.SocialProviders.Settings;
 using SocialPlatforms.ScoreManagers;
 using System.Collections.Generic;
 using UnityEngine;
-using Assets.DravonexFramework.Scripts.Core.SocialPlatforms.ScoreManagers;
-using DravonexFramework;
+using Assets.ArgoFramework.Scripts.Core.SocialPlatforms.ScoreManagers;
+using ArgoFramework;
 
 namespace Assets.Scripts.CommonImpl.SocialPlatforms.Types
 {

@@ -1,10 +1,10 @@
-using Assets.DravonexFramework.Scripts.Core;
-using Assets.DravonexFramework.Scripts.Core.AppResolutionProviders;
-using Assets.DravonexFramework.Scripts.Core.Helpers;
-using Assets.DravonexFramework.Scripts.Core.PlatformConfigurations;
-using Assets.DravonexFramework.Scripts.Core.Singletons;
-using Assets.DravonexFramework.Scripts.Core.SocialPlatforms;
-using Assets.Extensions.Dravonex.IOSNative.SocialProviders;
+using Assets.ArgoFramework.Scripts.Core;
+using Assets.ArgoFramework.Scripts.Core.AppResolutionProviders;
+using Assets.ArgoFramework.Scripts.Core.Helpers;
+using Assets.ArgoFramework.Scripts.Core.PlatformConfigurations;
+using Assets.ArgoFramework.Scripts.Core.Singletons;
+using Assets.ArgoFramework.Scripts.Core.SocialPlatforms;
+using Assets.Extensions.Argo.IOSNative.SocialProviders;
 using System.Collections.Generic;
 using UnityEngine;
 using Assets.Scripts.CommonImpl.Billing.Types;

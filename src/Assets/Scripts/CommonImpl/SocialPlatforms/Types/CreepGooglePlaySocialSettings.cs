@@ -1,11 +1,11 @@
-using Assets.DravonexFramework.Scripts.Core;
-using Assets.DravonexFramework.Scripts.Core.Helpers;
-using Assets.DravonexFramework.Scripts.Core.Singletons;
-using Assets.DravonexFramework.Scripts.Core.SocialPlatforms;
-using Assets.Extensions.Dravonex.AndroidNative.AndroidNativeSocial.SocialProviders;
+using Assets.ArgoFramework.Scripts.Core;
+using Assets.ArgoFramework.Scripts.Core.Helpers;
+using Assets.ArgoFramework.Scripts.Core.Singletons;
+using Assets.ArgoFramework.Scripts.Core.SocialPlatforms;
+using Assets.Extensions.Argo.AndroidNative.AndroidNativeSocial.SocialProviders;
 using System;
 using System.Collections.Generic;
-using Assets.DravonexFramework.Scripts.Core.PlatformConfigurations;
+using Assets.ArgoFramework.Scripts.Core.PlatformConfigurations;
 
 namespace Assets.Scripts.CommonImpl.SocialPlatforms.Types
 {

@@ -1,10 +1,10 @@
-using Assets.DravonexFramework.Scripts.Core;
-using Assets.DravonexFramework.Scripts.Core.Debugging;
-using Assets.DravonexFramework.Scripts.Core.Events;
-using Assets.DravonexFramework.Scripts.Core.Events.Core;
-using Assets.DravonexFramework.Scripts.Core.Events.Impl.AppEvents;
-using Assets.DravonexFramework.Scripts.Core.Events.Impl.GlobalEvents;
-using Assets.DravonexFramework.Scripts.Core.Storyline;
+using Assets.ArgoFramework.Scripts.Core;
+using Assets.ArgoFramework.Scripts.Core.Debugging;
+using Assets.ArgoFramework.Scripts.Core.Events;
+using Assets.ArgoFramework.Scripts.Core.Events.Core;
+using Assets.ArgoFramework.Scripts.Core.Events.Impl.AppEvents;
+using Assets.ArgoFramework.Scripts.Core.Events.Impl.GlobalEvents;
+using Assets.ArgoFramework.Scripts.Core.Storyline;
 using Assets.Scripts.Scenes.MainScene.Events;
 
 namespace Assets.Scripts.CommonImpl.Storyline.Criterions

@@ -1,5 +1,5 @@
-using Assets.DravonexFramework.Scripts.Core.Storyline;
-using Assets.DravonexFramework.Scripts.Core.Singletons;
+using Assets.ArgoFramework.Scripts.Core.Storyline;
+using Assets.ArgoFramework.Scripts.Core.Singletons;
 using Assets.Scripts.CommonImpl.Players;
 using Assets.Scripts.Scenes;
 using Assets.Scripts.Scenes.Levels;

@@ -1,0 +1,54 @@
+using Assets.ArgoFramework.Scripts.Core.SocialPlatforms;
+using Assets.ArgoFramework.Scripts.Core.SocialPlatforms.Features.Achievements;
+
+namespace Assets.Extensions.Argo.AndroidNative.AndroidNativeSocial.SocialProviders.Features.Achievements
+{
+    public class GPSocialAchievement : SocialAchievement
+    {
+        private readonly GPAchievement achievement;
+
+        public GPSocialAchievement(GPAchievement achievement) :
+        base(SocialPlatformType.GooglePlay)
+        {
+            this.achievement = achievement;
+        }
+
+        public override string ID
+        {
+            get
+            {
+                return achievement.id;
+            }
+        }
+
+        public override AchievementType Type
+        {
+            get
+            {
+                switch (achievement.type)
+                {
+                    case GPAchievementType.TYPE_INCREMENTAL:
+                        return AchievementType.Incremental;
+                    default:
+                        return AchievementType.NotIncremental;
+                }
+            }
+        }
+
+        public override float Progress
+        {
+            get
+            {
+                return 100f * achievement.currentSteps / achievement.totalSteps;
+            }
+        }
+
+        public GPAchievement GPAchievement
+        {
+            get
+            {
+                return achievement;
+            }
+        }
+    }
+}
