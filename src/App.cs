@@ -1,6 +1,4 @@
 using Assets.ArgoFramework.Scripts.Core.Singletons;
-using Assets.Scripts.CommonImpl.Sensors;
-using Assets.Scripts.Scenes.Start.Overlays;
 using UnityEngine;
 
 public class App : Singleton<App>

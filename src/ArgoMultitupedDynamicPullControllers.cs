@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ArgoFramework;
 using Assets.ArgoFramework.Scripts.Core.Collections;
 using UnityEngine;
 

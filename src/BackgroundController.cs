@@ -224,6 +224,7 @@ public class BackgroundController : MonoBehaviour, ArgoFramework.ILogContext, IV
     {
         get { return value; }
         set { this.value = value;
+            Texture.color = new Color(color(rValue(value)), color(gValue(value)), color(bValue(value)));
         }
     }
     /// <summary>

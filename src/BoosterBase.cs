@@ -2,7 +2,6 @@ using Assets.ArgoFramework.Scripts.Core.Audio;
 using Assets.ArgoFramework.Scripts.Core.Events.Impl.GlobalEvents;
 using Assets.ArgoFramework.Scripts.Core.Singletons;
 using Assets.ArgoFramework.Scripts.Core.Tween;
-using Assets.ArgoFramework.Scripts.Core.Tween.EaseApplicators;
 using Assets.ArgoFramework.Scripts.Core.Tween.TweenObjects;
 using Assets.ArgoFramework.Scripts.Core.Tween.TweenObjects.Base;
 using Assets.ArgoFramework.Scripts.Core.Tween.TweenValueProviders;

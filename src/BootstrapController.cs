@@ -87,7 +87,7 @@ public class BootstrapController : MonoBehaviour, ILogContext
 
     protected virtual IOverlieController GetOverlieController()
     {
-        return PrefabSingleton<OverlieSingleton, OverlieSingleton.OverlieSingletonPrefabPath>.Instance;
+        return PrefabSingleton<CreepsOverlieSingleton, CreepsOverlieSingleton.OverlieSingletonPrefabPath>.Instance;
     }
 
     protected virtual string[] GetSubstrateScenes()

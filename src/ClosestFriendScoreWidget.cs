@@ -3,10 +3,8 @@ using System;
 using ArgoFramework;
 
 using Assets.ArgoFramework.Scripts.Core;
-using Assets.ArgoFramework.Scripts.Core.Controls;
 using Assets.ArgoFramework.Scripts.Core.Singletons;
 using Assets.ArgoFramework.Scripts.Core.SocialPlatforms;
-using Assets.ArgoFramework.Scripts.Core.SocialPlatforms.Exceptions;
 using Assets.ArgoFramework.Scripts.Core.SocialPlatforms.Features.Users;
 using Assets.ArgoFramework.Scripts.Core.SocialPlatforms.FriendsScoresManagers;
 using Assets.ArgoFramework.Scripts.Core.SyncCodes;

@@ -1,16 +1,11 @@
 using Assets.ArgoFramework.Scripts.Core.Singletons;
-using Assets.Scripts.Scenes.Balance;
-using Assets.Scripts.Scenes.Balance.Shop;
 using Assets.Scripts.Scenes.MainScene.Creeps;
 using Assets.Scripts.Scenes.MainScene.Creeps.CreepTypes;
-using Assets.ArgoFramework.Scripts.Core.LocalizationServer;
 using Assets.Scripts.Scenes.Levels;
 using UnityEngine;
 using ArgoFramework;
 using Assets.Scripts.Scenes;
 using Assets.Scripts.Scenes.MainScene.Catching.Defences;
-using Assets.Scripts.Scenes.MainScene.Weapons.Commands;
-using Assets.Scripts.Scenes.MainScene.Weapons.Commands.VisitorStrategies;
 
 [ExecuteInEditMode]
 public class CreepDefence : MonoBehaviour

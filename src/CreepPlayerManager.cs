@@ -46,16 +46,12 @@ public class CreepPlayerManager : PlayerManager<CreepPlayerManager, Player, Cree
 
     protected override CreepPlayerData GetDefaultPlayerData()
     {
-        // Only the first profile is checked: the loop always exits after one item, so a default
-        // profile later in the list is not reused.
         foreach (var playerData in PlayerDatas)
         {
             if (playerData.IsDefault)
             {
                 return playerData;
             }
-
-            break;
         }
 
         DebugController.Log("create new Default PlayerData");

@@ -4,7 +4,6 @@ using System;
 
 using Assets.ArgoFramework.Scripts.Core.Audio;
 using Assets.ArgoFramework.Scripts.Core.Singletons;
-using Assets.ArgoFramework.Scripts.Core.Localization;
 
 /// <summary>
 /// Registers each assigned clip with the UI player under its string key and a per-sound volume from

@@ -90,14 +90,14 @@ public class DeclensionManager : IDeclensionService
     }
 
     /// <summary>
-    /// Logs and returns null when the key is absent. LoadAll stores keys upper-cased and this looks
-    /// them up as given, so a mixed-case key is not found.
+    /// Logs and returns null when the key is absent. LoadAll stores keys upper-cased, so the key is
+    /// upper-cased here too.
     /// </summary>
     public Declension GetDeclension(string key)
     {
         Declension result;
 
-        if (!declensionList.TryGetValue(key, out result))
+        if (!declensionList.TryGetValue(key.ToUpper(), out result))
         {
             DebugController.LogError("Can't find declension for " + key);
             return null;
@@ -199,8 +199,8 @@ public class DefaultDeclensionService : IDeclensionService
 
     public string ApplyDeclensionByFormat(int number, string format, Declension declension)
     {
-        // Plural only above 1, so 0 and negative counts take the singular form.
-        var isPlural = number > 1;
+        // Singular only for exactly 1, so 0 takes the plural form ("0 coins").
+        var isPlural = number != 1;
         return declension.GetForm(format, isPlural);
     }
 }
@@ -258,7 +258,7 @@ public class RuDeclensionService : IDeclensionService
             case "DAT":
                 return isPlural ? declension.DativePlural : declension.DativeSingular;
             case "ACC":
-                // The accusative after a count uses the same forms as the nominative.
+                // The accusative after a count: 2-4 and 5+ take the same forms as the nominative.
                 switch (GetNumberType(number))
                 {
                     case 1:
@@ -267,9 +267,9 @@ public class RuDeclensionService : IDeclensionService
                         return declension.GenitivePlural;
                 }
 
-                return declension.NominativeSingular;
+                return declension.AccusativeSingular;
             case "INS":
-                return isPlural ? declension.NominativePlural : declension.NominativeSingular;
+                return isPlural ? declension.InstrumentalPlural : declension.InstrumentalSingular;
             case "PRE":
                 return isPlural ? declension.PrepositionalPlural : declension.PrepositionalSingular;
         }

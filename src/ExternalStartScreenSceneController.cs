@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using ArgoFramework;
 
-using Assets.ArgoFramework.Scripts.Core.Events.Core.GameEventCollection;
 using Assets.ArgoFramework.Scripts.Core.Events.Core;
 using Assets.ArgoFramework.Scripts.Core.Events.EventsModels;
 using Assets.ArgoFramework.Scripts.Core.Events.Impl.AreaEvents;
@@ -25,6 +24,7 @@ using Assets.Scripts.CommonImpl.SocialPlatforms;
 using Assets.Scripts.Scenes.CreepSceneLoaders;
 using Assets.Scripts.Scenes.ExternalStartScreenScene;
 using Assets.Scripts.Scenes.Levels.LevelDependents;
+using Assets.Scripts.Scenes.MainScene.Subscenes.SelectSkinPanel;
 using Assets.Scripts.Scenes.Levels;
 using Assets.Scripts.Scenes;
 using Assets.Scripts.Scenes.Stars;
@@ -80,7 +80,7 @@ public class ExternalStartScreenSceneController : ExternalSceneController<Extern
         if (sceneContext == null)
             changeLevel(SharedPlayer.CurrentLevel, false);
 
-        ScoreController.GiftController.UpdateView();
+        ScoreController.GiftController.UpdateView(false);
         yield break;
     }
 
@@ -300,7 +300,7 @@ public class ExternalStartScreenSceneController : ExternalSceneController<Extern
         var state = e.GetState();
         switch (state)
         {
-            case SwipeTouchEventType.PointerUp:
+            case SwipeTouchEventType.END:
                 // A rightward swipe (positive x delta) goes to the previous level and any other
                 // release goes to the next, including zero delta.
                 if (e.GetDelta().x > 0)

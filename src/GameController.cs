@@ -2,30 +2,18 @@ using ArgoFramework;
 using AzureCommon;
 using UnityEngine;
 using Assets.ArgoFramework.Scripts.Core.Audio;
-using Assets.ArgoFramework.Scripts.Core.Interfaces;
 using Assets.ArgoFramework.Scripts.Core.Singletons;
-using Assets.ArgoFramework.Scripts.Core.Math;
 using Assets.ArgoFramework.Scripts.Core.Events.Core;
 using Assets.ArgoFramework.Scripts.Core.Events.Impl.GlobalEvents;
 using Assets.ArgoFramework.Scripts.Core.Events.EventsModels;
 using Assets.Scripts.CommonImpl;
 using Assets.Scripts.CommonImpl.Analytics;
 using Assets.Scripts.CommonImpl.Ads;
-using Assets.Scripts.CommonImpl.CompleteAchievements;
-using Assets.Scripts.CommonImpl.CompleteAchievements.Core;
-using Assets.Scripts.CommonImpl.DailyGift;
-using Assets.Scripts.CommonImpl.DailyGift.Core;
-using Assets.Scripts.CommonImpl.GameCenter.Impl;
-using Assets.Scripts.CommonImpl.Notifications.Impl;
-using Assets.Scripts.CommonImpl.Player.Features;
 using Assets.Scripts.CommonImpl.Players;
 using Assets.Scripts.CommonImpl.Storyline;
 using Assets.Scripts.Scenes;
 using Assets.Scripts.Scenes.CreepSceneLoaders;
-using Assets.Scripts.Scenes.Environment;
-using Assets.Scripts.Scenes.Environment.Loaders;
 using Assets.Scripts.Scenes.Levels;
-using Assets.Scripts.Scenes.Levels.Conditions;
 using Assets.Scripts.Scenes.Levels.Waves;
 using Assets.Scripts.Scenes.Levels.Waves.Conditions.Teaching;
 using Assets.Scripts.Scenes.MainScene.Boosters;
@@ -35,17 +23,12 @@ using Assets.Scripts.Scenes.MainScene.Subscenes;
 using Assets.Scripts.Scenes.MainScene.Subscenes.GameOverPanel;
 using Assets.Scripts.Scenes.MainScene.Teaching;
 using Assets.Scripts.Scenes.Stars;
-using Assets.Scripts.Scenes.StaticProject;
-using Assets.Scripts.Scenes.StaticProject.Ui;
-using Assets.Scripts.Scenes.StaticProject.Widgets;
 using Assets.Scripts.Tracking;
-using Assets.Scripts.Views;
 using Assets.ArgoFramework.Scripts.Core.SyncCodes;
 using Assets.ArgoFramework.Scripts.Core.SyncCodes.SyncScenario;
 using Assets.ArgoFramework.Scripts.Core.SyncCodes.SyncScenario.Implementations;
 using Assets.ArgoFramework.Scripts.Core.Tween;
 using Assets.ArgoFramework.Scripts.Core.Tween.TweenObjects;
-using Assets.Scripts.Requests.PortionOfGifts;
 
 public class GameController : MonoBehaviour
 {
@@ -89,10 +72,10 @@ public class GameController : MonoBehaviour
                 CurrentTeachingWave.UpdateCondition(delta);
             }
 
-            // Loss is checked every tick even while conditions are frozen, so a Lose reported by
+            // Loss is checked every tick even while conditions are frozen, so a Done reported by
             // the wave ends the session before any spawning this step.
             DoneType doneType = CurrentWave.DoneType();
-	        if (doneType == DoneType.Lose)
+	        if (doneType == DoneType.Done)
 	        {
 	            // Not forced, so the end sound plays unless in Help mode; the return skips
 	            // spawning on the tick the session ends.

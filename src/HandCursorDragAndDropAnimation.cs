@@ -21,8 +21,7 @@ public class HandCursorDragAndDropAnimation : HandCursorAnimation
         // its pivot.
         handCursor.Bind(sourceObject, handCursor.State.Direction, new Vector3(0f, 0f, 0f));
         Vector3 sourceObjectGlobalPosition = sourceObject.transform.position + sourceObject.gameObject.GetShiftInGlobalPoints(sourceObject.Pivot);
-        // The pivot shift is measured with the source object's scale, not the target's.
-        Vector3 targetObjectGlobalPosition = targetObject.transform.position + sourceObject.gameObject.GetShiftInGlobalPoints(targetObject.Pivot);
+        Vector3 targetObjectGlobalPosition = targetObject.transform.position + targetObject.gameObject.GetShiftInGlobalPoints(targetObject.Pivot);
 
         animationWidget.GlobalStartPosition = handCursor.transform.position;
         // The path length equals the pivot-to-pivot distance, applied from wherever the cursor now

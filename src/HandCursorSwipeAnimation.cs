@@ -12,7 +12,7 @@ public class HandCursorSwipeAnimation : HandCursorAnimation
         // Normalized, so only the direction is kept and the swipe length depends only on screen
         // size.
         this.directionVector = directionVector.normalized;
-        animationWidget = handCursor.Icon.gameObject.GetComponent<HandCursorSwipeAnimationWidget>();
+        animationWidget = handCursor.gameObject.GetComponent<HandCursorSwipeAnimationWidget>();
     }
 
     protected override void prepareImpl() {

@@ -10,6 +10,6 @@ public class HideExternalSceneButton : MonoBehaviour
 
     void OnClick()
     {
-        Singleton<SceneManager>.Instance.HideExternalSceneOnForeground(sceneName);
+        Singleton<SceneManager>.Instance.HideExternalSceneOnForeground(sceneName, null);
     }
 }

@@ -71,7 +71,7 @@ public class LinearProgressBar : MonoBehaviour, IProgressBar
 
         if (width > maxWidth)
         {
-            width = MinWidth;
+            width = maxWidth;
         }
 
         return width;

@@ -7,16 +7,13 @@ using Assets.ArgoFramework.Scripts.Core.Singletons;
 using Assets.ArgoFramework.Scripts.Core.SyncCodes;
 using Assets.Scripts.CommonImpl.Analytics;
 using Assets.Scripts.CommonImpl.Ads;
-using Assets.Scripts.CommonImpl.DailyGift;
 using Assets.Scripts.CommonImpl.Notifications;
-using Assets.Scripts.CommonImpl.PopUps;
 using Assets.Scripts.CommonImpl.Players;
 using Assets.Scripts.CommonImpl.Storyline;
 using Assets.Scripts.Scenes;
 using Assets.Scripts.Scenes.CreepSceneLoaders;
 using Assets.Scripts.Scenes.Levels;
 using Assets.Scripts.Scenes.MainScene.Boosters;
-using Assets.Scripts.Scenes.MainScene.Subscenes.Settings;
 using Assets.Scripts.Tracking;
 using UnityEngine;
 

@@ -7,8 +7,6 @@ using Assets.ArgoFramework.Scripts.Core.SyncCodes;
 using Assets.ArgoFramework.Scripts.Core.SyncCodes.SyncScenario;
 using Assets.ArgoFramework.Scripts.Core.Tween;
 using Assets.ArgoFramework.Scripts.Core.Tween.TweenObjects;
-using Assets.Scripts.Utils;
-using Assets.Scripts.Utils.GameEvents;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -90,7 +88,7 @@ public class OurGamesController : MonoBehaviour
         ArgoFramework.DebugController.Log("OurGamesController.onShowHideOurGames");
 
         // In HideAll the panel neither opens nor closes until Show is called.
-        showHideOurGamesCoroutine = StartCoroutine(showHideOurGames(otherAdsState()));
+        showHideOurGamesCoroutine = SyncCode.Instance.StartCoroutine(showHideOurGames(otherAdsState()));
     }
     void onOpenNextGame()
     {
@@ -279,7 +277,7 @@ public class OurGamesController : MonoBehaviour
                 {
                     // The panel toggles unless the drag went more than a quarter of openMoveY
                     // against the open direction; otherwise it returns to its current state.
-                    showHideOurGamesCoroutine = StartCoroutine(showHideOurGames((currentState == ShowingState.ShowAds ? 1 : -1) * swipeValue > -openMoveY / 4 ? otherAdsState() : currentState, true));
+                    showHideOurGamesCoroutine = SyncCode.Instance.StartCoroutine(showHideOurGames((currentState == ShowingState.ShowAds ? 1 : -1) * swipeValue > -openMoveY / 4 ? otherAdsState() : currentState, true));
                 }
                 else
                 {
@@ -351,7 +349,7 @@ public class OurGamesController : MonoBehaviour
     {
         // Only one show or hide animation runs; a new one stops the running coroutine and tween.
         if (showHideOurGamesCoroutine != null)
-            StopCoroutine(showHideOurGamesCoroutine);
+            SyncCode.Instance.StopCoroutine(showHideOurGamesCoroutine);
         if (showHideOurGamesItem != null)
             showHideOurGamesItem.Stop();
 
@@ -375,7 +373,7 @@ public class OurGamesController : MonoBehaviour
         }
         showHideOurGamesItem = new MoveTween(gameObject, position,
             Mathf.Abs(position.y - transform.localPosition.y) / (ShowHideSpeed * (state == ShowingState.HideAll || currentState == ShowingState.HideAll ? 0.2f : 1)),
-            state == ShowingState.ShowAds ? EaseType.EaseOutQuad : withoutEffect ? EaseType.Linear : EaseType.EaseInQuad);
+            state == ShowingState.ShowAds ? EaseType.QuadOut : withoutEffect ? EaseType.Linear : EaseType.QuadIn);
         showHideOurGamesItem.Play();
         yield return SyncCode.Instance.WaitOperations(showHideOurGamesItem);
         // State changes only after the tween ends, and the full-screen blocker is active only

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Assets.ArgoFramework.Scripts.Core.Math;
 using Assets.ArgoFramework.Scripts.Core.SyncCodes;
 using Assets.ArgoFramework.Scripts.Core.Tween;
 using Assets.ArgoFramework.Scripts.Core.Tween.TweenObjects;

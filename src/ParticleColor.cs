@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Assets.ArgoFramework.Scripts.Attributes;
 using Assets.ArgoFramework.Scripts.Core.Tween.TweenValueProviders.Base;
 using ArgoFramework;
 

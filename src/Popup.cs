@@ -49,9 +49,9 @@ public class Popup : MonoBehaviour
 		if (popupDeclaration == null)
 			return;
 		
+		Type = popupDeclaration.PopupType;
 		checkUnityFields();
 		
-		Type = popupDeclaration.PopupType;
 		popupCamera = PopupPanel.gameObject.GetRelevantCameraByHierarchy();
 		
 		if (null != CloseButton)

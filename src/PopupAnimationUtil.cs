@@ -122,12 +122,12 @@ public class PopupAnimationUtil
 	
 	public static Coroutine processMoveDownShowAnimation(GameObject popup, UIPanel fade, UIPanel content, bool instantHideFade = false, bool processFade = true)
 	{
-		return processMoveDownShowAnimationWithShodow(popup, fade, content, null, instantHideFade);
+		return processMoveDownShowAnimationWithShodow(popup, fade, content, null, instantHideFade, processFade);
 	}
 
 	public static Coroutine processMoveDownShowAnimationWithShodow(GameObject popup, UIPanel fade, UIPanel content, GameObject shadow, bool instantHideFade = false, bool processFade = true)
 	{
-		return Singleton<SyncCode>.Instance.StartCoroutine(processMoveDownShowAnimationCoroutineWithShodow(popup, fade, content, shadow, instantHideFade));
+		return Singleton<SyncCode>.Instance.StartCoroutine(processMoveDownShowAnimationCoroutineWithShodow(popup, fade, content, shadow, instantHideFade, processFade));
 	}
 
 	private static IEnumerator processMoveDownShowAnimationCoroutineWithShodow(GameObject popup, UIPanel fade, UIPanel content, GameObject shadow, bool instantHideFade, bool processFade = true)

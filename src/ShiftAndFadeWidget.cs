@@ -116,7 +116,7 @@ public class ShiftAndFadeWidget : MonoBehaviour
         if (Animate)
         {
             yield return Singleton<SyncCode>.Instance.WaitOperations(
-                new AlphaTween(gameObject, 0f, FadeSpeedFactor, EaseType.Linear, TweenEndValueType.To, null));
+                new AlphaTween(gameObject, 0f, FadeSpeedFactor, EaseType.Linear, TweenEndValueType.To, null).PlayAndReturnSelf());
         }
 
         if (Animate)
@@ -128,7 +128,7 @@ public class ShiftAndFadeWidget : MonoBehaviour
         if (Animate)
         {
             yield return Singleton<SyncCode>.Instance.WaitOperations(
-                new AlphaTween(gameObject, 1f, 0.01f, EaseType.Linear, TweenEndValueType.To, null));
+                new AlphaTween(gameObject, 1f, 0.01f, EaseType.Linear, TweenEndValueType.To, null).PlayAndReturnSelf());
         }
     }
 }

@@ -46,9 +46,9 @@ public class ShowHideSubsceneButton : MonoBehaviour
     {
         switch (ActionType)
         {
-            case SubsceneViewActionType.HIDE:
+            case SubsceneViewActionType.SHOW:
                 {
-                    // On hide the scene goes to background mode before the subscene view updates.
+                    // On show the scene goes to background mode before the subscene view updates.
                     yield return Singleton<SceneManager>.Instance.SetCurrentSceneState(SceneState.BackgroundMode);
 
                     yield return Singleton<SubsceneManager>.Instance.UpdateView(ActionType, SubsceneName);

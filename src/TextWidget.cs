@@ -1,4 +1,4 @@
-using Assets.ArgoFramework.Scripts.Core;
+using ArgoFramework;
 
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
@@ -20,7 +20,7 @@ public class TextWidget : MonoBehaviour
 
     public bool IsActive;
 
-    private List<DebugMessage> _Messages = new List<DebugMessage>();
+    private List<LogMessage> _Messages = new List<LogMessage>();
 
     private int MessageStage;
 
@@ -41,7 +41,7 @@ public class TextWidget : MonoBehaviour
         Text.gameObject.SetActive(isActive);
     }
 
-    public void UpdateText(List<DebugMessage> messages)
+    public void UpdateText(List<LogMessage> messages)
     {
         Text.text = string.Empty;
 
@@ -88,7 +88,7 @@ public class TextWidget : MonoBehaviour
         }
 
         // At the end of the list the window is moved back so the last lines still show, e.g. 20
-        // messages and offset 5 show lines 14 to 18.
+        // messages and offset 5 show lines 14 to 19.
         if (from == to)
         {
             from -= Mathf.Abs(offset);
@@ -99,8 +99,7 @@ public class TextWidget : MonoBehaviour
             from = 0;
         }
 
-        // The upper bound is exclusive, so the last stored message is never shown.
-        for (int i = from; i < to; i++)
+        for (int i = from; i <= to; i++)
         {
             Text.text += _Messages[i].Text + "\n";
         }

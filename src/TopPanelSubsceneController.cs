@@ -1,14 +1,5 @@
-using Assets.ArgoFramework.Scripts.Core.Extentions;
-using Assets.ArgoFramework.Scripts.Core.Savings;
-using Assets.ArgoFramework.Scripts.Core.Savings.Containers;
 using Assets.ArgoFramework.Scripts.Core.SyncCodes.SyncScenario.Implementations;
-using Assets.Scripts.CommonImpl.Levels;
-using Assets.Scripts.CommonImpl.Layouts;
-using Assets.Scripts.CommonImpl.Mover;
 using Assets.Scripts.CommonImpl.Players;
-using Assets.Scripts.CommonImpl.TapBoxers;
-using Assets.Scripts.CommonImpl.Units;
-using Assets.Scripts.CommonImpl.Units.Enemies;
 using UnityEngine;
 
 /// <summary>

@@ -4,7 +4,6 @@ using Assets.ArgoFramework.Scripts.Core.Tween.TweenObjects;
 using Assets.ArgoFramework.Scripts.Core.SyncCodes.SyncScenario.Implementations;
 using System.Collections.Generic;
 using UnityEngine;
-using Assets.ArgoFramework.Scripts.CommonImpl.Helpers;
 
 /// <summary>
 /// Drives two wave controllers with the same cycle time; Init runs in Start, so Activate must not

@@ -27,8 +27,8 @@ namespace Assets.Scripts.Scenes
         public bool IsPaused = true;
         public SessionState SessionState;
 
-        private readonly Statistic<PlayerStatisticKey> _savedStatistic = new Statistic<PlayerStatisticKey>(null);
-        private readonly Statistic<SessionStatisticKey> _sessionStatistic = new Statistic<SessionStatisticKey>(null);
+        private readonly Statistic<PlayerStatisticKey> _savedStatistic = new Statistic<PlayerStatisticKey>();
+        private readonly Statistic<SessionStatisticKey> _sessionStatistic = new Statistic<SessionStatisticKey>();
 
         private int _currentCoins;
         private int _currentStarsCount;

@@ -1,6 +1,5 @@
 using Assets.ArgoFramework.Scripts.Core.Analytics;
 using Assets.ArgoFramework.Scripts.Core.Singletons;
-using Assets.ArgoFramework.Scripts.Unity.Analytics;
 using Assets.Scripts.CommonImpl.Storyline;
 using UnityEngine;
 

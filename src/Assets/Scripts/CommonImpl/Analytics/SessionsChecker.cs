@@ -1,6 +1,5 @@
 using Assets.ArgoFramework.Scripts.Core.Singletons;
 using Assets.Scripts.CommonImpl.Storyline;
-using Scenes.Common.GUI;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -1,9 +1,10 @@
 using Assets.Extensions.Argo.AzureService;
+using AzureCommon;
 
 namespace Assets.Scripts.CommonImpl.AzureService
 {
     /// <summary>
-    /// Base address used by the service client.
+    /// Base address used by the service client; GAME_SERVER_URL replaces it (see AzureHelper).
     /// </summary>
     class CreepAzureServiceSettings : IAzureServiceSettings
     {
@@ -11,7 +12,7 @@ namespace Assets.Scripts.CommonImpl.AzureService
         {
             get
             {
-                return "https://game-backend.example/";
+                return AzureHelper.ServerUrl ?? "https://game-backend.example/";
             }
         }
     }

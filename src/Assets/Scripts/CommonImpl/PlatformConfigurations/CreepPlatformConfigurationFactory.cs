@@ -2,6 +2,7 @@ using Assets.ArgoFramework.Scripts.Core.PlatformConfigurations;
 using Assets.ArgoFramework.Scripts.Core.Plugins;
 
 using Assets.Extensions.Argo.Facebook;
+using Assets.Extensions.Argo.AdMob;
 using Assets.Extensions.Argo.AndroidNative.AndroidCommon;
 using Assets.Extensions.Argo.Amazon;
 using Assets.Extensions.Argo.GameAnalytics;
@@ -57,7 +58,8 @@ namespace Assets.Scripts.CommonImpl.PlatformConfigurations
                             {
                                 new IOSNativePlugin(new CreepIOSBillingSetting(), new CreepGameCenterSocialSettings(), new CreepIOSNotificationSettings()),
                                 new FacebookPlugin(new CreepFacebookSocialSettings()),
-                                new GameAnalyticsPlugin(new CreepGameAnalyticsSettings(enableLogs: true)),
+                                new GameAnalyticsPlugin(new CreepGameAnalyticsSettings(enable: true)),
+                                new AdMobPlugin(new CreepGAdsSettings()),
                                 new ChartboostPlugin(new CreepCAdsSettings()),
                                 new VunglePlugin(new CreepVAdsSettings()),
                                 new AppLovinPlugin(new CreepALAdsSettings()),
@@ -75,10 +77,11 @@ namespace Assets.Scripts.CommonImpl.PlatformConfigurations
                             {
                                 new AndroindCommonPlugin(),
                                 new AndroidNativeBillingPlugin(new CreepGooglePlayBillingSetting()),
-                                new AndroidNativeSocialPlugin(new CreepGooglePlaySocialSettings(useDoubleScore: false)),
+                                new AndroidNativeSocialPlugin(new CreepGooglePlaySocialSettings(saveResolvingError: false)),
                                 new AndroidNativeNotificationsPlugin(new CreepAndroidNotificationSettings()),
                                 new FacebookPlugin(new CreepFacebookSocialSettings()),
-                                new GameAnalyticsPlugin(new CreepGameAnalyticsSettings(enableLogs: true)),
+                                new GameAnalyticsPlugin(new CreepGameAnalyticsSettings(enable: true)),
+                                new AdMobPlugin(new CreepGAdsSettings()),
                                 new ChartboostPlugin(new CreepCAdsSettings()),
                                 new VunglePlugin(new CreepVAdsSettings()),
                                 new AppLovinPlugin(new CreepALAdsSettings()),
@@ -98,7 +101,8 @@ namespace Assets.Scripts.CommonImpl.PlatformConfigurations
                                 new AmazonPlugin(new CreepAmazonBillingSetting(), new CreepGameCircleSocialSettings()),
                                 new AndroidNativeNotificationsPlugin(new CreepAndroidNotificationSettings()),
                                 new FacebookPlugin(new CreepFacebookSocialSettings()),
-                                new GameAnalyticsPlugin(new CreepGameAnalyticsSettings(enableLogs: true)),
+                                new GameAnalyticsPlugin(new CreepGameAnalyticsSettings(enable: true)),
+                                new AdMobPlugin(new CreepGAdsSettings()),
                                 new ChartboostPlugin(new CreepCAdsSettings()),
                                 new VunglePlugin(new CreepVAdsSettings()),
                                 new AppLovinPlugin(new CreepALAdsSettings()),
@@ -115,7 +119,7 @@ namespace Assets.Scripts.CommonImpl.PlatformConfigurations
                         plugins: new IPlugin[]
                         {
                             new FacebookPlugin(new CreepFacebookSocialSettings()),
-                            new GameAnalyticsPlugin(new CreepGameAnalyticsSettings(enableLogs: false)),
+                            new GameAnalyticsPlugin(new CreepGameAnalyticsSettings(enable: false)),
                             new ArgoVarServerPlugin(new CreepArgoVarServerSettings()),
                             new AzureServicePlugin(new CreepAzureServiceSettings())
                         }

@@ -12,7 +12,6 @@ using Assets.Scripts.Scenes.Gifts;
 using Assets.Scripts.Scenes.Levels;
 using Assets.ArgoFramework.Scripts.Core.Configuration.BinarySerialization;
 using Assets.ArgoFramework.Scripts.Core.Players.Cloud;
-using Assets.ArgoFramework.Scripts.Core.Players.Cloud.Encoders;
 using Assets.ArgoFramework.Scripts.Core.Singletons;
 using ArgoFramework;
 using UnityEngine;

@@ -14,7 +14,6 @@ using Assets.Extensions.Argo.Facebook.SocialProviders.Features.Leaderboards;
 using Assets.Extensions.Argo.AzureService.AzureServices;
 using Assets.Extensions.Argo.AzureService.AzureServices.Request;
 using Assets.Extensions.Argo.AzureService.AzureServices.Results;
-using Assets.Extensions.Argo.AzureService.AzureServices.Results.Json;
 
 namespace Assets.Scripts.CommonImpl.SocialPlatforms
 {
@@ -98,7 +97,7 @@ namespace Assets.Scripts.CommonImpl.SocialPlatforms
 
 					getScores(callback);
 
-				}, null);
+				});
 			}
 			else
 			{

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.ArgoFramework.Scripts.Core.Parameters;
 using Assets.ArgoFramework.Scripts.Core.Singletons;
 using Assets.ArgoFramework.Scripts.Core.SocialPlatforms;
 using Assets.ArgoFramework.Scripts.Core.SocialPlatforms.Features.Achievements;

@@ -2,7 +2,6 @@ using ArgoFramework;
 using Assets.ArgoFramework.Scripts.Core.Singletons;
 using Assets.ArgoFramework.Scripts.Core.Storyline;
 using Assets.ArgoFramework.Scripts.Core.SyncCodes.SyncScenario;
-using Assets.Scripts.CommonImpl.Dialogs;
 using Assets.Scripts.Scenes.Levels;
 using Assets.Scripts.Scenes.Levels.Waves;
 using Assets.Scripts.Scenes.Levels.Waves.SpawnStrategies.WaveStrategies;

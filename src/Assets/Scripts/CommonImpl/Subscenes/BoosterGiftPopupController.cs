@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Assets.ArgoFramework.Scripts.Core.Singletons;
 using Assets.ArgoFramework.Scripts.Core.Tween;
-using Assets.Scripts.CommonImpl.Teaching;
 using Assets.Scripts.Scenes.Gifts;
 using Assets.Scripts.Scenes.Gifts.Types;
 using Assets.Scripts.Scenes.MainScene.Teaching;

@@ -77,7 +77,7 @@ namespace Assets.Scripts.CommonImpl.Subscenes
 
             // The UI stays blocked while the fade runs, so nothing can be tapped during it.
             Singleton<InteractiveUIManager>.Instance.BlockUI();
-            yield return Singleton<SubsceneManager>.Instance.UpdateView(SubsceneViewActionType.FADE, null,
+            yield return Singleton<SubsceneManager>.Instance.UpdateView(SubsceneViewActionType.FADE,
                 ExternalSubscenes.BuyLevel);
             Singleton<InteractiveUIManager>.Instance.UnblockUI();
 

@@ -209,7 +209,7 @@ namespace Assets.Scripts.CommonImpl.Subscenes
 			InteractiveUIManager.Instance.BlockUI();
 			if (showVideo)
 				yield return this.WaitOperations(_animateLabel.PlayAndReturnSelf());
-			yield return SubsceneManager.Instance.UpdateView(SubsceneViewActionType.FADE, viewPathes: new[] {"Prefabs/Subscenes/BoosterGiftRoot"});
+			yield return SubsceneManager.Instance.UpdateView(SubsceneViewActionType.FADE, subscenesNames: new[] {"Prefabs/Subscenes/BoosterGiftRoot"});
 			InteractiveUIManager.Instance.UnblockUI();
 			// OnClose runs only after the view has faded and input is unblocked.
 			if (Context.OnClose != null)

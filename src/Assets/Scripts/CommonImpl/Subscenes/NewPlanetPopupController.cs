@@ -51,7 +51,7 @@ namespace Assets.Scripts.CommonImpl.Subscenes
 		public IEnumerator Close()
 		{
 			InteractiveUIManager.Instance.BlockUI();
-			yield return SubsceneManager.Instance.UpdateView(SubsceneViewActionType.FADE, viewPathes: new[] {"Prefabs/Subscenes/NewPlanetRoot"});
+			yield return SubsceneManager.Instance.UpdateView(SubsceneViewActionType.FADE, subscenesNames: new[] {"Prefabs/Subscenes/NewPlanetRoot"});
 			InteractiveUIManager.Instance.UnblockUI();
 			if (_context.OnClose != null)
 				 _context.OnClose();

@@ -41,7 +41,7 @@ namespace Assets.Scripts.CommonImpl.Subscenes
 		public IEnumerator Close()
 		{
 			InteractiveUIManager.Instance.BlockUI();
-			yield return SubsceneManager.Instance.UpdateView(SubsceneViewActionType.FADE, viewPathes: new[] {"Prefabs/Subscenes/NewVersionRoot"});
+			yield return SubsceneManager.Instance.UpdateView(SubsceneViewActionType.FADE, subscenesNames: new[] {"Prefabs/Subscenes/NewVersionRoot"});
 			InteractiveUIManager.Instance.UnblockUI();
 			if (_context.OnClose != null)
 				 _context.OnClose();

@@ -41,7 +41,7 @@ namespace Assets.Scripts.CommonImpl.Subscenes
 				// The response is ignored; the coroutine only waits for the request to finish.
 				yield return CreepNotificationManager.Instance.AddPermissions(NotificationPermissions.All, response => {});
 			}
-			yield return SubsceneManager.Instance.UpdateView(SubsceneViewActionType.FADE, viewPathes: new[] {"Prefabs/Subscenes/RegisterNotificationsRoot"});
+			yield return SubsceneManager.Instance.UpdateView(SubsceneViewActionType.FADE, subscenesNames: new[] {"Prefabs/Subscenes/RegisterNotificationsRoot"});
 			InteractiveUIManager.Instance.UnblockUI();
 			if (_context.OnClose != null)
 				 _context.OnClose(tryRequest);

@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using Assets.ArgoFramework.Scripts.Core.Helper;
 using Assets.Scripts.CommonImpl.Billing;
 using Assets.Scripts.CommonUIImpl.Buttons;
 using Assets.Scripts.CommonUIImpl.CustomPopups;
@@ -52,17 +51,17 @@ namespace Assets.Scripts.CommonImpl.Subscenes
 		}
 
 		/// <summary>
-		/// stopGame true leads to Close, false leads to Continue.
+		/// stopGame true leads to StopGame, false leads to DefaultClose.
 		/// </summary>
 		public void OnCloseButtonClick(bool stopGame)
 		{
-			Singleton<SyncCode>.Instance.StartCoroutine(Close(stopGame ? SettingsCloseType.Close : SettingsCloseType.Continue));
+			Singleton<SyncCode>.Instance.StartCoroutine(Close(stopGame ? SettingsCloseType.StopGame : SettingsCloseType.DefaultClose));
 		}
 		
 		public IEnumerator Close(SettingsCloseType closeType)
 		{
 			InteractiveUIManager.Instance.BlockUI();
-			yield return SubsceneManager.Instance.UpdateView(SubsceneViewActionType.FADE, viewPathes: new[] {"Prefabs/Subscenes/SettingsRoot"});
+			yield return SubsceneManager.Instance.UpdateView(SubsceneViewActionType.FADE, subscenesNames: new[] {"Prefabs/Subscenes/SettingsRoot"});
 			InteractiveUIManager.Instance.UnblockUI();
 			if (_context.OnClose != null)
 				 _context.OnClose(closeType);

@@ -3,6 +3,7 @@ namespace Assets.Scripts.Scenes.ExternalGameOverScene
     using System.Collections.Generic;
 
     using Assets.Scripts.Scenes.ExternalGameOverScene.Borders;
+    using Assets.Scripts.Scenes.MainScene.Subscenes.SelectSkinPanel;
 
     using Carousel;
 

@@ -18,6 +18,23 @@ namespace Assets.Scripts.Scenes.Gifts
                                                                        new GiftTypeInfo(typeof(ICoinGift), typeof(CoinGiftInternal), "c")
                                                                    };
 
+        /// <summary>
+        /// Each gift is written under the key of the first interface it implements.
+        /// </summary>
+        public static List<object> Serialize(List<IGift> gifts)
+        {
+            var returnValue = new List<object>();
+            foreach (var gift in gifts)
+            {
+                var dic = new Dictionary<string, object>();
+                dic[_K_KEY] = _giftTypeInfos.Find(i => i.TypeToSerialize.IsInstanceOfType(gift)).Key;
+                dic[_V_KEY] = gift.ToDictionary();
+                returnValue.Add(dic);
+            }
+
+            return returnValue;
+        }
+
         public static List<IGift> Deserialize(List<object> list)
         {
             var returnValue = new List<IGift>();

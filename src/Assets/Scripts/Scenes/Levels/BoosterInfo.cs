@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Assets.ArgoFramework.Scripts.Core.Statistics.Trackers;
 using Assets.ArgoFramework.Scripts.Core.VarServers.Serialization;
 
 namespace Assets.Scripts.Scenes.Levels

@@ -175,13 +175,14 @@ namespace Assets.ArgoFramework.Scripts.Core.Ads {
             }
 
             // Analytics are sent before the caller's callback, so a callback that throws does not
-            // suppress the event.
+            // suppress the event. A network with no provider, or a refused show, gets no request and
+            // so answers failure.
             var en = DoOne<TRequest, AdsResponse>(new AdsManagerContext(adsProviderType), (response) => {
                 SendAdsShowAnalytics(adsType, adsProviderType, response.IsSuccess);
                 // Rewarded video is gated by IsRewardedVideoEnabled; interstitials and banners are
                 // gated by IsAdsEnable.
                 callback(response);
-            }, generateRequest, getResponse, adsType == AdsType.RV ? new RequestValidator(rewardedVideoValidator) : new RequestValidator(adsValidator));
+            }, (provider) => provider == null || !(adsType == AdsType.RV ? rewardedVideoValidator(provider) : adsValidator(provider)) ? null : generateRequest(provider), getResponse);
 
             // Forwards each step of the inner request coroutine so the outer one yields the same
             // sequence.

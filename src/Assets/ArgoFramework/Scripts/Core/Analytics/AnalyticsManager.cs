@@ -66,7 +66,7 @@ namespace Assets.ArgoFramework.Scripts.Core.Analytics
         /// </summary>
         /// <param name="id">Уникальный идентификатор.</param>
         /// <param name="value">Необязательный параметр.</param>
-        public void SendEvent(string id, float? value)
+        public void SendEvent(string id, float? value = null)
         {
             // Sends to every registered provider; with none registered nothing happens.
             sendEvent(id, value, providers.Values);

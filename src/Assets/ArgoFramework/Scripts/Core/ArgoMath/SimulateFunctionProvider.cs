@@ -40,7 +40,7 @@ namespace Assets.ArgoFramework.Scripts.Core.ArgoMath
         {
             get
             {
-                if (FunctionType == SimulateFunctionType.EaseFunction)
+                if (FunctionType == SimulateFunctionType.Easing)
                 {
                     simulateFunction = new EaseSimulateFunction(TweenPerformer.Ease[EaseType]);
                 }

@@ -1,4 +1,3 @@
-using Assets.ArgoFramework.Scripts.Core.Extensions;
 using UnityEngine;
 
 namespace Assets.ArgoFramework.Scripts.Core.Collections

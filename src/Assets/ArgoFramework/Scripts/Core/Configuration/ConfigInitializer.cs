@@ -42,7 +42,7 @@ namespace Assets.ArgoFramework.Scripts.Core.Configuration
                         {
                         	Path = "Configs/CurvePaths.xml",
 						    IsSystem = true,
-						    ObjectType = typeof(XmlSerializableDictionary<string, string>)
+						    ObjectType = typeof(List<string>)
 						}
 					}
                 };    

@@ -275,7 +275,7 @@ namespace Assets.ArgoFramework.Scripts.Core.Helpers
         /// <summary>
         /// The output is in reverse input order: [a, b, c] gives ["c", "b", "a"].
         /// </summary>
-        public static List<string> ToStringsList(List<object> list)
+        public static List<string> ToStringsList(this List<object> list)
         {
             List<string> strList = new List<string>(list.Count);
             for(int i = list.Count - 1; i >= 0; --i)

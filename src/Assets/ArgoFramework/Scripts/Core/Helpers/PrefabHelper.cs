@@ -29,7 +29,7 @@ namespace Assets.ArgoFramework.Scripts.Core.Helpers
             return obj.GetComponent<T>();
         }
 
-        public static T Instantiate<T>(Component prefab, GameObject parent, bool setLayer = true) where T : Component
+        public static T Instantiate<T>(this Component prefab, GameObject parent, bool setLayer = true) where T : Component
         {
             if(prefab == null)
             {

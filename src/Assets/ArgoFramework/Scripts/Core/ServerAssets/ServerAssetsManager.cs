@@ -83,7 +83,7 @@ namespace Assets.ArgoFramework.Scripts.Core.ServerAssets
         {
             // Also stops waiting once the thread is no longer running, so Execute still runs if
             // the thread has finished.
-            while (!updater.UpdatingTried && thread.ThreadState.HasFlag(ThreadState.Running))
+            while (!updater.UpdatingTried && thread.IsAlive)
             {
                 yield return null;
             }

@@ -55,11 +55,11 @@ namespace Assets.ArgoFramework.Scripts.Core.SocialPlatforms
 				this.addProvider (platformProvider);
 				// The first provider added becomes the main platform; later providers never
 				// replace it, so plugin order in the configuration decides which platform is main.
-				if (this.MainPlatformType == SocialPlatformType.None) {
+				if (this.MainPlatformType == SocialPlatformType.Undefined) {
 					this.MainPlatformType = platformProvider.PlatformType;
 				}
 			}
-			if (this.MainPlatformType == SocialPlatformType.None) {
+			if (this.MainPlatformType == SocialPlatformType.Undefined) {
 				DebugController.LogWarning (string.Format ("HAVE NOT MAIN PROVIDER FOR {0} CONFIGURATION!!!", platformConfiguration.GetType ()));
 			}
 		}

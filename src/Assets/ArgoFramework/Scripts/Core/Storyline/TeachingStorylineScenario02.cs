@@ -50,7 +50,7 @@ namespace Assets.ArgoFramework.Scripts.Core.Storyline
 
             generatedItems.Add(new ActionScenarioItem(() =>
                 {
-                    TeachingTriggersController.Instance.Hand.ShowText("BLOCK METEORS");
+                    TeachingTriggersController.Instance.Hand.ShowText("BLOCK METEORS", 0.3f);
                 }));
             // The watch branch waits for two meteor passes, resetting speed after the first so a
             // pass during the burst drops out of fast-forward.
@@ -102,7 +102,7 @@ namespace Assets.ArgoFramework.Scripts.Core.Storyline
                     Singleton<TimeManager>.Instance.TimeModifier = 1f;
                     TeachingTriggersController.Instance.End();
                     TeachingTriggersController.Instance.Hand.StopClicking();
-                    TeachingTriggersController.Instance.Hand.HideText();
+                    TeachingTriggersController.Instance.Hand.HideText(0.3f);
                 }));
 
             return generatedItems;
@@ -117,7 +117,7 @@ namespace Assets.ArgoFramework.Scripts.Core.Storyline
             base.AfterInterrupt();
             Singleton<TimeManager>.Instance.TimeModifier = 1f;
             TeachingTriggersController.Instance.Hand.StopClicking();
-            TeachingTriggersController.Instance.Hand.HideText();
+            TeachingTriggersController.Instance.Hand.HideText(0.3f);
             TeachingTriggersController.Instance.Hand.HideHand();
         }
     }

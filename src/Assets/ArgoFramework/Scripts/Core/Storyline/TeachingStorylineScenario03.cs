@@ -55,7 +55,7 @@ namespace Assets.ArgoFramework.Scripts.Core.Storyline
             
             generatedItems.Add(new ActionScenarioItem(() =>
             {
-                TeachingTriggersController.Instance.Hand.ShowText("PASS THE SHUTTLE");
+                TeachingTriggersController.Instance.Hand.ShowText("PASS THE SHUTTLE", 0.3f);
             }));
             generatedItems.Add(
                 new CompositeItem(
@@ -120,7 +120,7 @@ namespace Assets.ArgoFramework.Scripts.Core.Storyline
                 {
                     TeachingTriggersController.Instance.End();
                     TeachingTriggersController.Instance.Hand.StopClicking();
-                    TeachingTriggersController.Instance.Hand.HideText();
+                    TeachingTriggersController.Instance.Hand.HideText(0.3f);
                 }));
 
             return generatedItems;
@@ -135,7 +135,7 @@ namespace Assets.ArgoFramework.Scripts.Core.Storyline
             base.AfterInterrupt();
             Singleton<TimeManager>.Instance.TimeModifier = 1f;
             TeachingTriggersController.Instance.Hand.StopClicking();
-            TeachingTriggersController.Instance.Hand.HideText();
+            TeachingTriggersController.Instance.Hand.HideText(0.3f);
             TeachingTriggersController.Instance.Hand.HideHand();
         }
     }

@@ -58,7 +58,7 @@ namespace Assets.ArgoFramework.Scripts.Core.Storyline
                 new ActionScenarioItem(
                     () =>
                     {
-                        TeachingTriggersController.Instance.Hand.ShowText("ACTIVATE SHIELD");
+                        TeachingTriggersController.Instance.Hand.ShowText("ACTIVATE SHIELD", 0.3f);
                     }));
             generatedItems.Add(
                 new CompositeItem(
@@ -101,7 +101,7 @@ namespace Assets.ArgoFramework.Scripts.Core.Storyline
                                         new ActionScenarioItem(
                                             () =>
                                             {
-                                                Singleton<Game>.Instance.GameController.BoostersMenu.EnableClicking(BoosterType.BombDefence);
+                                                Singleton<Game>.Instance.GameController.BoostersMenu.EnableClicking(BoosterType.BombDefence, true);
                                                 TeachingTriggersController.Instance.Hand.StartClicking(BoosterType.BombDefence);
                                                 // A time modifier of 0 pauses the game so the
                                                 // meteors hold still while the player taps the
@@ -120,7 +120,7 @@ namespace Assets.ArgoFramework.Scripts.Core.Storyline
             generatedItems.Add(new SimpleConditionWaiter(() => !Singleton<Game>.Instance.GameController.BigCreep.BombDefence.IsShowing));
             generatedItems.Add(new ActionScenarioItem(() =>
                 {
-                    TeachingTriggersController.Instance.Hand.HideText();
+                    TeachingTriggersController.Instance.Hand.HideText(0.3f);
                 }));
 
             return generatedItems;
@@ -135,7 +135,7 @@ namespace Assets.ArgoFramework.Scripts.Core.Storyline
             base.AfterInterrupt();
             Singleton<TimeManager>.Instance.TimeModifier = 1f;
             TeachingTriggersController.Instance.Hand.StopClicking();
-            TeachingTriggersController.Instance.Hand.HideText();
+            TeachingTriggersController.Instance.Hand.HideText(0.3f);
             TeachingTriggersController.Instance.Hand.HideHand();
         }
     }

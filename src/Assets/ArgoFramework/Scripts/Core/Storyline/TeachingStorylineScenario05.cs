@@ -5,7 +5,6 @@ using Assets.ArgoFramework.Scripts.Core.SyncCodes.SyncScenario;
 using Assets.ArgoFramework.Scripts.Core.SyncCodes.SyncScenario.Implementations;
 using Assets.ArgoFramework.Scripts.Core.Tween;
 using Assets.Scripts.CommonImpl.Analytics.AnalyticsModules;
-using Assets.Scripts.CommonImpl.Analytics.Parameters;
 using Assets.Scripts.CommonImpl.Storyline.Criterions;
 using Assets.Scripts.Scenes;
 using Assets.Scripts.Scenes.Levels.Waves.Conditions.Teaching;

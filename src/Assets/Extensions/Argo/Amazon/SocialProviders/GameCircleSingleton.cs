@@ -1,5 +1,4 @@
 using Assets.ArgoFramework.Scripts.Core.Singletons;
-using Assets.ArgoFramework.Scripts.Helpers.SceneSingleton;
 
 using UnityEngine;
 

@@ -10,7 +10,7 @@ using Assets.ArgoFramework.Scripts.Core.Ads.Requests;
 namespace Assets.Extensions.Argo.AppLovin.AdsProviders
 {
 	/// <summary>
-	/// Ad state per format moves None → Destroyed → Loading → Loaded → Opened and back to
+	/// Ad state per format moves Undefined → Destroyed → Loading → Loaded → Opened and back to
 	/// Destroyed. Banners are not supported.
 	/// </summary>
 	public class ALAdsProvider : AdsProvider<IALAdsSettings>
@@ -45,7 +45,7 @@ namespace Assets.Extensions.Argo.AppLovin.AdsProviders
 		}
 
 		/// <summary>
-		/// Enabling is the only way out of None. Disabling does nothing, so an ad already loaded or
+		/// Enabling is the only way out of Undefined. Disabling does nothing, so an ad already loaded or
 		/// showing is left as it is.
 		/// </summary>
 		protected override void  setInterstitialEnable (bool enable)
@@ -55,7 +55,7 @@ namespace Assets.Extensions.Argo.AppLovin.AdsProviders
 
 				// Destroyed is the only state loadInterstitial starts from. A repeat enable while
 				// Loading or Loaded therefore does not queue a second load.
-				if (InterstitialAdsProcessingType == AdsProcessingType.None) {
+				if (InterstitialAdsProcessingType == AdsProcessingType.Undefined) {
 					InterstitialAdsProcessingType = AdsProcessingType.Destroyed;
 				}
 
@@ -68,7 +68,7 @@ namespace Assets.Extensions.Argo.AppLovin.AdsProviders
 			if (enable) {
 				Singleton <AppLovinSinglton>.Instance.TryInitialize (this);
 
-				if (RewardedVideoAdsProcessingType == AdsProcessingType.None) {
+				if (RewardedVideoAdsProcessingType == AdsProcessingType.Undefined) {
 					RewardedVideoAdsProcessingType = AdsProcessingType.Destroyed;
 				}
 

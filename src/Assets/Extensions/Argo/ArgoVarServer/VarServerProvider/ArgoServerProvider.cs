@@ -1,5 +1,4 @@
 using Assets.ArgoFramework.Scripts.Core;
-using Assets.ArgoFramework.Scripts.Core.Extensions;
 using Assets.ArgoFramework.Scripts.Core.GeoLocations;
 using Assets.ArgoFramework.Scripts.Core.Helpers;
 using Assets.ArgoFramework.Scripts.Core.Singletons;

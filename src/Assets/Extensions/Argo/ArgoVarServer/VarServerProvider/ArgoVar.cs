@@ -87,6 +87,7 @@ namespace Assets.Extensions.Argo.ArgoVarServer.VarServerProvider
         private IEnumerator callValue(IArgoVarServerSettings settings, Action<bool> loadCallback)
         {
             DebugController.Log(GetType(), string.Format("{0}: Start Load", name));
+            string lastModified = null;
             // With loadOnlyNewVersion, a HEAD request first compares the server's Last-Modified
             // header with the date stored under getLastModifiedCacheName, and the file is fetched
             // only when the server copy is newer.
@@ -138,9 +139,9 @@ namespace Assets.Extensions.Argo.ArgoVarServer.VarServerProvider
                     {
                         DebugController.Log(GetType(), string.Format("Last Value[{0}] need load, modifiedDate: {1}, cashedData: {2}",
                                         name, modifiedDate, lastModifiedCacheDate));
-                        // The new date is stored before the download, so if the download then
-                        // fails the same server version is treated as already loaded next time.
-                        cache[lastModifiedCacheName] = modifiedDateString;
+                        // The new date is stored only after the download succeeds, so a failed
+                        // download is retried next time.
+                        lastModified = modifiedDateString;
                     }
                     else
                     {
@@ -175,6 +176,7 @@ namespace Assets.Extensions.Argo.ArgoVarServer.VarServerProvider
 
             DebugController.Log(GetType(), string.Format("load {0}: {1}", name, www.text));
             changeValue(www.text);
+            if (lastModified != null) cache[getLastModifiedCacheName()] = lastModified;
             loadCallback(true);
         }
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using ArgoFramework;
 using Assets.ArgoFramework.Scripts.Core.Ads;
-using Assets.ArgoFramework.Scripts.Core.Ads.Advertisers;
 using Assets.ArgoFramework.Scripts.Core.Ads.Requests;
 using Assets.ArgoFramework.Scripts.Core.Analytics;
 using Assets.ArgoFramework.Scripts.Core.Singletons;
@@ -83,9 +82,9 @@ namespace Assets.Extensions.Argo.Chartboost.AdsProviders
 
             if(enable)
             {
-                if(InterstitialAdsProcessingType == AdsProcessingType.Disable)
+                if(InterstitialAdsProcessingType == AdsProcessingType.Undefined)
                 {
-                    // Moving from Disable to Destroyed lets loadInterstitial pass its state check.
+                    // Moving from Undefined to Destroyed lets loadInterstitial pass its state check.
                     InterstitialAdsProcessingType = AdsProcessingType.Destroyed;
                 }
 
@@ -102,7 +101,7 @@ namespace Assets.Extensions.Argo.Chartboost.AdsProviders
 
             if(enable)
             {
-                if( RewardedVideoAdsProcessingType == AdsProcessingType.Disable)
+                if( RewardedVideoAdsProcessingType == AdsProcessingType.Undefined)
                 {
                     RewardedVideoAdsProcessingType = AdsProcessingType.Destroyed;
                 }

@@ -1,17 +1,17 @@
 using Assets.ArgoFramework.Scripts.Core.Ads;
 using System.Collections.Generic;
+using ChartboostSDK;
 
 namespace Assets.Extensions.Argo.Chartboost.AdsProviders
 {
-    public interface ICAdsSettings : IAdsProviderSettings
+    public interface ICAdsSettings : IAdsSettings
     {
         /// <summary>
         /// These are the ad locations used in rotation. An empty list disables ads.
         /// </summary>
-        IList<string> Locations
+        List<CBLocation> Locations
         {
             get;
-            set;
         }
     }
 }

@@ -455,7 +455,13 @@ namespace Assets.Extensions.Argo.Facebook.SocialProviders
       // 2400x1000 becomes 1200x500.
       if (texture != null && texture.width > 1200)
       {
-        texture.Resize(1200, texture.height * 1200 / texture.width);
+        // Resize would drop the pixels, so a scaled copy is posted.
+        var scaled = new Texture2D(1200, texture.height * 1200 / texture.width);
+        for (var y = 0; y < scaled.height; y++)
+          for (var x = 0; x < scaled.width; x++)
+            scaled.SetPixel(x, y, texture.GetPixelBilinear((float)x / scaled.width, (float)y / scaled.height));
+        scaled.Apply();
+        texture = scaled;
       }
       DebugController.Log<FBHelper>("Post: start text: " + text + ", imageSize: " + (texture == null ? "null" : (texture.width*texture.height).ToString()));
       // With no preview prefab configured, a photo goes through the native share dialog and needs

@@ -123,7 +123,7 @@ namespace Assets.Scripts.CommonImpl.Analytics.AnalyticsModules
             }
         }
 
-        public void ProcessEvent(EventT eventType, object context)
+        public void ProcessEvent(EventT eventType, object context = null)
         {
             if (varsLoaded)
             {
@@ -143,7 +143,7 @@ namespace Assets.Scripts.CommonImpl.Analytics.AnalyticsModules
 
         }
 
-        protected void sendAnalyticsEvent(string eventId, float? eventValue)
+        protected void sendAnalyticsEvent(string eventId, float? eventValue = null)
         {
             // Events are only sent outside debug builds, and only to GameAnalytics; debug builds
             // just log.

@@ -23,9 +23,10 @@ namespace Assets.Scripts.CommonImpl.Players.Statistics
                 new Dictionary<PlayerStatisticKeyGroupType, PlayerStatisticKeyGroup>
                 {
                     {
-                        PlayerStatisticKeyGroupType.All,
+                        PlayerStatisticKeyGroupType.Score,
                         new PlayerStatisticKeyGroup
                         {
+                            Max = PlayerStatisticKey.MaxScore,
                             All = PlayerStatisticKey.AllScore
                         }
                     },

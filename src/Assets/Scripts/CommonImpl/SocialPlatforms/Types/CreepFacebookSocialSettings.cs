@@ -1,7 +1,6 @@
 using Assets.ArgoFramework.Scripts.Core.AppResolutionProviders;
 using Assets.ArgoFramework.Scripts.Core.SocialPlatforms;
 using Assets.Extensions.Argo.Facebook.SocialProviders.Settings;
-using SocialPlatforms.ScoreManagers;
 using System.Collections.Generic;
 using UnityEngine;
 using Assets.ArgoFramework.Scripts.Core.SocialPlatforms.ScoreManagers;
@@ -31,6 +30,7 @@ namespace Assets.Scripts.CommonImpl.SocialPlatforms.Types
         private readonly string _invitePreviewImageUrl;
         private readonly string _scheme;
         private readonly IFacebookAppLinkHandler appLinkHandler;
+        private IScoreManager scoreManager;
 
 
         public CreepFacebookSocialSettings()
@@ -133,9 +133,8 @@ namespace Assets.Scripts.CommonImpl.SocialPlatforms.Types
 
         public IScoreManager ScoreManager
         {
-            // A new score manager is created on every read, so no state carries over between
-            // calls.
-            get { return new CreepFbScoreManager(); }
+            // One score manager per settings object, so user changes reach the instance FBHelper keeps.
+            get { return scoreManager ?? (scoreManager = new CreepFbScoreManager()); }
         }
 
         public Dictionary<LeaderboardType, string> LeaderBoardIDs

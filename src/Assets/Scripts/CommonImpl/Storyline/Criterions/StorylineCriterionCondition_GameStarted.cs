@@ -1,8 +1,6 @@
 using Assets.ArgoFramework.Scripts.Core;
-using Assets.ArgoFramework.Scripts.Core.Debugging;
 using Assets.ArgoFramework.Scripts.Core.Events;
 using Assets.ArgoFramework.Scripts.Core.Events.Core;
-using Assets.ArgoFramework.Scripts.Core.Events.Impl.AppEvents;
 using Assets.ArgoFramework.Scripts.Core.Events.Impl.GlobalEvents;
 using Assets.ArgoFramework.Scripts.Core.Storyline;
 using Assets.Scripts.Scenes.MainScene.Events;

@@ -53,7 +53,7 @@ namespace Assets.Scripts.Scenes.AngleEditor.Visualizers
 
         for (int i = 0; i < CurrentStrategy.Parts.Count; i++)
         {
-          CreepBase ci = Prefab.Instantiate<CreepBase>(Container, isWorldPositionStays: true);
+          CreepBase ci = PrefabHelper.Instantiate<CreepBase>(Prefab, Container);
           ci.transform.localScale = Vector3.one * 10;
           // Radius grows by 40 per part from 70, so part 0 sits at 70 and part 2 at 150.
           ci.transform.localPosition = (Quaternion.Euler(0f, 0f, AnglesHelper.GetAngleByIndex(CurrentStrategy.Parts[i])) * Vector3.right

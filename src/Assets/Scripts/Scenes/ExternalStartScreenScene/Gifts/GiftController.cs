@@ -230,7 +230,7 @@ namespace Assets.Scripts.Scenes.ExternalStartScreenScene.Gifts
 
 		public override void Stop()
 		{
-			if (_currentItem.IsNullOrComplete() && _currentItem == _animateTake)
+			if (!_currentItem.IsNullOrComplete() && _currentItem == _animateTake)
 				_currentItem.Stop();
 		}
 	}

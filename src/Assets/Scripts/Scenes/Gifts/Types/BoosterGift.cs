@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Assets.Scripts.CommonImpl.Players;
 using Assets.Scripts.CommonImpl.Players.Statistics;
-using Assets.Scripts.Scenes.GUI;
 using UnityEngine;
 using Assets.ArgoFramework.Scripts.Core.Singletons;
 using Assets.ArgoFramework.Scripts.Core.Helpers;

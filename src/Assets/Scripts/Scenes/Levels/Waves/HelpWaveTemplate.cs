@@ -7,7 +7,6 @@ using Assets.Scripts.Scenes.Levels.Waves.Conditions.Help;
 using Assets.Scripts.Scenes.Levels.Waves.Conditions.Inifity;
 using Assets.Scripts.Scenes.Levels.Waves.SpawnStrategies;
 using Assets.Scripts.Scenes.Levels.Waves.SpawnStrategies.WaveStrategies;
-using Assets.Scripts.Scenes.MainScene.Filling.Dynamic;
 using UnityEngine;
 
 namespace Assets.Scripts.Scenes.Levels.Waves

@@ -7,7 +7,6 @@ using Assets.Scripts.Scenes.Levels.Waves.Conditions;
 using Assets.Scripts.Scenes.Levels.Waves.Conditions.Creeps;
 using Assets.Scripts.Scenes.Levels.Waves.SpawnStrategies.WaveStrategies;
 using Assets.Scripts.Scenes.MainScene.Creeps.CreepTypes;
-using Assets.Scripts.Scenes.MainScene.Filling.Dynamic;
 using UnityEngine;
 
 namespace Assets.Scripts.Scenes.Levels.Waves

@@ -63,7 +63,7 @@ namespace Assets.Scripts.Scenes.Levels.Waves
 
 				// A finished part is recorded before removal, so it is not shown again in later
 				// sessions.
-				if(_parts[0].Condition.IsDone())
+				if(_parts[0].Condition.IsDone() == DoneType.Done)
 				{
 					TeachingDoneIds.Instanse.Add(_parts[0].Id);
 					_parts.RemoveAt(0);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using ArgoFramework.Attributes;
 
 using Assets.ArgoFramework.Scripts.Core.VarServers.Serialization;
 using Assets.Scripts.Scenes.Levels.Waves.SpawnStrategies.Templates;

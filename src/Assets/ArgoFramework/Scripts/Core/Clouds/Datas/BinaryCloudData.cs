@@ -1,5 +1,3 @@
-using Assets.ArgoFramework.Scripts.Core.SerializeCodes;
-
 namespace Assets.ArgoFramework.Scripts.Core.Clouds.Datas
 {
     /// <summary>

@@ -95,7 +95,7 @@ namespace Assets.Extensions.Argo.Amazon.BillingProviders.Items
 
                     var region = new RegionInfo(cultureInfo.LCID);
 
-                    code = region.CurrencySymbol;
+                    code = region.ISOCurrencySymbol;
 
                     #endregion
                 }

@@ -1,3 +1,4 @@
+using Assets.ArgoFramework.Scripts.Core.Billing;
 using Assets.ArgoFramework.Scripts.Core.Billing.Items;
 using Assets.ArgoFramework.Scripts.Core.Billing.Requests;
 using Assets.Extensions.Argo.Amazon.BillingProviders.Items;
@@ -66,7 +67,7 @@ namespace Assets.Extensions.Argo.Amazon.BillingProviders.Requests
             #region success
 
             // ALREADY_PURCHASED counts as success but is reported as Restored rather than
-            // Succeeded.
+            // Purchased.
             if (response.Status != "SUCCESSFUL" && response.Status != "ALREADY_PURCHASED")
             {
                 Complete(false);
@@ -77,9 +78,8 @@ namespace Assets.Extensions.Argo.Amazon.BillingProviders.Requests
             #endregion
 
             purchasingResponse = new AmazonPurchasingResponse(response.PurchaseReceipt, response.Status == "SUCCESSFUL" 
-                ? BillingPurchaseState.Succeeded : BillingPurchaseState.Restored);
-            // The response is also added to the provider's shared list, where restore requests
-            // read it too.
+                ? BillingPurchaseState.Purchased : BillingPurchaseState.Restored);
+            // The response is also added to the provider's shared list; a restore empties it first.
             Provider.Responses.Add(purchasingResponse);
 
             #region complete

@@ -20,6 +20,9 @@ namespace Assets.Extensions.Argo.Amazon.BillingProviders.Requests
 
         public AmazonRestorePurchasesRequest(AmazonBillingProvider provider) : base(provider)
         {
+            // The shared list is emptied first, so a restore returns only this restore's receipts.
+            Provider.Responses.Clear();
+
             #region events
 
             Provider.OnGetPurchaseUpdates += onOnGetPurchaseUpdates;
@@ -52,6 +55,15 @@ namespace Assets.Extensions.Argo.Amazon.BillingProviders.Requests
 
             #endregion
 
+            #region responses
+
+            // Every receipt is marked Restored and added to the provider's shared list, which
+            // Responses returns.
+            foreach (var receipt in response.Receipts)
+                Provider.Responses.Add(new AmazonPurchasingResponse(receipt, BillingPurchaseState.Restored));
+
+            #endregion
+
             #region query
 
             // More pages remain. Fetch the next one with Reset = false, and replace requestID so
@@ -62,15 +74,6 @@ namespace Assets.Extensions.Argo.Amazon.BillingProviders.Requests
 
                 return;
             }
-
-            #endregion
-
-            #region responses
-
-            // Every receipt is marked Restored and added to the provider's shared list, which
-            // Responses returns.
-            foreach (var receipt in response.Receipts)
-                Provider.Responses.Add(new AmazonPurchasingResponse(receipt, BillingPurchaseState.Restored));
 
             #endregion
 

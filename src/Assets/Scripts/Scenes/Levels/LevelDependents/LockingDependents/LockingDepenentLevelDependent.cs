@@ -1,6 +1,5 @@
 using UnityEngine;
 using Assets.Scripts.CommonImpl.Players;
-using Assets.Scripts.Scenes.GUI;
 using Assets.ArgoFramework.Scripts.Core.Singletons;
 
 namespace Assets.Scripts.Scenes.Levels.LevelDependents.LockingDependents

@@ -1,13 +1,6 @@
 using UnityEngine;
 using Assets.ArgoFramework.Scripts.Core.Singletons;
-using Assets.ArgoFramework.Scripts.Core.Statistics.Events;
 using Assets.Scripts.CommonImpl.Players;
-using Assets.Scripts.CommonImpl.Players.SharedPlayerImpl;
-using Assets.Scripts.Scenes.GUI;
-using Assets.Scripts.Scenes.GUI.Windows;
-using Assets.Scripts.Scenes.Menu.UIControllers;
-using Assets.Scripts.Scenes.Menu;
-using Assets.Scripts.Scenes.Popups;
 using Assets.Scripts.Tracking;
 
 namespace Assets.Scripts.Scenes.Levels.LevelDependents.Specifics

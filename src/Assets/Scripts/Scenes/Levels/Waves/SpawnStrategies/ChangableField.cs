@@ -1,5 +1,4 @@
 using System;
-using Assets.Scripts.Scenes.MainScene.Effects.Calculation;
 using UnityEngine;
 
 namespace Assets.Scripts.Scenes.Levels.Waves.SpawnStrategies

@@ -35,13 +35,12 @@ namespace Assets.Scripts.Scenes.MainScene.Boosters.Packs
         }
 
         /// <summary>
-        /// Returns the first pack with this product type, or null if none matches. This looks in
-        /// the local _packs only, never in VarResult.
+        /// Returns the first pack with this product type in Packs, or null if none matches.
         /// </summary>
         public BoosterPackInfo this[ProductType productType] {
             get {
                 return
-                    _packs.Find(
+                    Packs.Find(
                         i => i.ProductType == productType);
             }
         }

@@ -1,5 +1,4 @@
 using Assets.ArgoFramework.Scripts.Core.Audio;
-using Assets.ArgoFramework.Scripts.Core.ExceptionUtils;
 using Assets.ArgoFramework.Scripts.Core.Singletons;
 using Assets.ArgoFramework.Scripts.Core.SyncCodes.SyncScenario;
 using Assets.ArgoFramework.Scripts.Core.SyncCodes.SyncScenario.Implementations;
@@ -147,8 +146,8 @@ namespace Assets.Scripts.Scenes.MainScene.Creeps.CreepTypes
                 transform.position + Singleton<Game>.Instance.GameController.BigCreep.transform.forward,
                 Singleton<Game>.Instance.GameController.BigCreep.transform.rotation*position);
             View.transform.LookAt(
-                transform.position + Singleton<Game>.Instance.GameController.transform.rotation*position,
-                Singleton<Game>.Instance.GameController.transform.forward);
+                transform.position + Singleton<Game>.Instance.GameController.BigCreep.transform.rotation*position,
+                Singleton<Game>.Instance.GameController.BigCreep.transform.forward);
         }
 
         #endregion

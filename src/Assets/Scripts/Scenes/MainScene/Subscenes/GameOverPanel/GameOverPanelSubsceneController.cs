@@ -208,7 +208,7 @@ namespace Assets.Scripts.Scenes.MainScene.Subscenes.GameOverPanel
 			else
 			{
 				CreepSceneLoader.Instance.Open(CreepSceneName.GameOver,
-					context: new ExternalGameOverSceneContext
+					nextContext: new ExternalGameOverSceneContext
 					{
 						LastBestResult = lastlevel,
 						LastGiftProgress = lastGiftProgress,

@@ -61,7 +61,7 @@ namespace Assets.Scripts.Scenes.MainScene.Subscenes.GameOverPanel
                 closestFriend = Singleton<Game>.Instance.GameController.ClosestFriend.Current ?? 
                     SocialUserScoreWidget.GetMyBestOrNull();
 
-                FriendWidget.UpdateData(closestFriend);
+                FriendWidget.UpdateData(closestFriend, ClosestFriendScoreWidget.HIGH_SCORE);
             }
 
             long friendScore = 0;

@@ -8,7 +8,7 @@ namespace Assets.Scripts.Scenes.MainScene.Subscenes.SelectSkinPanel
 
     public class DragCarousel : MonoBehaviour
     {
-        public CarouselMotor Carousel;
+        public Carousel.InertialMotor Carousel;
 
         private void OnPress(bool pressed)
         {

@@ -120,9 +120,8 @@ namespace Assets.Extensions.Argo.Amazon.SocialProviders.Features.Users
             if (success)
             {
                 PlatformProvider.CurrentUser = new GCSocialUser(AGSSocialLocalUser.currentPlayer);
-                // Add throws if the ID is already cached, for example after a second successful
-                // sign-in as the same player.
-                cashedUsers.Add(PlatformProvider.CurrentUser.ID, PlatformProvider.CurrentUser);
+                // The indexer replaces an entry cached by an earlier sign-in as the same player.
+                cashedUsers[PlatformProvider.CurrentUser.ID] = PlatformProvider.CurrentUser;
             }
             else
             {

@@ -22,6 +22,8 @@ namespace Assets.Extensions.Argo.AndroidNative.AndroidNativeBilling.BillingProvi
             }
             foreach (var item in SA_Singleton<AndroidInAppPurchaseManager>.Instance.inventory.purchases)
             {
+                // Cancelled or refunded purchases are not owned, so they are not restored.
+                if (item.state != GooglePurchaseState.PURCHASED) continue;
                 responses.Add(new GooglePlayPurchasingResponse(item, false));
             }
             validateConsumable();
@@ -87,7 +89,7 @@ namespace Assets.Extensions.Argo.AndroidNative.AndroidNativeBilling.BillingProvi
                 responses.Remove(response);
                 break;
             }
-            if (billingResult.isFailure)
+            if (billingResult.isSuccess)
             {
                 responses.Add(new GooglePlayPurchasingResponse(billingResult.purchase, true));
                 

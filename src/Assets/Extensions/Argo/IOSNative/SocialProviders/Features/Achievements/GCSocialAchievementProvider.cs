@@ -41,11 +41,11 @@ namespace Assets.Extensions.Argo.IOSNative.SocialProviders.Features.Achievements
 		}
 
 		private void onAchievementsLoaded(ISN_Result result) {
-			// Results are appended on each successful load, so a repeated load event adds
-			// duplicate entries.
+			// Each successful load replaces the list, so a repeated load event adds no duplicates.
 			isAchievementsLoaded = result.IsSucceeded;
 
 			if (isAchievementsLoaded.Value) {
+				Achievements.Clear();
 				foreach (var achievement in GameCenterManager.Achievements) {
 					Achievements.Add(new GCSocialAchievement(achievement));
 				}

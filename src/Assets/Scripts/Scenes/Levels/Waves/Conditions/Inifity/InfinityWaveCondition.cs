@@ -30,7 +30,7 @@ namespace Assets.Scripts.Scenes.Levels.Waves.Conditions.Inifity
 		public override bool Passed(CreepBase creep, PassingType type)
 		{
 			// Booster creeps only ever count as passed when they pass and never cost a life.
-			if (creep.SpawnStrategy.Template.BoosterType != BoosterType.Undefined)
+			if (creep.SpawnStrategy.Template.BoosterType != SpawnStrategies.Boosters.CreepBoosterType.Undefined)
 			{
 				return type == PassingType.Pass;
 			}

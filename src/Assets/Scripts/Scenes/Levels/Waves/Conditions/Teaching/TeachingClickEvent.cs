@@ -1,6 +1,5 @@
 using Assets.ArgoFramework.Scripts.Core.Events.Impl.GlobalEvents;
 using Assets.Scripts.CommonImpl.Players;
-using Assets.Scripts.Scenes.MainScene.Creeps.Weapons.BulletIcons;
 
 namespace Assets.Scripts.Scenes.Levels.Waves.Conditions.Teaching
 {

@@ -32,9 +32,9 @@ namespace Assets.Scripts.Scenes.Levels.Waves.Conditions.Teaching
 				return;
 
 			if (creep is SpaceShip) {
-				forSpaceship(this.collider);
+				forSpaceship(GetComponent<Collider>());
 			} else if (creep is Meteor) {
-				forMeteor(this.collider);
+				forMeteor(GetComponent<Collider>());
 			}
 		}
 	}

@@ -1,15 +1,12 @@
 using System.Collections.Generic;
 using Assets.ArgoFramework.Scripts.Core.Events;
 using Assets.ArgoFramework.Scripts.Core.Events.Impl.GlobalEvents;
-using Assets.ArgoFramework.Scripts.Core.Extensions;
 using Assets.ArgoFramework.Scripts.Core.Helpers;
-using Assets.ArgoFramework.Scripts.Core.Helpers.Coroutine;
 using Assets.Scripts.CommonImpl;
 using Assets.Scripts.CommonImpl.Players.Boosters;
 using Assets.Scripts.Scenes.Levels.Waves.Conditions.Creeps;
 using Assets.Scripts.Scenes.Levels.Waves.Conditions.Teaching.Events;
 using Assets.Scripts.Scenes.MainScene.Creeps.CreepTypes;
-using Assets.Scripts.Utils.Statistics.BoosterStatistics;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

@@ -5,7 +5,6 @@ using Assets.ArgoFramework.Scripts.Core.SyncCodes.SyncScenario;
 using Assets.ArgoFramework.Scripts.Core.SyncCodes.SyncScenario.Implementations;
 using Assets.ArgoFramework.Scripts.Core.Tween;
 using Assets.ArgoFramework.Scripts.Core.Tween.TweenObjects;
-using Assets.Scripts.Scenes.MainScene.Rules.Filler;
 using Assets.Scripts.Scenes.MainScene.Teaching;
 using UnityEngine;
 

@@ -6,7 +6,6 @@ using Assets.Scripts.CommonImpl;
 using Assets.Scripts.Scenes.Levels.Waves.SpawnStrategies.Templates;
 using Assets.Scripts.Scenes.Levels.Waves.SpawnStrategies.WaveStrategies;
 using Assets.Scripts.Scenes.MainScene.Catching.Defences;
-using Assets.Scripts.Scenes.MainScene.CommonImpl.BaseElements;
 using Assets.Scripts.Scenes.MainScene.Creeps.CreepTypes;
 using UnityEngine;
 

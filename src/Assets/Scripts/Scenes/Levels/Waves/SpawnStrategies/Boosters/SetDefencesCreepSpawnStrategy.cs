@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Assets.ArgoFramework.Scripts.Core.Singletons;
 using Assets.Scripts.Scenes.Levels.Waves.SpawnStrategies.Templates;
 using Assets.Scripts.Scenes.Levels.Waves.SpawnStrategies.WaveStrategies;
-using Assets.Scripts.Scenes.MainScene.CommonImpl.BaseElements;
 using Assets.Scripts.Scenes.MainScene.Creeps.CreepTypes;
 using Random = UnityEngine.Random;
 

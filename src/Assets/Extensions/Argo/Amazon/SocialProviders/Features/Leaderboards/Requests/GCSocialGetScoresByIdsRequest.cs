@@ -52,7 +52,7 @@ namespace Assets.Extensions.Argo.Amazon.SocialProviders.Features.Leaderboards.Re
 
         private void onRequestScoreForPlayerCompleted(AGSRequestScoreForPlayerResponse response)
         {
-            // An error is only logged. The response still counts and becomes a score below.
+            // An error is logged and gives no score, but still counts as an answer below.
             if (response.IsError())
             {
                 DebugController.LogWarning(string.Format("can't get score for {0} : {1}", response.playerId,
@@ -61,7 +61,8 @@ namespace Assets.Extensions.Argo.Amazon.SocialProviders.Features.Leaderboards.Re
             if (!userDatas.Contains(response.userData))
                 return;
 
-            scores.Add(new GCSocialScore(response));
+            if (!response.IsError())
+                scores.Add(new GCSocialScore(response));
             // Removing the tag makes any repeated response with it get ignored.
             userDatas.Remove(response.userData);
 

@@ -39,6 +39,9 @@ namespace Assets.Extensions.Argo.AndroidNative.AndroidNativeSocial.SocialProvide
         {
             get
             {
+                // Standard achievements have no steps: their progress is their unlocked state.
+                if (achievement.type != GPAchievementType.TYPE_INCREMENTAL)
+                    return achievement.state == GPAchievementState.STATE_UNLOCKED ? 100f : 0f;
                 return 100f * achievement.currentSteps / achievement.totalSteps;
             }
         }

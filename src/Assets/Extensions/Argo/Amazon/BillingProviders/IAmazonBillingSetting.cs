@@ -1,0 +1,8 @@
+using Assets.ArgoFramework.Scripts.Core.Billing;
+
+namespace Assets.Extensions.Argo.Amazon.BillingProviders
+{
+    public interface IAmazonBillingSetting : IBillingSettings
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using Assets.ArgoFramework.Scripts.Core.SocialPlatforms;
+
+namespace Assets.Extensions.Argo.AndroidNative.AndroidNativeSocial.SocialProviders
+{
+    public interface IGooglePlaySocialSettings : ISocialSettings
+    {
+        /// <summary>
+        /// Resource name to Google Play ID.
+        /// </summary>
+        Dictionary<string, string> AchievementsIDs { get; }
+        Dictionary<string, string> LeaderBoardIDs { get; }
+        string AppID { get; }
+        bool SaveResolvingError { get; }
+    }
+}

@@ -1,0 +1,10 @@
+using Assets.ArgoFramework.Scripts.Core.Ads;
+
+namespace Assets.Extensions.Argo.MNectar.AdsProviders
+{
+    public interface IMNectarAdsSettings : IAdsSettings
+    {
+        string InterstitialAdUnitID { get; }
+        string RewardableAdUnitID { get; }
+    }
+}

@@ -1,0 +1,21 @@
+namespace Assets.Scripts.CommonImpl.Analytics.AnalyticsModules
+{
+    public enum EngagementFunnelAnalyticsConfigKeys
+    {
+        Enable,
+        FirstStart,
+        FirstStartDate,
+        PlayButtonClicked,
+        TeachingComplete,
+        TestedVar,
+        TestedVarValueName,
+        MiniSessionIndex
+    }
+
+    public enum UserActivityAnalyticsConfigKeys
+    {
+        AnalitycsDay,
+        SessionsPerDay,
+        MiniSessionsPerDay
+    }
+}

@@ -1,0 +1,10 @@
+namespace Assets.Scripts.CommonImpl.Analytics.AnalyticsModules
+{
+    public enum EngagementFunnelAnalyticsEvent
+    {
+        OnAppLunch,
+        OnPlayButtonClick,
+        OnTeachingComplite,
+        OnStartMiniSession
+    }
+}

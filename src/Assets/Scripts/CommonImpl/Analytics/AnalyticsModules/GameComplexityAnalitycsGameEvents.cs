@@ -1,0 +1,9 @@
+namespace Assets.Scripts.CommonImpl.Analytics.AnalyticsModules
+{
+    public enum GameComplexityAnalitycsGameEvents
+    {
+        OnGameOver,
+        OnStarsRecord,
+        OnBuyBooster
+    }
+}

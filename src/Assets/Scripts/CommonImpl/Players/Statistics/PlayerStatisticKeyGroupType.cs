@@ -1,0 +1,11 @@
+namespace Assets.Scripts.CommonImpl.Players.Statistics
+{
+    public enum PlayerStatisticKeyGroupType
+    {
+        Score,
+        Meteors,
+        SpaceShips,
+        Nlos,
+        Rockets
+    }
+}

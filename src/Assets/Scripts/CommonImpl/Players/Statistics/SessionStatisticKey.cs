@@ -1,0 +1,9 @@
+namespace Assets.Scripts.CommonImpl.Players.Statistics
+{
+    public enum SessionStatisticKey
+    {
+        BoostersCount,
+        MeteorsCount,
+        CreepBoostersCount
+    }
+}

@@ -1,0 +1,9 @@
+namespace Assets.Scripts.CommonImpl.Subscenes
+{
+	public enum SettingsCloseType
+	{
+		DefaultClose,
+		StopGame,
+		BoostersBuyed
+	}
+}

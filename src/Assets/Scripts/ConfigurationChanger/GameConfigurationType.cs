@@ -1,0 +1,10 @@
+namespace Assets.Scripts.ConfigurationChanger
+{
+    /// <summary>
+    /// Stored as a number in level data.
+    /// </summary>
+    public enum GameConfigurationType
+    {
+        MultiLevels
+    }
+}

@@ -1,0 +1,9 @@
+namespace Assets.Scripts.Scenes.CreepSceneLoaders
+{
+    public enum CreepSceneName
+    {
+        Start,
+        Game,
+        GameOver
+    }
+}

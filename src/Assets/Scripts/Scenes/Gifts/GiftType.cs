@@ -1,0 +1,8 @@
+namespace Assets.Scripts.Scenes.Gifts
+{
+    public enum GiftType
+    {
+        Booster,
+        Coin
+    }
+}

@@ -1,0 +1,9 @@
+namespace Assets.Scripts.Scenes.Levels
+{
+    public enum GameMode
+    {
+        Undefined,
+        Infinity,
+        Help
+    }
+}

@@ -1,0 +1,11 @@
+namespace Assets.Scripts.Scenes.Levels.Waves.Conditions.Teaching
+{
+    public enum TeachingPosition
+    {
+        None,
+        Correct,
+        Incorrect,
+        CriticalCorrect,
+        CriticalIncorrect
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Scenes.MainScene.Creeps.Spawning
+{
+    public delegate void TriggerActivatedAction(Collider collider);
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace Assets.Scripts.Scenes.Stars
+{
+    [Serializable]
+    public class StarState
+    {
+        public string SpriteName;
+    }
+}

@@ -1,0 +1,247 @@
+// Stand-in for Unity's engine API: built-in components (colliders, Rigidbody, renderers, Camera, audio, particles) and Physics; nothing is drawn or heard.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.Internal;
+
+namespace UnityEngine
+{
+    public abstract class Collider : Behaviour
+    {
+        public bool isTrigger;
+
+        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
+        public abstract Bounds bounds { get; }
+        internal abstract bool Overlaps(Collider other);
+        public abstract bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance);
+
+        public Vector3 ClosestPointOnBounds(Vector3 p) { var b = bounds; return Vector3.Max(b.min, Vector3.Min(b.max, p)); }
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center;
+        public Vector3 size = Vector3.one;
+
+        public override Bounds bounds
+        {
+            get
+            {
+                var m = transform.localToWorldMatrix;
+                var b = new Bounds(m.MultiplyPoint3x4(center), Vector3.zero);
+                for (int i = 0; i < 8; i++)
+                    b.Encapsulate(m.MultiplyPoint3x4(center + Vector3.Scale(size * 0.5f, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1))));
+                return b;
+            }
+        }
+
+        internal override bool Overlaps(Collider other)
+        {
+            if (other is SphereCollider s) return s.Overlaps(this);
+            return bounds.Intersects(other.bounds);
+        }
+
+        // The ray is tested in the box's own space, so rotated and scaled boxes are hit exactly.
+        public override bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+        {
+            hitInfo = new RaycastHit();
+            var toLocal = transform.worldToLocalMatrix;
+            var local = new Ray(toLocal.MultiplyPoint3x4(ray.origin), toLocal.MultiplyVector(ray.direction));
+            float d;
+            if (!new Bounds(center, size).IntersectRay(local, out d)) return false;
+            var point = transform.TransformPoint(local.GetPoint(d));
+            float dist = Vector3.Distance(ray.origin, point);
+            if (dist > maxDistance) return false;
+            hitInfo = new RaycastHit { collider = this, point = point, distance = dist, normal = -ray.direction };
+            return true;
+        }
+    }
+
+    public class SphereCollider : Collider
+    {
+        public Vector3 center;
+        public float radius = 0.5f;
+
+        internal Vector3 worldCenter { get { return transform.TransformPoint(center); } }
+        internal float worldRadius { get { var s = transform.lossyScale; return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)); } }
+        public override Bounds bounds { get { float r = worldRadius * 2f; return new Bounds(worldCenter, new Vector3(r, r, r)); } }
+
+        internal override bool Overlaps(Collider other)
+        {
+            if (other is SphereCollider s) return (worldCenter - s.worldCenter).magnitude <= worldRadius + s.worldRadius;
+            var c = worldCenter;
+            return (other.ClosestPointOnBounds(c) - c).magnitude <= worldRadius;
+        }
+
+        public override bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+        {
+            hitInfo = new RaycastHit();
+            Vector3 oc = ray.origin - worldCenter;
+            float b = Vector3.Dot(oc, ray.direction), c = oc.sqrMagnitude - worldRadius * worldRadius, disc = b * b - c;
+            if (disc < 0f) return false;
+            float t = -b - Mathf.Sqrt(disc);
+            if (t < 0f) t = -b + Mathf.Sqrt(disc);
+            if (t < 0f || t > maxDistance) return false;
+            var p = ray.GetPoint(t);
+            hitInfo = new RaycastHit { collider = this, point = p, distance = t, normal = (p - worldCenter).normalized };
+            return true;
+        }
+    }
+
+    // No simulation: the rotation is the transform's.
+    public class Rigidbody : Component
+    {
+        public bool useGravity = true, isKinematic;
+
+        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
+    }
+
+    public static class Physics
+    {
+        public const int DefaultRaycastLayers = -5;
+
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return RaycastAll(ray, maxDistance, DefaultRaycastLayers); }
+
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
+        {
+            var hits = new List<RaycastHit>();
+            foreach (var go in Engine.SceneObjects())
+            {
+                if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0) continue;
+                foreach (var c in go.components.OfType<Collider>())
+                    if (c.enabled && c.Raycast(ray, out var hit, maxDistance)) hits.Add(hit);
+            }
+            return hits.ToArray();
+        }
+    }
+
+    public class Renderer : Behaviour
+    {
+        [SerializeField] private Material[] m_Materials = new Material[0];
+        private bool instanced;
+        public Material sharedMaterial { get { return m_Materials.Length > 0 ? m_Materials[0] : null; } set { m_Materials = new[] { value }; instanced = false; } }
+
+        // As in Unity, reading material gives this renderer its own copy of the shared one.
+        public Material material
+        {
+            get { return materials.FirstOrDefault(); }
+            set { sharedMaterial = value; instanced = true; }
+        }
+
+        public Material[] materials
+        {
+            get
+            {
+                if (!instanced)
+                {
+                    m_Materials = m_Materials.Select(m => m == null ? null : Object.Instantiate(m)).ToArray();
+                    instanced = true;
+                }
+                return (Material[])m_Materials.Clone();
+            }
+            set { m_Materials = value ?? new Material[0]; instanced = true; }
+        }
+    }
+
+    public class MeshRenderer : Renderer { }
+
+    public class MeshFilter : Component
+    {
+        public Mesh sharedMesh;
+    }
+
+    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
+
+    // Projection without rendering: a camera looks along its +z; viewport (0..1) maps onto pixelRect.
+    public class Camera : Behaviour
+    {
+        public bool orthographic;
+        public float orthographicSize = 5f, fieldOfView = 60f, nearClipPlane = 0.3f, depth;
+        public int cullingMask = -1;
+        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
+        public Rect rect = new Rect(0f, 0f, 1f, 1f);
+        public RenderTexture targetTexture;
+
+        public static Camera main { get { return allCameras.FirstOrDefault(c => c.CompareTag("MainCamera")); } }
+        public static Camera[] allCameras { get { return Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Camera>()).Where(c => c.enabled).ToArray(); } }
+
+        private float targetWidth { get { return targetTexture != null ? targetTexture.width : Screen.width; } }
+        private float targetHeight { get { return targetTexture != null ? targetTexture.height : Screen.height; } }
+        public Rect pixelRect { get { return new Rect(rect.x * targetWidth, rect.y * targetHeight, rect.width * targetWidth, rect.height * targetHeight); } }
+        public int pixelWidth { get { return (int)pixelRect.width; } }
+        public int pixelHeight { get { return (int)pixelRect.height; } }
+        private float customAspect = -1f;
+        public float aspect { get { return customAspect > 0f ? customAspect : pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f; } set { customAspect = value; } }
+
+        private float HalfHeight(float z) { return orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * z; }
+
+        public Vector3 ViewportToWorldPoint(Vector3 v)
+        {
+            float h = HalfHeight(v.z);
+            var l = new Vector3((v.x - 0.5f) * 2f * h * aspect, (v.y - 0.5f) * 2f * h, v.z);
+            return transform.position + transform.rotation * l;
+        }
+
+        public Vector3 ScreenToViewportPoint(Vector3 s) { var r = pixelRect; return new Vector3((s.x - r.x) / r.width, (s.y - r.y) / r.height, s.z); }
+        public Vector3 ScreenToWorldPoint(Vector3 s) { return ViewportToWorldPoint(ScreenToViewportPoint(s)); }
+        public Ray ScreenPointToRay(Vector3 s) { return ViewportPointToRay(ScreenToViewportPoint(s)); }
+
+        public Ray ViewportPointToRay(Vector3 v)
+        {
+            var origin = ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane));
+            return new Ray(origin, orthographic ? transform.forward : origin - transform.position);
+        }
+
+        public void Render() { }
+    }
+
+    public class AudioListener : Behaviour
+    {
+        public static bool pause { get; set; }
+    }
+
+    // Keeps the play state: a clip plays from Play until Stop or, when not looping, for the clip's length.
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float volume = 1f;
+        public bool loop, playOnAwake = true;
+        private bool playing, paused;
+        private float startedAt, pausedAt;
+
+        public bool isPlaying { get { return playing && !paused && (loop || clip == null || Time.time - startedAt <= clip.length); } }
+
+        public float time
+        {
+            get { float t = (paused ? pausedAt : Time.time) - startedAt; return clip != null && clip.length > 0f ? t % clip.length : 0f; }
+            set { startedAt = Time.time - value; }
+        }
+
+        public void Play() { playing = true; paused = false; startedAt = Time.time; }
+        public void Stop() { playing = paused = false; }
+        public void Pause() { if (playing && !paused) { paused = true; pausedAt = Time.time; } }
+    }
+
+    // Keeps the play state only; there are never live particles.
+    public class ParticleSystem : Component
+    {
+        public struct Particle
+        {
+            public Color32 color { get; set; }
+        }
+
+        public float duration = 5f;
+        public bool loop = true, playOnAwake = true;
+        private bool playing, paused;
+        private float startedAt;
+
+        public bool isPlaying { get { return playing && !paused && (loop || Time.time - startedAt <= duration); } }
+
+        private IEnumerable<ParticleSystem> Systems(bool withChildren) { return withChildren ? GetComponentsInChildren<ParticleSystem>() : new[] { this }; }
+        public void Play() { Play(true); }
+        public void Play(bool withChildren) { foreach (var p in Systems(withChildren)) { p.playing = true; p.paused = false; p.startedAt = Time.time; } }
+        public void Pause() { Pause(true); }
+        public void Pause(bool withChildren) { foreach (var p in Systems(withChildren)) p.paused = p.playing; }
+        public int GetParticles(Particle[] particles) { return 0; }
+        public void SetParticles(Particle[] particles, int size) { }
+    }
+}
