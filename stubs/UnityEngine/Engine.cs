@@ -100,6 +100,9 @@ namespace UnityEngine.Internal
             Time.ResetClock();
             Input.Clear();
             Resources.UnloadAll();
+            PlayerPrefs.Reload();
+            Screen.SetResolution(1280, 720, true);
+            Application.platform = RuntimePlatform.Android;
         }
 
         private static void CallAll(string method)

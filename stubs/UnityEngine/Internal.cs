@@ -68,11 +68,22 @@ namespace UnityEngine.Internal
         private static readonly Dictionary<Type, FieldInfo[]> fields = new Dictionary<Type, FieldInfo[]>();
         private static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
 
+        // Searches the loaded assemblies, loading the ones they reference (e.g. NGUI) until the type is found.
         internal static Type FindType(string name)
         {
             if (types.TryGetValue(name, out var t)) return t;
-            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
-                if ((t = asm.GetType(name)) != null) return types[name] = t;
+            int loaded;
+            do
+            {
+                var all = AppDomain.CurrentDomain.GetAssemblies();
+                foreach (var asm in all)
+                    if ((t = asm.GetType(name)) != null) return types[name] = t;
+                foreach (var asm in all)
+                    foreach (var r in asm.GetReferencedAssemblies())
+                        try { Assembly.Load(r); } catch (Exception) { }
+                loaded = all.Length;
+            }
+            while (AppDomain.CurrentDomain.GetAssemblies().Length > loaded);
             return null;
         }
 

@@ -43,6 +43,7 @@ namespace UnityEngine
             time = realtimeSinceStartup = delta = unscaledDelta = 0f;
             frameCount = 0;
             timeScale = 1f;
+            fixedDeltaTime = 0.02f;
         }
     }
 

@@ -30,11 +30,14 @@ namespace UnityEngine
         {
             try
             {
-                if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+                var uri = new Uri(url);
+                if (uri.IsFile)
                 {
-                    data = await File.ReadAllBytesAsync(new Uri(url).LocalPath);
+                    data = await File.ReadAllBytesAsync(uri.LocalPath);
                     return;
                 }
+                // No network here: only this machine's stand-ins (loopback) answer.
+                if (!uri.IsLoopback) throw new HttpRequestException("no network here (" + uri.Host + ")");
                 var request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
                 if (postData != null) request.Content = new ByteArrayContent(postData);
                 foreach (var h in headers)
