@@ -52,7 +52,9 @@ public static class Host
         {
             field.SetValue(sounds, Resources.Load<AudioClip>("Audio/UI/" + field.Name));
         }
-        scene.AddComponent<CreepsBootstrapController>().AudioContextProvider = sounds;
+        var bootstrap = scene.AddComponent<CreepsBootstrapController>();
+        bootstrap.AudioContextProvider = sounds;
+        bootstrap.LogLevel = LogType.Log;
         scene.AddComponent<StartScreenSceneController>();
         scene.SetActive(true);
         return scene;

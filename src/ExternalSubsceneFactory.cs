@@ -25,6 +25,12 @@ public class ExternalSubsceneFactory : MonoBehaviour
         {
             roots[subsceneName] = root;
             panels = HierarchyHelper.GetFirstComponentsInChildren<UIPanel>(root);
+            // As the local subscenes: awoken with the prefab, the panels then wait hidden for their show.
+            foreach (var panel in panels)
+            {
+                panel.gameObject.SetActive(false);
+                panel.alpha = 0;
+            }
             foreach (var behaviour in root.GetComponentsInChildren<MonoBehaviour>(true))
                 if ((behaviour is ISubsceneObjectController || behaviour is ISubsceneLifecycle) && !controllers.Contains(behaviour.gameObject))
                     controllers.Add(behaviour.gameObject);

@@ -12,6 +12,10 @@ public class BootTests
         GameBoot.Ensure();
 
         Assert.DoesNotContain(GameBoot.BootLog, line => line.StartsWith("Exception"));
+        foreach (var step in new[] { "Initialize Config", "SubsceneManager", "SceneManager", "ScreenshotMaker" })
+        {
+            Assert.Contains("Log: " + step, GameBoot.BootLog);
+        }
         Assert.True(IoCContainer.Contains<ISocialManager>());
         Assert.True(IoCContainer.Contains<IOverlieController>());
         Assert.True(IoCContainer.Contains<IStorylineScenariosManager>());

@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine API: builds assets from the Resources files (format: /tmp/coord/FORMAT.md).
+// Stand-in for Unity's engine API: builds assets from the Resources files (.asset.json, .prefab.json, text; see README).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -84,16 +84,7 @@ namespace UnityEngine.Internal
 
         private static Object Build(string file)
         {
-            if (file.EndsWith(".asset.json", StringComparison.OrdinalIgnoreCase))
-            {
-                var json = JObject.Parse(File.ReadAllText(file));
-                var type = TypeOf(json);
-                var so = (ScriptableObject)Activator.CreateInstance(type, true);
-                new Filler(null).Fill(so, json);
-                Messages.Call(so, "Awake");
-                Messages.Call(so, "OnEnable");
-                return so;
-            }
+            if (file.EndsWith(".asset.json", StringComparison.OrdinalIgnoreCase)) return BuildAsset(JObject.Parse(File.ReadAllText(file)));
             if (file.EndsWith(".prefab.json", StringComparison.OrdinalIgnoreCase))
             {
                 var filler = new Filler(null);
@@ -103,6 +94,16 @@ namespace UnityEngine.Internal
                 return root;
             }
             return new TextAsset(File.ReadAllBytes(file));
+        }
+
+        // A settings object from its JSON (also used for the assets of a bundle).
+        internal static ScriptableObject BuildAsset(JObject json)
+        {
+            var so = (ScriptableObject)Activator.CreateInstance(TypeOf(json), true);
+            new Filler(null).Fill(so, json);
+            Messages.Call(so, "Awake");
+            Messages.Call(so, "OnEnable");
+            return so;
         }
 
         private static Type TypeOf(JObject json)

@@ -9,18 +9,25 @@ namespace UnityEngine
     {
         public bool isTrigger;
 
+        // The world shape, worked out by Prepare once per fixed step: centre and bounding-sphere radius.
+        internal Vector3 wc;
+        internal float wr;
+
         public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
         public abstract Bounds bounds { get; }
+        internal abstract void Prepare();
         internal abstract bool Overlaps(Collider other);
         public abstract bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance);
-
-        public Vector3 ClosestPointOnBounds(Vector3 p) { var b = bounds; return Vector3.Max(b.min, Vector3.Min(b.max, p)); }
     }
 
     public class BoxCollider : Collider
     {
         public Vector3 center;
         public Vector3 size = Vector3.one;
+
+        // Also an oriented box: unit axes and half sizes along them.
+        private readonly Vector3[] axes = new Vector3[3];
+        private Vector3 half;
 
         public override Bounds bounds
         {
@@ -34,10 +41,45 @@ namespace UnityEngine
             }
         }
 
+        internal override void Prepare()
+        {
+            var m = transform.localToWorldMatrix;
+            wc = m.MultiplyPoint3x4(center);
+            for (int i = 0; i < 3; i++)
+            {
+                var axis = new Vector3(m[0, i], m[1, i], m[2, i]);
+                float length = axis.magnitude;
+                axes[i] = length > 0f ? axis / length : Vector3.zero;
+                half[i] = Mathf.Abs(size[i]) * 0.5f * length;
+            }
+            wr = half.magnitude;
+        }
+
+        internal Vector3 ClosestPoint(Vector3 p)
+        {
+            var q = wc;
+            for (int i = 0; i < 3; i++) q += axes[i] * Mathf.Clamp(Vector3.Dot(p - wc, axes[i]), -half[i], half[i]);
+            return q;
+        }
+
+        // Separating-axis test of the two oriented boxes (their face normals and the crossings of their edges).
         internal override bool Overlaps(Collider other)
         {
-            if (other is SphereCollider s) return s.Overlaps(this);
-            return bounds.Intersects(other.bounds);
+            if (!(other is BoxCollider box)) return other.Overlaps(this);
+            var d = box.wc - wc;
+            for (int k = 0; k < 15; k++)
+            {
+                var axis = k < 3 ? axes[k] : k < 6 ? box.axes[k - 3] : Vector3.Cross(axes[(k - 6) / 3], box.axes[(k - 6) % 3]);
+                if (axis.sqrMagnitude < 1E-8f) continue;
+                float ra = 0f, rb = 0f;
+                for (int i = 0; i < 3; i++)
+                {
+                    ra += half[i] * Mathf.Abs(Vector3.Dot(axes[i], axis));
+                    rb += box.half[i] * Mathf.Abs(Vector3.Dot(box.axes[i], axis));
+                }
+                if (Mathf.Abs(Vector3.Dot(d, axis)) > ra + rb) return false;
+            }
+            return true;
         }
 
         // The ray is tested in the box's own space, so rotated and scaled boxes are hit exactly.
@@ -61,28 +103,35 @@ namespace UnityEngine
         public Vector3 center;
         public float radius = 0.5f;
 
-        internal Vector3 worldCenter { get { return transform.TransformPoint(center); } }
-        internal float worldRadius { get { var s = transform.lossyScale; return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)); } }
-        public override Bounds bounds { get { float r = worldRadius * 2f; return new Bounds(worldCenter, new Vector3(r, r, r)); } }
+        public override Bounds bounds { get { Prepare(); return new Bounds(wc, Vector3.one * (wr * 2f)); } }
+
+        internal override void Prepare()
+        {
+            var m = transform.localToWorldMatrix;
+            wc = m.MultiplyPoint3x4(center);
+            float scale = 0f;
+            for (int i = 0; i < 3; i++) scale = Mathf.Max(scale, new Vector3(m[0, i], m[1, i], m[2, i]).magnitude);
+            wr = radius * scale;
+        }
 
         internal override bool Overlaps(Collider other)
         {
-            if (other is SphereCollider s) return (worldCenter - s.worldCenter).magnitude <= worldRadius + s.worldRadius;
-            var c = worldCenter;
-            return (other.ClosestPointOnBounds(c) - c).magnitude <= worldRadius;
+            if (other is SphereCollider s) return (wc - s.wc).magnitude <= wr + s.wr;
+            return (((BoxCollider)other).ClosestPoint(wc) - wc).magnitude <= wr;
         }
 
         public override bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = new RaycastHit();
-            Vector3 oc = ray.origin - worldCenter;
-            float b = Vector3.Dot(oc, ray.direction), c = oc.sqrMagnitude - worldRadius * worldRadius, disc = b * b - c;
+            Prepare();
+            Vector3 oc = ray.origin - wc;
+            float b = Vector3.Dot(oc, ray.direction), c = oc.sqrMagnitude - wr * wr, disc = b * b - c;
             if (disc < 0f) return false;
             float t = -b - Mathf.Sqrt(disc);
             if (t < 0f) t = -b + Mathf.Sqrt(disc);
             if (t < 0f || t > maxDistance) return false;
             var p = ray.GetPoint(t);
-            hitInfo = new RaycastHit { collider = this, point = p, distance = t, normal = (p - worldCenter).normalized };
+            hitInfo = new RaycastHit { collider = this, point = p, distance = t, normal = (p - wc).normalized };
             return true;
         }
     }

@@ -28,7 +28,7 @@ namespace UnityEngine.Internal
         private static readonly List<Invocation> invokes = new List<Invocation>();
         private static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
         private static readonly List<AsyncOperation> pendingOps = new List<AsyncOperation>();
-        private static readonly HashSet<Tuple<Collider, Collider>> contacts = new HashSet<Tuple<Collider, Collider>>();
+        private static readonly HashSet<(int, int)> contacts = new HashSet<(int, int)>();
         private static float fixedAccumulator;
 
         public static bool QuitRequested { get; internal set; }
@@ -330,19 +330,30 @@ namespace UnityEngine.Internal
 
         private static void StepTriggers()
         {
-            var cols = objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).ToArray();
-            var bodies = cols.Select(c => c.attachedRigidbody).ToArray();
-            var live = new HashSet<Collider>(cols);
-            contacts.RemoveWhere(p => !live.Contains(p.Item1) || !live.Contains(p.Item2));
-            for (int i = 0; i < cols.Length; i++)
+            var cols = new List<Collider>();
+            var bodies = new List<Rigidbody>();
+            foreach (var g in objects)
             {
-                for (int j = i + 1; j < cols.Length; j++)
+                if (!g.activeInHierarchy) continue;
+                foreach (var c in g.components)
                 {
-                    Rigidbody ra = bodies[i], rb = bodies[j];
-                    if (ReferenceEquals(ra, rb)) continue;
+                    if (!(c is Collider col) || !col.enabled) continue;
+                    col.Prepare();
+                    cols.Add(col);
+                    bodies.Add(col.attachedRigidbody);
+                }
+            }
+            var live = new HashSet<int>(cols.Select(c => c.GetInstanceID()));
+            contacts.RemoveWhere(p => !live.Contains(p.Item1) || !live.Contains(p.Item2));
+            for (int i = 0; i < cols.Count; i++)
+            {
+                for (int j = i + 1; j < cols.Count; j++)
+                {
+                    if (ReferenceEquals(bodies[i], bodies[j])) continue;
                     Collider a = cols[i], b = cols[j];
-                    var key = Tuple.Create(a, b);
-                    bool touching = a.Overlaps(b);
+                    var key = (a.GetInstanceID(), b.GetInstanceID());
+                    float reach = a.wr + b.wr;
+                    bool touching = (a.wc - b.wc).sqrMagnitude <= reach * reach && a.Overlaps(b);
                     string message = null;
                     if (touching && contacts.Add(key)) message = "OnTriggerEnter";
                     else if (!touching && contacts.Remove(key)) message = "OnTriggerExit";

@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine API: Resources, reading the game's data copied beside the build (see /tmp/coord/FORMAT.md).
+// Stand-in for Unity's engine API: Resources, reading the game's data copied beside the build (formats: see README).
 using System;
 using System.IO;
 using System.Linq;

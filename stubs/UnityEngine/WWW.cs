@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine API: WWW and WWWForm doing real HTTP (HttpClient) to the URL given; file:// URLs read the file.
+// Stand-in for Unity's engine API: WWW and WWWForm doing real HTTP (HttpClient) to this machine's stand-ins only; file:// URLs read the file.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -6,6 +6,8 @@ using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
 {
@@ -56,10 +58,24 @@ namespace UnityEngine
         }
 
         public string url { get; private set; }
-        public bool isDone { get { return task.IsCompleted; } }
+        // Frames here run faster than a real device's, so the answer (from a stand-in on this machine) is awaited
+        // when first asked for: a request made in one frame is done by the next time the game looks.
+        public bool isDone { get { return task.Wait(TimeSpan.FromSeconds(30)); } }
         public string error { get { return isDone ? failure : null; } }
         public string text { get { return isDone ? Encoding.UTF8.GetString(data) : ""; } }
-        public AssetBundle assetBundle { get { return null; } }
+        // A bundle here is JSON: { "assets": [ settings objects as in the Resources' .asset.json, with "name" ] }.
+        public AssetBundle assetBundle
+        {
+            get
+            {
+                try
+                {
+                    var assets = JObject.Parse(text)["assets"] as JArray;
+                    return assets == null ? null : new AssetBundle(assets.Select(a => (Object)Internal.AssetLoader.BuildAsset((JObject)a)).ToArray());
+                }
+                catch (JsonException) { return null; }
+            }
+        }
         public override bool keepWaiting { get { return !isDone; } }
 
         public static string EscapeURL(string s) { return Uri.EscapeDataString(s).Replace("%20", "+"); }
@@ -110,10 +126,11 @@ namespace UnityEngine
         }
     }
 
-    // No asset bundles exist here (WWW.assetBundle is always null).
     public sealed class AssetBundle : Object
     {
-        public Object[] LoadAll() { return new Object[0]; }
+        private readonly Object[] assets;
+        internal AssetBundle(Object[] assets) { this.assets = assets; }
+        public Object[] LoadAll() { return (Object[])assets.Clone(); }
         public void Unload(bool unloadAllLoadedObjects) { }
     }
 }

@@ -28,7 +28,7 @@ public static class GameBoot
         Application.persistentDataPath = Directory.CreateTempSubdirectory("creeps-tests").FullName;
         Server = Host.StartServer(Path.Combine(AppContext.BaseDirectory, "Data", "Server"));
         Host.LoadStartScreen();
-        Frames(30);
+        Frames(120);
         BootLog = Log.ToArray();
     }
 

@@ -123,8 +123,10 @@ namespace Assets.Scripts.CommonImpl.Players
             //check adding achievements
             _reachedAchievements = reader.PeekChar() != -1 ? reader.ReadEnumList<AchievementKey>() : new List<AchievementKey>();
         
-            // Reads the gift progress last, matching its place at the end of Serialize.
-            _giftProgress.Deserialize(reader);
+            // Reads the gift progress last, matching its place at the end of Serialize; saves made
+            // before it (as before the achievements) keep a new one.
+            if (reader.PeekChar() != -1)
+                _giftProgress.Deserialize(reader);
         }
 
         #endregion

@@ -16,6 +16,7 @@ namespace Assets.Scripts.CommonImpl.Analytics.AnalyticsModules
     {
         AnalitycsDay,
         SessionsPerDay,
-        MiniSessionsPerDay
+        MiniSessionsPerDay,
+        MiniSessionsPerSession
     }
 }

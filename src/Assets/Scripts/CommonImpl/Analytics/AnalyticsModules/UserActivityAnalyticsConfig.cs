@@ -8,8 +8,7 @@ using UnityEngine;
 namespace Assets.Scripts.CommonImpl.Analytics.AnalyticsModules
 {
     /// <summary>
-    /// Per-day counters that persist between launches. MiniSessionsPerSession is not one of the
-    /// dictionary fields, so it never goes through the serialized fields.
+    /// Per-day counters and the current session's mini-session count, persisted between launches.
     /// </summary>
     public class UserActivityAnalyticsConfig : SerializableDicObject<UserActivityAnalyticsConfigKeys>
     {
@@ -18,7 +17,8 @@ namespace Assets.Scripts.CommonImpl.Analytics.AnalyticsModules
             {
                 new SimpleDicField<long, UserActivityAnalyticsConfigKeys>(UserActivityAnalyticsConfigKeys.AnalitycsDay, DateTime.Now.Ticks),
                 new SimpleDicField<long, UserActivityAnalyticsConfigKeys>(UserActivityAnalyticsConfigKeys.SessionsPerDay, 0L),
-                new SimpleDicField<long, UserActivityAnalyticsConfigKeys>(UserActivityAnalyticsConfigKeys.MiniSessionsPerDay, 0L)
+                new SimpleDicField<long, UserActivityAnalyticsConfigKeys>(UserActivityAnalyticsConfigKeys.MiniSessionsPerDay, 0L),
+                new SimpleDicField<long, UserActivityAnalyticsConfigKeys>(UserActivityAnalyticsConfigKeys.MiniSessionsPerSession, 0L)
             })
         {
             this.MiniSessionsPerSession = 0;
@@ -43,11 +43,11 @@ namespace Assets.Scripts.CommonImpl.Analytics.AnalyticsModules
             set { this[UserActivityAnalyticsConfigKeys.MiniSessionsPerDay] = value; }
         }
 
-        /// <summary>
-        /// Plain property: the next LoadConfig builds it fresh at 0 unless ConfigManager restores
-        /// it some other way.
-        /// </summary>
-        public long MiniSessionsPerSession { get; set; }
+        public long MiniSessionsPerSession
+        {
+            get { return (long)this[UserActivityAnalyticsConfigKeys.MiniSessionsPerSession]; }
+            set { this[UserActivityAnalyticsConfigKeys.MiniSessionsPerSession] = value; }
+        }
     }
 
 }

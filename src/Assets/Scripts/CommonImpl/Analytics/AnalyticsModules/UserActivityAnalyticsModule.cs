@@ -89,9 +89,8 @@ namespace Assets.Scripts.CommonImpl.Analytics.AnalyticsModules
                 config.MiniSessionsPerSession
                 );
 
-            // Nothing saves the config after this reset, so the stored value is whatever the last
-            // save wrote.
             config.MiniSessionsPerSession = 0;
+            ConfigManager.SaveConfig(UserActivityAnalyticsConfig, config);
         }
 
         private void onRateItClick(object arg)

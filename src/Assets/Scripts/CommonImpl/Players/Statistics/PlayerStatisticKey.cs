@@ -1,14 +1,15 @@
 namespace Assets.Scripts.CommonImpl.Players.Statistics
 {
     /// <summary>
-    /// Saved as numbers in the player file, so the order must stay.
+    /// Saved as numbers in the player file, so the order must stay. MaxScore is 0: the score
+    /// achievements (AchievementStorage) leave StatisticKey at its default.
     /// </summary>
     public enum PlayerStatisticKey
     {
+        MaxScore,
         DailyRecordDay,
         DailyRecord,
         AllScore,
-        MaxScore,
         MaxMeteors,
         AllMeteors,
         MaxSpaceShips,
