@@ -3,8 +3,4 @@
 /// </summary>
 public struct BordersRect
 {
-    public float Left;
-    public float Right;
-    public float Top;
-    public float Bottom;
 }

@@ -6,6 +6,8 @@ using Assets.ArgoFramework.Scripts.Core.Events.Impl.GlobalEvents;
 using Assets.ArgoFramework.Scripts.Core.Singletons;
 using Assets.Scripts.CommonImpl.Billing;
 using Assets.Scripts.CommonImpl.Players;
+using Assets.Scripts.CommonImpl.Players.Statistics;
+using Assets.Scripts.Scenes.MainScene.Subscenes.GameOverPanel;
 using Assets.Scripts.CommonImpl.Storyline;
 using Assets.Scripts.Scenes.Levels.Waves;
 using Assets.Scripts.CommonImpl.SocialPlatforms;
@@ -594,6 +596,56 @@ public class PlayTests
             TeachingDoneIds.Instanse.Clear();
             done.ForEach(TeachingDoneIds.Instanse.Add);
             manager.Clear();
+        }
+    }
+
+    [Fact]
+    public void J14_GameOverSavesTheResults()
+    {
+        var subscenes = Singleton<SubsceneManager>.Instance;
+        using var scene = new PlayScene();
+        var panel = PlayScene.Child(scene.Root, "GameOverPanel").AddComponent<GameOverPanelSubsceneController>();
+        panel.Collider = panel.gameObject.AddComponent<BoxCollider>();
+        panel.ShowingTime = 6;
+        panel.PauseController = scene.Pause;
+        panel.ReviveController = PlayScene.Child(panel.gameObject, "Revive").AddComponent<ReviveController>();
+        panel.RateController = PlayScene.Child(panel.gameObject, "Rate").AddComponent<RateController>();
+        panel.ReviveController.gameObject.SetActive(false);
+        panel.RateController.gameObject.SetActive(false);
+        subscenes.LoadSubscenes(new List<Subscene> { new Subscene(MainSceneSubscenes.GameOverPanel, new List<UIPanel>(), new List<GameObject> { panel.gameObject }, new List<PopupDeclaration>()) });
+        try
+        {
+            var player = Game.Instance.Player;
+            var games = player.LevelResults[2][LevelStatisticKey.GamesCount];
+            var gift = player.GiftProgress.CurrentProgress;
+            var allScore = player.Statistic[PlayerStatisticKey.AllScore];
+            scene.Start();
+            scene.Play(6);
+            for (var i = 0; i < 900 && Game.Instance.SessionState == SessionState.Started; i++)
+            {
+                GameBoot.Frames(1);
+            }
+            Assert.Equal(SessionState.Ended, Game.Instance.SessionState);
+            var coins = Game.Instance.CurrentCoins;
+            Assert.InRange(coins, 1, 29);
+            for (var i = 0; i < 300 && player.LevelResults[2][LevelStatisticKey.GamesCount] == games; i++)
+            {
+                if (panel.RateController.gameObject.activeSelf)
+                {
+                    panel.RateController.OnCloseClick();
+                }
+                GameBoot.Frames(1);
+            }
+
+            // Too few coins to revive: the session is counted (the game-over screen itself is not built here).
+            Assert.Equal(games + 1, player.LevelResults[2][LevelStatisticKey.GamesCount]);
+            Assert.True(player.LevelResults[2][LevelStatisticKey.MaxCoins] >= coins);
+            Assert.Equal(gift + coins, player.GiftProgress.CurrentProgress);
+            Assert.Equal(allScore + coins, player.Statistic[PlayerStatisticKey.AllScore]);
+        }
+        finally
+        {
+            subscenes.UnloadSubscenes();
         }
     }
 }

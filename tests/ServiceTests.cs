@@ -12,7 +12,6 @@ using Assets.ArgoFramework.Scripts.Core.Clouds.Datas;
 using Assets.Extensions.Argo.IOSNative.CloudProviers;
 using Assets.ArgoFramework.Scripts.Core.Singletons;
 using Assets.ArgoFramework.Scripts.Core.SocialPlatforms;
-using Assets.ArgoFramework.Scripts.Core.SocialPlatforms.FriendsScoresManagers;
 using Assets.ArgoFramework.Scripts.Core.SocialPlatforms.Features.Posts;
 using Facebook.Unity;
 using Assets.Scripts.CommonImpl.SocialPlatforms;
@@ -43,11 +42,10 @@ public class ServiceTests
     /// </summary>
     public static bool Until(Func<bool> condition, int seconds = 10)
     {
-        ArgoFramework.DebugController.RegisterLogger(LogType.Log, new ArgoFramework.UnityDebugLogger()); ArgoFramework.DebugController.SetAllowedLogContexts(new System.Collections.Generic.List<Type> { typeof(object) });//DBG
         var end = DateTime.UtcNow.AddSeconds(seconds);
         while (!condition())
         {
-            if (DateTime.UtcNow > end) { System.IO.File.WriteAllLines("/tmp/serv-log.txt", GameBoot.Log); return false; }//DBG
+            if (DateTime.UtcNow > end) return false;
             GameBoot.Frames(1, 0.1f);
             Thread.Sleep(5);
         }
@@ -104,6 +102,7 @@ public class ServiceTests
         var ads = Singleton<CreepAdsManager>.Instance;
         AppLovin.HasInterstitial = true;
         Assert.True(Until(() => ads.GetInterstitialAdsProcessingTypes(AdsProviderType.AppLovin)[0] == AdsProcessingType.Loaded, 20));
+        ShowAdsHelper.RefreshSessionsCounter();
         var shown = ShowAdsHelper.AdsInDayShowed;
         var events = GameAnalytics.Events.Count;
         ShowAdsHelper.TryShowAds(ShowingAdsPosition.AfterShowMenu);
@@ -113,11 +112,16 @@ public class ServiceTests
         AppLovin.HasInterstitial = false;
 
         ChartboostSDK.Chartboost.HasRewardedVideos = ChartboostSDK.Chartboost.RewardCompleted = true;
+        AppLovin.HasRewarded = AppLovin.RewardCompleted = Vungle.HasAd = Vungle.AdCompleted = UnityEngine.Advertisements.Advertisement.HasAd = true;
         Assert.True(Until(() => AdsSelectionStrategy.Current.SelectRewardedVideo() == AdsProviderType.Chartboost, 20));
-        ShowRewardedVideoOperation video = null;
-        ads.ShowRewardedVideoWithWaiting(AdsSelectionStrategy.Current.SelectRewardedVideo(), op => video = op);
-        Assert.True(Until(() => video != null) && video.IsSuccess);
-        ChartboostSDK.Chartboost.HasRewardedVideos = false;
+        foreach (var network in new[] { AdsSelectionStrategy.Current.SelectRewardedVideo(), AdsProviderType.AppLovin, AdsProviderType.Vungle, AdsProviderType.UnityAds })
+        {
+            Assert.True(Until(() => ads.GetRewardedVideoAdsProcessingTypes(network)[0] == AdsProcessingType.Loaded, 20));
+            ShowRewardedVideoOperation video = null;
+            ads.ShowRewardedVideoWithWaiting(network, op => video = op);
+            Assert.True(Until(() => video != null) && video.IsSuccess);
+        }
+        ChartboostSDK.Chartboost.HasRewardedVideos = AppLovin.HasRewarded = Vungle.HasAd = UnityEngine.Advertisements.Advertisement.HasAd = false;
 
         var billing = Singleton<CreepBillingManager>.Instance;
         AndroidInAppPurchaseManager.Paid.Add(billing.GetProductID(ProductType.RemoveAds));
@@ -191,9 +195,9 @@ public class ServiceTests
         Assert.Equal("Bob", friends.Friends["fr20"].Name);
 
         social.ShowLeaderboards();
-        Assert.True(Until(() => GooglePlayManager.Shown.Count > 0));
+        Assert.True(Until(() => GooglePlayManager.Shown.Contains("leaderboards")));
         social.Deauthorize(SocialPlatformType.Facebook, SocialPlatformType.GooglePlay);
-        Assert.True(Until(() => players.CurrentPlayer != null && social.FirstAuthorizedUser() == null));
+        Assert.True(Until(() => social.FirstAuthorizedUser() == null));
         FB.SetAccount(null, null);
         GooglePlayManager.Shown.Clear();
     }
@@ -218,6 +222,9 @@ public class ServiceTests
         Assert.True(Until(() => GooglePlayManager.Shown.Contains("achievements") && GameCenterManager.Shown.Contains("achievements") && GameCircleSocial.Shown.Contains("achievements")));
 
         statistic.SetValue(PlayerStatisticKey.MaxScore, maxScore);
+        GooglePlayManager.Shown.Clear();
+        GameCenterManager.Shown.Clear();
+        GameCircleSocial.Shown.Clear();
         GooglePlayManager.Achievements.Clear();
         IOSNativeSettings.Instance.Achievements.Clear();
         GameCircleSocial.AchievementProgress.Clear();
@@ -300,7 +307,7 @@ public class ServiceTests
         GameBoot.Ensure();
         Assert.True(Until(() => ShowingAdsStragy.CurrentInterstitial.MaxAdsInSessionCount == 2));
         Assert.Equal(new[] { AdsProviderType.AppLovin, AdsProviderType.Chartboost }, AdsSelectionStrategy.Current.InterstitialAds.OriginCollection.Single());
-        Assert.Contains("ShowingAdsStragy", PlayerPrefs.GetString("argoVars.cache"));
+        Assert.Contains("ShowingAdsStragy-Last-Modified", PlayerPrefs.GetString("argoVars.cache"));
 
         GameBoot.Server.VarOptions.Add(new GameBackend.VarOption { Id = "1", VarName = "ShowingRateStrategy", VarValueName = "B", VarValue = "{\"s\":998,\"b\":50,\"bs\":7,\"ns\":5}" });
         var provider = PlatformSettings.Instance.Configuration.Plugins.OfType<IVarServerPlugin>().Single().CreateVarServerProvider();

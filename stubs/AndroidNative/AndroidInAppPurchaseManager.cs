@@ -34,7 +34,6 @@ public class BillingResult
     }
 
     public bool isSuccess { get; private set; }
-    public bool isFailure { get { return !isSuccess; } }
     public GooglePurchaseTemplate purchase { get; private set; }
 }
 

@@ -9,7 +9,6 @@ namespace ChartboostSDK
     public sealed record CBLocation(string Name)
     {
         public static readonly CBLocation Default = new CBLocation("Default");
-        public static implicit operator CBLocation(string name) { return new CBLocation(name); }
     }
 
     public enum CBImpressionError { NoAdFound }

@@ -12,8 +12,6 @@ public class UIPanel : UIRect
     public override float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
 
     public int depth { get { return mDepth; } set { mDepth = value; } }
-    public bool clipping { get { return mClipping; } set { mClipping = value; } }
-    public Vector4 baseClipRegion { get { return mClipRange; } set { mClipRange = value; } }
     public Vector2 clipOffset { get { return mClipOffset; } set { mClipOffset = value; } }
 
     // (centre x, centre y, width, height) in the panel's space: the clip region, or the whole screen without clipping.

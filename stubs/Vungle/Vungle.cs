@@ -10,8 +10,16 @@ public class AdFinishedEventArgs : EventArgs
 
 public static class Vungle
 {
-    /// <summary>Test hook: whether an ad is available, and whether a played ad is watched to the end.</summary>
-    public static bool HasAd, AdCompleted;
+    static bool hasAd;
+
+    /// <summary>Test hook: whether an ad is available (a change is announced by adPlayableEvent), and whether a
+    /// played ad is watched to the end.</summary>
+    public static bool HasAd
+    {
+        get { return hasAd; }
+        set { if (hasAd != value) { hasAd = value; Later.Run(() => adPlayableEvent?.Invoke(value)); } }
+    }
+    public static bool AdCompleted;
 
     public static event Action<AdFinishedEventArgs> onAdFinishedEvent;
     public static event Action<bool> adPlayableEvent;

@@ -9,9 +9,6 @@ namespace Assets.Scripts.CommonImpl.SocialPlatforms
         ScoreOverall,
         Level1,
         Level2,
-        Level3,
-        Level4,
-        Level5,
-        Level6
+        Level3
     }
 }

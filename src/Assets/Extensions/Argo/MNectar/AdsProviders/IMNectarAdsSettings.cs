@@ -4,7 +4,5 @@ namespace Assets.Extensions.Argo.MNectar.AdsProviders
 {
     public interface IMNectarAdsSettings : IAdsSettings
     {
-        string InterstitialAdUnitID { get; }
-        string RewardableAdUnitID { get; }
     }
 }

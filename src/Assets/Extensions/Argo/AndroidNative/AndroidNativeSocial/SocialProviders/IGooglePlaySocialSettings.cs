@@ -9,8 +9,5 @@ namespace Assets.Extensions.Argo.AndroidNative.AndroidNativeSocial.SocialProvide
         /// Resource name to Google Play ID.
         /// </summary>
         Dictionary<string, string> AchievementsIDs { get; }
-        Dictionary<string, string> LeaderBoardIDs { get; }
-        string AppID { get; }
-        bool SaveResolvingError { get; }
     }
 }
