@@ -40,14 +40,17 @@ public sealed class PlayScene : IDisposable
     public const float RingRadius = 2.5f, SpawnRadius = 4f;
     public readonly GameObject Root;
     public readonly GameController Controller;
-    private readonly GameController oldController = Game.Instance.GameController;
-    private readonly int oldLevel = SharedPlayer.CurrentLevel;
-    private readonly GameMode oldMode = Game.Instance.GameMode;
+    private readonly GameController oldController;
+    private readonly int oldLevel;
+    private readonly GameMode oldMode;
     private readonly bool setTracker;
 
     public PlayScene(int level = 2, GameMode mode = GameMode.Infinity)
     {
         GameBoot.Ensure();
+        oldController = Game.Instance.GameController;
+        oldLevel = SharedPlayer.CurrentLevel;
+        oldMode = Game.Instance.GameMode;
         SharedPlayer.CurrentLevel = level;
         Game.Instance.GameMode = mode;
         var catcher = LevelsController.Instance.CurrentPlanet.CreepCatcher.transform;
@@ -615,6 +618,7 @@ public class PlayTests
         subscenes.LoadSubscenes(new List<Subscene> { new Subscene(MainSceneSubscenes.GameOverPanel, new List<UIPanel>(), new List<GameObject> { panel.gameObject }, new List<PopupDeclaration>()) });
         try
         {
+            var log = GameBoot.Log.Count;
             var player = Game.Instance.Player;
             var games = player.LevelResults[2][LevelStatisticKey.GamesCount];
             var gift = player.GiftProgress.CurrentProgress;
@@ -628,7 +632,7 @@ public class PlayTests
             Assert.Equal(SessionState.Ended, Game.Instance.SessionState);
             var coins = Game.Instance.CurrentCoins;
             Assert.InRange(coins, 1, 29);
-            for (var i = 0; i < 300 && player.LevelResults[2][LevelStatisticKey.GamesCount] == games; i++)
+            for (var i = 0; i < 300 && GameBoot.ExceptionsSince(log).Length == 0; i++)
             {
                 if (panel.RateController.gameObject.activeSelf)
                 {
@@ -637,14 +641,17 @@ public class PlayTests
                 GameBoot.Frames(1);
             }
 
-            // Too few coins to revive: the session is counted (the game-over screen itself is not built here).
+            // Too few coins to revive: the session is counted, then the game-over screen is asked for (it is not
+            // built here, so the scene loader, which blocked the UI, stops at the missing scene).
             Assert.Equal(games + 1, player.LevelResults[2][LevelStatisticKey.GamesCount]);
             Assert.True(player.LevelResults[2][LevelStatisticKey.MaxCoins] >= coins);
             Assert.Equal(gift + coins, player.GiftProgress.CurrentProgress);
             Assert.Equal(allScore + coins, player.Statistic[PlayerStatisticKey.AllScore]);
+            Assert.Contains("key 'GameOver' was not present", Assert.Single(GameBoot.ExceptionsSince(log)));
         }
         finally
         {
+            Singleton<InteractiveUIManager>.Instance.UnblockUI();
             subscenes.UnloadSubscenes();
         }
     }

@@ -103,6 +103,8 @@ public class ServiceTests
         AppLovin.HasInterstitial = true;
         Assert.True(Until(() => ads.GetInterstitialAdsProcessingTypes(AdsProviderType.AppLovin)[0] == AdsProcessingType.Loaded, 20));
         ShowAdsHelper.RefreshSessionsCounter();
+        GoogleMobileAds.Api.TestAds.HasBanners = true;
+        ads.ShowGoogleAdsBanner(false);
         var shown = ShowAdsHelper.AdsInDayShowed;
         var events = GameAnalytics.Events.Count;
         ShowAdsHelper.TryShowAds(ShowingAdsPosition.AfterShowMenu);
@@ -110,6 +112,9 @@ public class ServiceTests
         Assert.True(Until(() => GameAnalytics.Events.Skip(events).Contains("design:Ads:AppLovin:Int:Show:Success")));
         Assert.Equal(shown + 1, ShowAdsHelper.AdsInDayShowed);
         AppLovin.HasInterstitial = false;
+        Assert.False(Until(() => ads.GetBannerAdsProcessingTypes(AdsProviderType.GoogleAds)[0] == AdsProcessingType.Loaded, 1));
+        ads.ShowGoogleAdsBanner(false);
+        Assert.True(Until(() => ads.GetBannerAdsProcessingTypes(AdsProviderType.GoogleAds)[0] == AdsProcessingType.Loaded));
 
         ChartboostSDK.Chartboost.HasRewardedVideos = ChartboostSDK.Chartboost.RewardCompleted = true;
         AppLovin.HasRewarded = AppLovin.RewardCompleted = Vungle.HasAd = Vungle.AdCompleted = UnityEngine.Advertisements.Advertisement.HasAd = true;
@@ -129,6 +134,8 @@ public class ServiceTests
         var player = Singleton<Game>.Instance.Player;
         Assert.True(Until(() => player.AdsRemoved));
         Assert.False(ads.IsAdsEnable);
+        Assert.Equal(AdsProcessingType.Destroyed, ads.GetBannerAdsProcessingTypes(AdsProviderType.GoogleAds)[0]);
+        GoogleMobileAds.Api.TestAds.HasBanners = false;
         player.BuyedProductTypes.Remove(ProductType.RemoveAds);
         AndroidInAppPurchaseManager.Paid.Clear();
         AndroidInAppPurchaseManager.Owned.Clear();

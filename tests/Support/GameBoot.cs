@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.Internal;
 using Xunit;
@@ -33,8 +34,10 @@ public static class GameBoot
     }
 
     /// <summary>
-    /// Boots the game once for the run: the start scene's objects awake, then a few frames.
+    /// Boots the game once for the run: the start scene's objects awake, then a few frames. Called before any test's
+    /// code runs, so that no test makes the game's singletons before the boot does.
     /// </summary>
+    [ModuleInitializer]
     public static void Ensure()
     {
     }

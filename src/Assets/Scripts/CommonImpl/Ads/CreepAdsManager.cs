@@ -53,6 +53,8 @@ namespace Assets.Scripts.CommonImpl.Ads
 			// Handlers are registered before base initialisation so no event raised during it is
 			// missed.
 			base.Init(root);
+			// The banner is shown only through AdMob (ShowGoogleAdsBanner).
+			SetBannerProviders(new HashSet<AdsProviderType> { AdsProviderType.GoogleAds });
 		}
 		public bool IsSoundEnable { get; set; }
 		public override bool IsRewardedVideoEnabled
@@ -183,6 +185,11 @@ namespace Assets.Scripts.CommonImpl.Ads
 						response.IsSuccess ? "succeeded" : "failed", response.ProviderType));
 
 				}, showedBanner));
+			}
+			// The remote banner rules cap the shows.
+			if (!ShowAdsHelper.CouldShowBanner())
+			{
+				yield break;
 			}
 			// show
 			yield return StartCoroutine(Singleton<CreepAdsManager>.Instance.ShowBanner((response) =>
