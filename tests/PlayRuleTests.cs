@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
 using Assets.ArgoFramework.Scripts.Core.Singletons;
+using Assets.ArgoFramework.Scripts.Core.Ads;
 using Assets.Scripts.Base.Angles;
+using Assets.Scripts.CommonImpl.Ads;
 using Assets.Scripts.Scenes;
 using Assets.Scripts.Scenes.Levels;
 using Assets.Scripts.Scenes.Levels.Waves.Conditions.Creeps;
@@ -15,6 +17,7 @@ using Xunit;
 
 public class PlayRuleTests
 {
+
     /// <summary>Counts the spawns the wave timing asks for.</summary>
     private class CountingSpawns : WaveSpawnStrategyBase
     {
@@ -176,6 +179,42 @@ public class PlayRuleTests
         finally
         {
             boosters[BoosterType.BombDefence] = count;
+        }
+    }
+
+    [Fact]
+    public void ARewardedVideoRevivesTheSessionWithItsCoinsOnceALevel()
+    {
+        using var scene = new PlayScene();
+        var panel = scene.GameOverPanel();
+        try
+        {
+            ChartboostSDK.Chartboost.HasRewardedVideos = ChartboostSDK.Chartboost.RewardCompleted = true;
+            Assert.True(ServiceTests.Until(() => AdsSelectionStrategy.Current.SelectRewardedVideo() != AdsProviderType.Undefined, 20));
+            scene.Start();
+            scene.Play(2);
+            Game.Instance.CurrentCoins = Level(2).NeedScoreToRevive;
+            for (var i = 0; i < 900 && !panel.ReviveController.gameObject.activeSelf; i++)
+            {
+                GameBoot.Frames(1);
+            }
+            Assert.Equal(SessionState.Ended, Game.Instance.SessionState);
+            var coins = Game.Instance.CurrentCoins;
+            GameBoot.Frames(20);
+            panel.ReviveController.ShowVideo();
+            Assert.True(ServiceTests.Until(() => Game.Instance.SessionState == SessionState.Started, 10));
+            Assert.True(Game.Instance.CurrentCoins >= coins);
+            Assert.Equal(DoneType.NotDone, scene.Controller.CurrentWave.DoneType());
+            Assert.False(panel.ReviveController.CanShow());
+        }
+        finally
+        {
+            ChartboostSDK.Chartboost.HasRewardedVideos = ChartboostSDK.Chartboost.RewardCompleted = false;
+            // The video loaded again after the one shown is used up, so none stays loaded for the later tests.
+            Singleton<CreepAdsManager>.Instance.ShowRewardedVideoWithWaiting(AdsProviderType.Chartboost, video => { });
+            ServiceTests.Until(() => AdsSelectionStrategy.Current.SelectRewardedVideo() == AdsProviderType.Undefined
+                && !Assets.ArgoFramework.Scripts.Core.IoC.IoCContainer.GetInstance<IOverlieController>().IsAllCollidersLocked());
+            Singleton<SubsceneManager>.Instance.UnloadSubscenes();
         }
     }
 }

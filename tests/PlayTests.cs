@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Assets.ArgoFramework.Scripts.Core.Events.Impl.GlobalEvents;
+using Assets.ArgoFramework.Scripts.Core.IoC;
 using Assets.ArgoFramework.Scripts.Core.Singletons;
 using Assets.Scripts.CommonImpl.Billing;
 using Assets.Scripts.CommonImpl.Players;
@@ -26,14 +27,24 @@ using Assets.Scripts.Scenes.MainScene.Creeps;
 using Assets.Scripts.Scenes.MainScene.Creeps.CreepTypes;
 using Assets.Scripts.Scenes.MainScene.Creeps.Pools;
 using Assets.Scripts.Scenes.Stars;
+using Assets.Scripts.Scenes.CreepSceneLoaders;
+using Assets.Scripts.Scenes.ExternalGameOverScene;
+using Assets.Scripts.Scenes.ExternalGameOverScene.Borders;
+using Assets.Scripts.Scenes.ExternalStartScreenScene;
+using Assets.Scripts.Scenes.Levels.LevelDependents;
+using Assets.Scripts.Scenes.MainScene.Subscenes.SelectSkinPanel;
+using Assets.Scripts.CommonUIImpl.Buttons;
+using Assets.ArgoFramework.Scripts.Core.Helpers;
+using Assets.ArgoFramework.Scripts.Core.Versification;
 using Assets.Scripts.Tracking;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
 /// The Game part of MainScene as its scene file would hold it: the GameController with the big creep (one defence
-/// group per layout: two quarter rings at radius 2.5 round the current planet's catcher, turned 90 degrees a tap),
-/// the creep pools (spawn radius 4), the wave view and the background. Destroyed on Dispose.
+/// group per layout: 1-4 rings at radius 2.5 round the current planet's catcher, each as wide as the gap after it,
+/// turned by one ring a tap), the creep pools (spawn radius 4), boosters, pause, wave view, teaching hand and
+/// background. Dispose ends the session as the game does and destroys it all.
 /// </summary>
 public sealed class PlayScene : IDisposable
 {
@@ -44,6 +55,7 @@ public sealed class PlayScene : IDisposable
     private readonly int oldLevel;
     private readonly GameMode oldMode;
     private readonly bool setTracker;
+    private bool scenes;
 
     public PlayScene(int level = 2, GameMode mode = GameMode.Infinity)
     {
@@ -184,6 +196,108 @@ public sealed class PlayScene : IDisposable
         get { return Controller.SpawnController.PoolsDic.Values.SelectMany(p => p.GetTakenSlots()); }
     }
 
+    /// <summary>The scene's game-over panel subscene (revive and rate popups), loaded; unload it after.</summary>
+    public GameOverPanelSubsceneController GameOverPanel()
+    {
+        var panel = Child(Root, "GameOverPanel").AddComponent<GameOverPanelSubsceneController>();
+        panel.Collider = panel.gameObject.AddComponent<BoxCollider>();
+        panel.ShowingTime = 6;
+        panel.PauseController = Pause;
+        panel.ReviveController = Child(panel.gameObject, "Revive").AddComponent<ReviveController>();
+        panel.ReviveController.Timer = panel.ReviveController.gameObject.AddComponent<UILabel>();
+        panel.RateController = Child(panel.gameObject, "Rate").AddComponent<RateController>();
+        panel.ReviveController.gameObject.SetActive(false);
+        panel.RateController.gameObject.SetActive(false);
+        Singleton<SubsceneManager>.Instance.LoadSubscenes(new List<Subscene> { new Subscene(MainSceneSubscenes.GameOverPanel, new List<UIPanel>(), new List<GameObject> { panel.gameObject }, new List<PopupDeclaration>()) });
+        return panel;
+    }
+
+    /// <summary>
+    /// MainScene's scene controller with the start and game-over overlays (as their scenes hold them), CreepSceneLoader
+    /// set up on them as MainSceneController does, showing `current`; the game-over screen is returned.
+    /// </summary>
+    public ExternalGameOverSceneController Scenes(CreepSceneName current, out ExternalStartScreenSceneController start)
+    {
+        var overlay = Child(Root, "Overlay").AddComponent<OverlayController>();
+        overlay.Content = overlay.gameObject.AddComponent<UIWidget>();
+        Controller.OverlayController = overlay;
+        var main = Child(Root, "MainSceneController").AddComponent<MainSceneController>();
+        main.Content = new List<GameObject> { Root.transform.Find("Content").gameObject };
+        main.CameraDirection = new CameraDirection { Distance = 10 };
+        start = Screen<ExternalStartScreenSceneController>(CreepsExternalScenes.ExternalStartScreen, out var score);
+        start.LevelDependents = new LevelDependent[0];
+        start.DragCarousels = new List<DragCarousel>();
+        var end = Screen<ExternalGameOverSceneController>(CreepsExternalScenes.ExternalGameOverScreen, out score);
+        score.Current = Score(score.gameObject, "Current");
+        score.Best = Score(score.gameObject, "Best");
+        score.SocreIncrements = new List<IncrementContext> { new IncrementContext { SoundType = "ScoresTickSingle", WaitTime = 0 } };
+        score.MaxScoreNotReached = "ScoresFinal";
+        score.MaxScoreReached = "ScoreHiscore";
+        var board = Child(score.gameObject, "Leaderboard");
+        board.SetActive(false);
+        var list = score.Leaderboard = board.AddComponent<LeaderboardListController>();
+        var view = list.ScrollView = Child(board, "ScrollView").AddComponent<LeadearboadScrollView>();
+        view.Height = 400;
+        view.Interval = 100;
+        view.MovableObject = Child(view.gameObject, "Movable").transform;
+        view.DragCarousel = view.gameObject.AddComponent<DragCarousel>();
+        view.DragCarousel.Carousel = view.gameObject.AddComponent<Carousel.InertialMotor>();
+        view.TopBorder = Child(view.gameObject, "Top").AddComponent<TopBorder>();
+        view.BottomBorder = Child(view.gameObject, "Bottom").AddComponent<BottomBorder>();
+        view.TopBorder.Trigger = view.BottomBorder.Trigger = view.transform;
+        var widget = list.userWidgetPrefab = Child(Root.transform.Find("Prefabs").gameObject, "UserScore").AddComponent<SocialUserScoreWidget>();
+        var content = Child(widget.gameObject, "Content").AddComponent<UIWidget>();
+        content.height = 100;
+        Set(widget, "content", content);
+        var avatar = Child(content.gameObject, "Avatar").AddComponent<UITexture>();
+        avatar.material = new Material((Shader)null);
+        Set(widget, "avatar", avatar);
+        foreach (var name in new[] { "userName", "score", "rank" })
+        {
+            Set(widget, name, Child(content.gameObject, name).AddComponent<UILabel>());
+        }
+        list.LoginButton = Child(board, "Login");
+        list.TopButton = Child(board, "Top");
+        list.InviteButton = Child(board, "Invite");
+        var waiter = Child(board, "Waiter").AddComponent<RequestWaiterController>();
+        waiter.Loader = waiter.gameObject.AddComponent<UIWidget>();
+        Set(list, "requestWaiter", waiter);
+        board.SetActive(true);
+        end.StartCoroutine(end.OnSceneReady());
+        CreepSceneLoader.Instance.Initialize(current, LevelsController.Instance.Tracker, start, end, main);
+        scenes = true;
+        return end;
+    }
+
+    private T Screen<T>(string name, out ScoreController score) where T : MonoBehaviour
+    {
+        var screen = Child(Root, name);
+        screen.AddComponent<Camera>();
+        dynamic controller = Child(screen, "Controller").AddComponent<T>();
+        controller.Content = new List<GameObject> { Child(screen, "Menu") };
+        controller.AnimatableButtons = new List<AnimatableButton>();
+        score = controller.ScoreController = Child(screen, "Score").AddComponent<ScoreController>();
+        score.GiftController = StartScreenTests.GiftButton(screen);
+        score.GiftController.gameObject.SetActive(true);
+        controller.AllStarsLabel = Child(screen, "AllStars").AddComponent<UILabel>();
+        controller.NewVersionButton = Child(screen, "NewVersion").AddComponent<NewVersionButtonController>();
+        controller.CameraDirection = new CameraDirection { Distance = 10 };
+        return controller;
+    }
+
+    private static ScoreButton Score(GameObject parent, string name)
+    {
+        var go = Child(parent, name);
+        go.SetActive(false);
+        var button = go.AddComponent<ScoreButton>();
+        button.Widgets = new List<GameObject>();
+        button.Value = Child(go, "Value").AddComponent<UILabel>();
+        button.IconButton = go.AddComponent<IconButton>();
+        button.IconButton.Icon = go.AddComponent<UISprite>();
+        go.SetActive(true);
+        return button;
+    }
+
     public void Start()
     {
         Controller.PrepareGame();
@@ -253,9 +367,14 @@ public sealed class PlayScene : IDisposable
         Game.Instance.GameController = oldController;
         Game.Instance.GameMode = oldMode;
         SharedPlayer.CurrentLevel = oldLevel;
-        foreach (var source in new object[] { Singleton<ArgoApp>.Instance, Game.Instance, Singleton<CreepBillingManager>.Instance, Singleton<CreepSocialManager>.Instance, Game.Instance.FriendScoresManager })
+        foreach (var source in new object[] { Singleton<ArgoApp>.Instance, Game.Instance, Singleton<CreepBillingManager>.Instance, Singleton<CreepSocialManager>.Instance, Game.Instance.FriendScoresManager,
+            SettingsSingleton<AzureVersionLoader, AzureVersionLoader.Path>.Instance, typeof(CreepSocialManagerEventer) })
         {
             Unhook(source);
+        }
+        if (scenes)
+        {
+            typeof(CreepSceneLoader).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
         if (setTracker)
         {
@@ -293,9 +412,9 @@ public sealed class PlayScene : IDisposable
     /// <summary>Drops the handlers of destroyed scene objects from the events of a long-lived object.</summary>
     private static void Unhook(object source)
     {
-        for (var type = source.GetType(); type != null; type = type.BaseType)
+        for (var type = source as Type ?? source.GetType(); type != null; type = type.BaseType)
         {
-            foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            foreach (var field in type.GetFields((source is Type ? BindingFlags.Static : BindingFlags.Instance) | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
                 if (field.GetValue(source) is Delegate handlers)
                 {
@@ -389,6 +508,20 @@ public sealed class PlayScene : IDisposable
 
 public class PlayTests
 {
+
+    private const string SettingsPopup = "Prefabs/Subscenes/SettingsRoot";
+
+    /// <summary>Loads the pause/shop popup unless the scene already holds it; true when loaded here.</summary>
+    private static bool LoadPopup()
+    {
+        if (Singleton<SubsceneManager>.Instance.GetSubsceneController<SettingsPopupController>(SettingsPopup) != null)
+        {
+            return false;
+        }
+        Singleton<SubsceneManager>.Instance.LoadSubscenes(new List<Subscene>(), SettingsPopup);
+        return true;
+    }
+
     [Fact]
     public void J11_PlayALevel()
     {
@@ -413,6 +546,8 @@ public class PlayTests
     {
         using var scene = new PlayScene();
         var log = GameBoot.Log.Count;
+        var subscenes = Singleton<SubsceneManager>.Instance;
+        var loaded = LoadPopup();
         var boosters = Game.Instance.Player.Boosters;
         var counts = new[] { boosters[BoosterType.Defence], boosters[BoosterType.BombDefence] };
         try
@@ -437,12 +572,22 @@ public class PlayTests
             Assert.True(scene.Big.BombDefence.IsShowing);
 
             bomb.OnClick();
-            GameBoot.Frames(30);
+            var overlie = IoCContainer.GetInstance<IOverlieController>();
+            for (var i = 0; i < 120 && (i < 10 || overlie.IsAllCollidersLocked()); i++)
+            {
+                GameBoot.Frames(1);
+            }
             Assert.True(Game.Instance.IsPaused);
+            Assert.True(subscenes.IsSubsceneActive(SettingsPopup));
+            Assert.False(overlie.IsAllCollidersLocked());
             Assert.Empty(GameBoot.ExceptionsSince(log));
         }
         finally
         {
+            if (loaded)
+            {
+                subscenes.UnloadSubscenes();
+            }
             boosters[BoosterType.Defence] = counts[0];
             boosters[BoosterType.BombDefence] = counts[1];
         }
@@ -451,14 +596,10 @@ public class PlayTests
     [Fact]
     public void J13_PauseResumeAndStop()
     {
-        const string popupPath = "Prefabs/Subscenes/SettingsRoot";
+        const string popupPath = SettingsPopup;
         var subscenes = Singleton<SubsceneManager>.Instance;
         using var scene = new PlayScene();
-        var loaded = subscenes.GetSubsceneController<SettingsPopupController>(popupPath) == null;
-        if (loaded)
-        {
-            subscenes.LoadSubscenes(new List<Subscene>(), popupPath);
-        }
+        var loaded = LoadPopup();
         try
         {
             var log = GameBoot.Log.Count;
@@ -511,6 +652,8 @@ public class PlayTests
     public void J16_HelpMode()
     {
         using var scene = new PlayScene(2, GameMode.Help);
+        scene.GameOverPanel();
+        scene.Scenes(CreepSceneName.Game, out var start);
         var log = GameBoot.Log.Count;
         var boosters = new[] { Game.Instance.Player.Boosters[BoosterType.Defence], Game.Instance.Player.Boosters[BoosterType.BombDefence] };
         scene.Start();
@@ -532,6 +675,14 @@ public class PlayTests
         Assert.True(turned && shield && bomb);
         Assert.Equal(0, Game.Instance.CurrentCoins);
         Assert.Equal(boosters, new[] { Game.Instance.Player.Boosters[BoosterType.Defence], Game.Instance.Player.Boosters[BoosterType.BombDefence] });
+
+        // At its end help mode goes back to the start screen.
+        for (var i = 0; i < 900 && (CreepSceneLoader.Instance.CurrentScene.Name != CreepSceneName.Start || CreepSceneLoader.Instance.PrevScene != null); i++)
+        {
+            GameBoot.Frames(1);
+        }
+        Singleton<SubsceneManager>.Instance.UnloadSubscenes();
+        Assert.True(start.Content[0].activeSelf);
         Assert.Empty(GameBoot.ExceptionsSince(log));
     }
 
@@ -603,19 +754,11 @@ public class PlayTests
     }
 
     [Fact]
-    public void J14_GameOverSavesTheResults()
+    public void J14_GameOverSavesTheResultsCountsTheScoreUpAndGoesBackToTheMenu()
     {
         var subscenes = Singleton<SubsceneManager>.Instance;
         using var scene = new PlayScene();
-        var panel = PlayScene.Child(scene.Root, "GameOverPanel").AddComponent<GameOverPanelSubsceneController>();
-        panel.Collider = panel.gameObject.AddComponent<BoxCollider>();
-        panel.ShowingTime = 6;
-        panel.PauseController = scene.Pause;
-        panel.ReviveController = PlayScene.Child(panel.gameObject, "Revive").AddComponent<ReviveController>();
-        panel.RateController = PlayScene.Child(panel.gameObject, "Rate").AddComponent<RateController>();
-        panel.ReviveController.gameObject.SetActive(false);
-        panel.RateController.gameObject.SetActive(false);
-        subscenes.LoadSubscenes(new List<Subscene> { new Subscene(MainSceneSubscenes.GameOverPanel, new List<UIPanel>(), new List<GameObject> { panel.gameObject }, new List<PopupDeclaration>()) });
+        var panel = scene.GameOverPanel();
         try
         {
             var log = GameBoot.Log.Count;
@@ -632,7 +775,10 @@ public class PlayTests
             Assert.Equal(SessionState.Ended, Game.Instance.SessionState);
             var coins = Game.Instance.CurrentCoins;
             Assert.InRange(coins, 1, 29);
-            for (var i = 0; i < 300 && GameBoot.ExceptionsSince(log).Length == 0; i++)
+            var end = scene.Scenes(CreepSceneName.Game, out var start);
+            var loader = CreepSceneLoader.Instance;
+            var current = end.ScoreController.Current.Value;
+            for (var i = 0; i < 1200 && current.text != coins.ToString(); i++)
             {
                 if (panel.RateController.gameObject.activeSelf)
                 {
@@ -641,13 +787,30 @@ public class PlayTests
                 GameBoot.Frames(1);
             }
 
-            // Too few coins to revive: the session is counted, then the game-over screen is asked for (it is not
-            // built here, so the scene loader, which blocked the UI, stops at the missing scene).
+            // Too few coins to revive: the session is counted; the game-over screen counts the score up beside the
+            // leaderboard (no one signed in: the player's best alone).
+            Assert.Equal(CreepSceneName.GameOver, loader.CurrentScene.Name);
             Assert.Equal(games + 1, player.LevelResults[2][LevelStatisticKey.GamesCount]);
-            Assert.True(player.LevelResults[2][LevelStatisticKey.MaxCoins] >= coins);
+            var best = player.LevelResults[2][LevelStatisticKey.MaxCoins];
+            Assert.True(best >= coins);
             Assert.Equal(gift + coins, player.GiftProgress.CurrentProgress);
             Assert.Equal(allScore + coins, player.Statistic[PlayerStatisticKey.AllScore]);
-            Assert.Contains("key 'GameOver' was not present", Assert.Single(GameBoot.ExceptionsSince(log)));
+            Assert.Equal(coins.ToString(), current.text);
+            GameBoot.Frames(60);
+            Assert.Equal(best.ToString(), end.ScoreController.Best.Value.text);
+            Assert.Equal(best, end.ScoreController.Leaderboard.SelfScore.Score);
+            Assert.True(end.ScoreController.Leaderboard.LoginButton.activeSelf);
+
+            end.OnBackToMenuClick();
+            GameBoot.Frames(1);
+            for (var i = 0; i < 600 && loader.PrevScene != null; i++)
+            {
+                GameBoot.Frames(1);
+            }
+            Assert.Equal(CreepSceneName.Start, loader.CurrentScene.Name);
+            Assert.True(start.Content[0].activeSelf);
+            Assert.False(end.Content[0].activeSelf);
+            Assert.Empty(GameBoot.ExceptionsSince(log));
         }
         finally
         {

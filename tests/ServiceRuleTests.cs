@@ -144,6 +144,9 @@ public class ServiceRuleTests
         Assert.True(Until(() => !loaded(AdsProviderType.AppLovin) && loaded(AdsProviderType.Chartboost), 30));
         Assert.Equal(AdsProviderType.Chartboost, AdsSelectionStrategy.Current.SelectIntestitial());
         ChartboostSDK.Chartboost.HasInterstitials = false;
+        // The loaded ad is used up and every show has ended, so none is left for the later tests.
+        ads.ShowCreepsInterstitialWithWaiting(AdsProviderType.Chartboost);
+        Assert.True(Until(() => !loaded(AdsProviderType.Chartboost) && !Assets.ArgoFramework.Scripts.Core.IoC.IoCContainer.GetInstance<IOverlieController>().IsAllCollidersLocked()));
     }
 
     [Fact]

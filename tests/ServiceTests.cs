@@ -124,9 +124,14 @@ public class ServiceTests
             Assert.True(Until(() => ads.GetRewardedVideoAdsProcessingTypes(network)[0] == AdsProcessingType.Loaded, 20));
             ShowRewardedVideoOperation video = null;
             ads.ShowRewardedVideoWithWaiting(network, op => video = op);
+            // The network has no ad after the one shown, so none stays loaded for the later tests.
+            ChartboostSDK.Chartboost.HasRewardedVideos &= network != AdsProviderType.Chartboost;
+            AppLovin.HasRewarded &= network != AdsProviderType.AppLovin;
+            Vungle.HasAd &= network != AdsProviderType.Vungle;
+            UnityEngine.Advertisements.Advertisement.HasAd &= network != AdsProviderType.UnityAds;
             Assert.True(Until(() => video != null) && video.IsSuccess);
         }
-        ChartboostSDK.Chartboost.HasRewardedVideos = AppLovin.HasRewarded = Vungle.HasAd = UnityEngine.Advertisements.Advertisement.HasAd = false;
+        ChartboostSDK.Chartboost.RewardCompleted = AppLovin.RewardCompleted = Vungle.AdCompleted = false;
 
         var billing = Singleton<CreepBillingManager>.Instance;
         AndroidInAppPurchaseManager.Paid.Add(billing.GetProductID(ProductType.RemoveAds));
@@ -177,6 +182,9 @@ public class ServiceTests
         GameBoot.Server.Scores["fr20"] = (900, DateTime.UtcNow);
         FB.SetAccount("fb20", "Ann", "fr20");
         FB.Users["fr20"] = "Bob";
+        const string gpBoard = "CgkIkv__tu4UEAIQEQ";
+        GooglePlayManager.Scores[gpBoard] = 5;
+        var log = GameBoot.Log.Count;
         var updated = false;
         Action onUpdated = () => updated = true;
         social.OnScoresUpdated += onUpdated;
@@ -188,6 +196,8 @@ public class ServiceTests
         Assert.True(Until(() => updated));
         social.OnScoresUpdated -= onUpdated;
         Assert.Equal(777, GameBoot.Server.Scores["fb20"].Score);
+        Assert.Contains(GameBoot.Log.Skip(log), l => l.Contains("score[GooglePlay] = 5"));
+        Assert.Equal(777, GooglePlayManager.Scores[gpBoard]);
 
         const string board = "com.argostudio.defendtheplanet.gc.lb.score";
         GameCenterManager.Scores[board] = new System.Collections.Generic.Dictionary<string, long> { ["gc"] = 5 };
@@ -207,6 +217,7 @@ public class ServiceTests
         Assert.True(Until(() => social.FirstAuthorizedUser() == null));
         FB.SetAccount(null, null);
         GooglePlayManager.Shown.Clear();
+        GooglePlayManager.Scores.Remove(gpBoard);
     }
 
     [Fact]
@@ -300,6 +311,7 @@ public class ServiceTests
         Assert.True(Until(() => IOSNotificationController.Instance.PermissionsRequested));
         popup.OnCloseButtonClick(true);
         Assert.True(Until(() => SharedPlayer.NotificationPermsWasRequested));
+        Assert.True(Until(() => !Assets.ArgoFramework.Scripts.Core.IoC.IoCContainer.GetInstance<IOverlieController>().IsAllCollidersLocked()));
         SharedPlayer.NotificationPermsWasRequested = false;
         subscenes.UnloadSubscenes();
         var allowed = false;

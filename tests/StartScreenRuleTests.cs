@@ -299,6 +299,7 @@ public class StartScreenRuleTests
         Assert.True(new Player { BuyedProductTypes = { ProductType.Level3 } }.IsSatisfy(2));
 
         var current = Singleton<Game>.Instance.Player;
+        var reached = current.LevelResults[1].IsAchieved;
         try
         {
             SharedPlayer.CurrentLevel = 2;
@@ -309,7 +310,7 @@ public class StartScreenRuleTests
         finally
         {
             SharedPlayer.CurrentLevel = 0;
-            current.LevelResults[1].IsAchieved = false;
+            current.LevelResults[1].IsAchieved = reached;
         }
     }
 }

@@ -67,6 +67,7 @@ public class StartScreenTests
         var button = screen.AddComponent<BuyLevelButtonController>();
         button.NeedHide = new List<GameObject>();
         button.AnimatableButtons = new List<AnimatableButton>();
+        var reached = player.LevelResults[2].IsAchieved;
         SharedPlayer.CurrentLevel = 2;
         try
         {
@@ -81,6 +82,7 @@ public class StartScreenTests
                     GameBoot.Frames(60);
                     Assert.False(Singleton<SubsceneManager>.Instance.IsSubsceneActive(ExternalSubscenes.BuyLevel));
                     Assert.True(player.IsSatisfy(2) == (pay == 1), stores[i] + (pay == 1 ? " paid" : " unpaid"));
+                    UntilUnblocked();
                     paid[i].Add(sku);
                 }
                 player.BuyedProductTypes.Remove(ProductType.Level3);
@@ -91,7 +93,7 @@ public class StartScreenTests
         finally
         {
             SharedPlayer.CurrentLevel = 0;
-            player.LevelResults[2].IsAchieved = false;
+            player.LevelResults[2].IsAchieved = reached;
             UseStore(PlatformType.GooglePlay);
             UnityEngine.Object.Destroy(screen);
             if (loaded)
@@ -220,9 +222,11 @@ public class StartScreenTests
 
             // The rewarded video triples the gift.
             subscenes.GetSubsceneController<BoosterGiftPopupController>(popup).OnShowVideo();
+            ChartboostSDK.Chartboost.HasRewardedVideos = false; // no ad after the one shown stays loaded
             GameBoot.Frames(180);
             Assert.False(subscenes.IsSubsceneActive(popup));
             Assert.Equal(3 * gift, player.Boosters[BoosterType.Defence] + player.Boosters[BoosterType.BombDefence] - boosters);
+            UntilUnblocked();
         }
         finally
         {
@@ -246,6 +250,17 @@ public class StartScreenTests
             return false;
         Singleton<SubsceneManager>.Instance.LoadSubscenes(new List<Subscene>(), popup);
         return true;
+    }
+
+    /// <summary>
+    /// Steps frames until the closing popup has given the UI back (its fade ends, then it unblocks), at most 10 s.
+    /// </summary>
+    internal static void UntilUnblocked()
+    {
+        var overlie = Assets.ArgoFramework.Scripts.Core.IoC.IoCContainer.GetInstance<IOverlieController>();
+        for (var i = 0; i < 600 && overlie.IsAllCollidersLocked(); i++)
+            GameBoot.Frames(1);
+        Assert.False(overlie.IsAllCollidersLocked());
     }
 
     [Fact]
@@ -277,6 +292,7 @@ public class StartScreenTests
             Assert.False(Singleton<SubsceneManager>.Instance.IsSubsceneActive(popup));
             Assert.Equal(rated + 1, AndroidNativeUtility.OpenedRatingPages.Count);
             Assert.True(SharedPlayer.IsRated);
+            UntilUnblocked();
         }
         finally
         {

@@ -14,6 +14,20 @@ public class GPAchievement
     public int currentSteps, totalSteps;
 }
 
+public class GPScore
+{
+    public string playerId;
+    public long score;
+    public int rank;
+}
+
+/// <summary>A leaderboard as loaded: only the signed-in player's score (null: none yet).</summary>
+public class GPLeaderBoard
+{
+    public string id;
+    public GPScore playerScore;
+}
+
 public class GooglePlayerTemplate
 {
     public string playerId, name;
@@ -67,8 +81,9 @@ public class GooglePlayManager
 
     public GooglePlayerTemplate player;
     List<GPAchievement> loaded = new List<GPAchievement>();
+    Dictionary<string, long> loadedScores = new Dictionary<string, long>();
 
-    public static event Action<GooglePlayResult> ActionAchievementsLoaded, ActionAchievementUpdated, ActionScoreSubmited;
+    public static event Action<GooglePlayResult> ActionAchievementsLoaded, ActionAchievementUpdated, ActionScoreSubmited, ActionLeaderboardsLoaded;
 
     bool connected { get { return GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED; } }
 
@@ -106,6 +121,22 @@ public class GooglePlayManager
         bool ok = connected;
         if (ok) Scores[leaderboardId] = Math.Max(score, Scores.TryGetValue(leaderboardId, out var s) ? s : long.MinValue);
         Later.Run(() => ActionScoreSubmited?.Invoke(new GooglePlayResult(ok)));
+    }
+
+    public void LoadLeaderBoards()
+    {
+        Later.Run(() =>
+        {
+            if (connected) loadedScores = new Dictionary<string, long>(Scores);
+            ActionLeaderboardsLoaded?.Invoke(new GooglePlayResult(connected));
+        });
+    }
+
+    /// <summary>The loaded board; the player, the only one known here, ranks first.</summary>
+    public GPLeaderBoard GetLeaderBoard(string id)
+    {
+        return new GPLeaderBoard { id = id, playerScore = loadedScores.TryGetValue(id, out var s)
+            ? new GPScore { playerId = player.playerId, score = s, rank = 1 } : null };
     }
 
     public void ShowAchievementsUI() { Shown.Add("achievements"); }

@@ -9,5 +9,9 @@ namespace Assets.Extensions.Argo.AndroidNative.AndroidNativeSocial.SocialProvide
         /// Resource name to Google Play ID.
         /// </summary>
         Dictionary<string, string> AchievementsIDs { get; }
+        /// <summary>
+        /// Resource name to Google Play ID.
+        /// </summary>
+        Dictionary<string, string> LeaderBoardIDs { get; }
     }
 }

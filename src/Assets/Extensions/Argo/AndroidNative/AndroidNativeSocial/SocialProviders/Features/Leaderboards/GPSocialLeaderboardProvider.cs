@@ -5,7 +5,7 @@ using Assets.Extensions.Argo.AndroidNative.AndroidNativeSocial.SocialProviders.F
 namespace Assets.Extensions.Argo.AndroidNative.AndroidNativeSocial.SocialProviders.Features.Leaderboards
 {
     /// <summary>
-    /// Shows the leaderboards and submits scores; loading boards or scores is not offered (null requests fail).
+    /// Loads the boards and the player's scores, shows the boards and submits scores; scores by rank are not offered (null request fails).
     /// </summary>
     public class GPSocialLeaderboardProvider : SocialLeaderboardProvider<GooglePlaySocialPlatformProvider, IGooglePlaySocialSettings>
     {
@@ -15,7 +15,7 @@ namespace Assets.Extensions.Argo.AndroidNative.AndroidNativeSocial.SocialProvide
 
         public override ISocialGetLeaderboardsRequest GetLeaderboards()
         {
-            return null;
+            return new GPSocialGetLeaderboardsRequest(this);
         }
 
         public override ISocialShowLeaderboardsRequest ShowLeaderboards()
@@ -25,7 +25,7 @@ namespace Assets.Extensions.Argo.AndroidNative.AndroidNativeSocial.SocialProvide
 
         public override ISocialGetScoresRequest GetScores(SocialLeaderboard leaderboard, string[] userIds)
         {
-            return null;
+            return new GPSocialGetScoresRequest(leaderboard, userIds, this);
         }
 
         public override ISocialGetScoresRequest GetScores(SocialLeaderboard leaderboard, int from, int count)
