@@ -6,7 +6,8 @@ namespace Assets.ArgoFramework.Scripts.Core.Configuration
 {
     /// <summary>
     /// A config format over a place. This base keeps configs in files: user configs at
-    /// ConfigInfo.GetFullPath(), system configs read from Resources (the Path without its extension).
+    /// ConfigInfo.GetFullPath(), system configs read from Resources (the Path without its extension);
+    /// a storage that is not a file storage keeps them in PlayerPrefs, under the Path as key.
     /// </summary>
     public abstract class ConfigStorage : IConfigStorage
     {
@@ -38,8 +39,12 @@ namespace Assets.ArgoFramework.Scripts.Core.Configuration
 
         protected abstract byte[] Encode(ConfigInfo configInfo, object config);
 
-        protected virtual byte[] Read(ConfigInfo configInfo)
+        private byte[] Read(ConfigInfo configInfo)
         {
+            if (!IsFileStorage)
+            {
+                return ReadPlayerPrefs(configInfo);
+            }
             if (configInfo.IsSystem)
             {
                 var path = configInfo.Path;
@@ -50,17 +55,19 @@ namespace Assets.ArgoFramework.Scripts.Core.Configuration
             return File.Exists(fullPath) ? File.ReadAllBytes(fullPath) : null;
         }
 
-        protected virtual void Write(ConfigInfo configInfo, byte[] data)
+        private void Write(ConfigInfo configInfo, byte[] data)
         {
+            if (!IsFileStorage)
+            {
+                WritePlayerPrefs(configInfo, data);
+                return;
+            }
             var fullPath = configInfo.GetFullPath();
             Directory.CreateDirectory(Path.GetDirectoryName(fullPath));
             File.WriteAllBytes(fullPath, data);
         }
 
-        /// <summary>
-        /// For the PlayerPrefs storages: the config is kept under its Path as key.
-        /// </summary>
-        protected byte[] ReadPlayerPrefs(ConfigInfo configInfo)
+        private byte[] ReadPlayerPrefs(ConfigInfo configInfo)
         {
             if (!PlayerPrefs.HasKey(configInfo.Path))
             {
@@ -70,7 +77,7 @@ namespace Assets.ArgoFramework.Scripts.Core.Configuration
             return IsText ? Encoding.UTF8.GetBytes(text) : System.Convert.FromBase64String(text);
         }
 
-        protected void WritePlayerPrefs(ConfigInfo configInfo, byte[] data)
+        private void WritePlayerPrefs(ConfigInfo configInfo, byte[] data)
         {
             PlayerPrefs.SetString(configInfo.Path, IsText ? Encoding.UTF8.GetString(data) : System.Convert.ToBase64String(data));
             PlayerPrefs.Save();

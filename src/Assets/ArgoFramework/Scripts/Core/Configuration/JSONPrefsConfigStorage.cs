@@ -9,15 +9,5 @@ namespace Assets.ArgoFramework.Scripts.Core.Configuration
         {
             get { return false; }
         }
-
-        protected override byte[] Read(ConfigInfo configInfo)
-        {
-            return ReadPlayerPrefs(configInfo);
-        }
-
-        protected override void Write(ConfigInfo configInfo, byte[] data)
-        {
-            WritePlayerPrefs(configInfo, data);
-        }
     }
 }
