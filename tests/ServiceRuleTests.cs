@@ -169,6 +169,11 @@ public class ServiceRuleTests
         social.OnScoresUpdated -= onUpdated;
         Assert.Equal(1000, GameBoot.Server.Scores["fb30"].Score);
         Assert.Equal(777, Singleton<Game>.Instance.Player.LevelResults.OverallMaxCoins);
+        // The higher server score comes back as the player's best through the friends' scores.
+        var friends = Singleton<Game>.Instance.FriendScoresManager;
+        social.ClearScoreCache(SocialPlatformType.Facebook, LeaderboardType.ScoreOverall);
+        friends.LoadNearFriends(10, 10);
+        Assert.True(Until(() => Singleton<Game>.Instance.GetSelfBestResult() == 1000));
         social.Deauthorize(SocialPlatformType.Facebook);
         Assert.True(Until(() => social.FirstAuthorizedUser() == null));
         FB.SetAccount(null, null);
