@@ -355,25 +355,58 @@ public class ServiceTests
         Assert.Contains(GameAnalytics.Events.Skip(events), e => e.StartsWith("design:sms:_"));
     }
 
+    /// <summary>
+    /// MainScene's "our games" panel as the scene holds it: the updater of the store's catalog, the panel (hidden
+    /// above the screen) with its pool, the pause, and buttons over its colliders calling it as NGUI clicks do.
+    /// </summary>
     [Fact]
     public void J26_OurGamesPacksDownloadedUnpackedLoadedAndOpened()
     {
-        GameBoot.Ensure();
-        var updater = new GameObject("OurGames").AddComponent<CreepsAdsUpdater>();
-        var loaded = 0;
-        updater.OnAdsLoaded += () => loaded++;
+        using var scene = new PlayScene();
+        var panel = PlayScene.Child(scene.Root, "OurGames");
+        panel.SetActive(false);
+        var games = panel.AddComponent<OurGamesController>();
+        GameObject Button(string name, string method)
+        {
+            var button = PlayScene.Child(panel, name).AddComponent<SimpleCallbackButton>();
+            button.CallbackObject = panel;
+            button.CallbackMethod = method;
+            button.gameObject.AddComponent<BoxCollider>();
+            return button.gameObject;
+        }
+        var (open, top) = (Button("ShowHide", "onShowHideOurGames"), Button("Top", "onShowTopGame"));
+        games.TopCollider = top.GetComponent<BoxCollider>();
+        games.BottomCollider = Button("Bottom", "onShowBottomGame").GetComponent<BoxCollider>();
+        games.prevButton = Button("Prev", "onOpenPrevGame");
+        games.nextButton = Button("Next", "onOpenNextGame");
+        games.BlockAllCollider = panel.AddComponent<BoxCollider>();
+        games.GamesPool = PlayScene.Child(panel, "Pool");
+        (games.PauseController, games.openMoveY, games.ShowHideSpeed, games.SwipeGamesSpeed) = (scene.Pause, -300, 1000, 2000);
+        var updater = games.AdsUpdater = PlayScene.Child(scene.Root, "OurGamesUpdater").AddComponent<CreepsAdsUpdater>();
+        panel.SetActive(true);
+
         Assert.True(Until(() => updater.Executed));
         var folder = System.IO.Path.Combine(Application.persistentDataPath, "roll-the-wall-android");
         Assert.True(System.IO.File.Exists(System.IO.Path.Combine(folder, "games1", "rollthewall.bundle")));
         Assert.Contains("games1", System.IO.File.ReadAllText(System.IO.Path.Combine(folder, "Checksum.json")));
-        Assert.True(loaded > 0);
-        var ad = updater.Advertisements.Single();
+        var banner = Assert.Single(games.GamesPool.GetComponentsInChildren<UITexture>(true));
+        Assert.True(panel.activeSelf);
+        Assert.Same(updater.Advertisements.Single().Texture, banner.mainTexture);
+        Assert.Equal("RollTheWall", banner.name);
+
         var events = GameAnalytics.Events.Count;
         var log = GameBoot.Log.Count;
-        ad.OpenPath();
+        open.SendMessage("OnClick");
+        GameBoot.Frames(60);
+        Assert.True(games.GamesPool.activeSelf && banner.gameObject.activeInHierarchy);
+        Assert.Equal(-300, panel.transform.localPosition.y);
+        top.SendMessage("OnClick");
         Assert.Contains("design:Creeps:Advertising:OurGames:RollTheWall:Clicked", GameAnalytics.Events.Skip(events));
         Assert.Contains("Log: Application.OpenURL: market://details?id=com.example.rollthewall", GameBoot.Log.Skip(log));
-        UnityEngine.Object.Destroy(updater.gameObject);
+        open.SendMessage("OnClick");
+        GameBoot.Frames(60);
+        Assert.False(games.GamesPool.activeSelf);
+        Assert.Empty(GameBoot.ExceptionsSince(log));
     }
 
     /// <summary>
