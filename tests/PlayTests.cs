@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using Assets.ArgoFramework.Scripts.Core.Events.Impl.GlobalEvents;
 using Assets.ArgoFramework.Scripts.Core.IoC;
+using Assets.ArgoFramework.Scripts.Core.Storyline;
 using Assets.ArgoFramework.Scripts.Core.Singletons;
 using Assets.Scripts.CommonImpl.Billing;
 using Assets.Scripts.CommonImpl.Players;
@@ -44,7 +45,7 @@ using Xunit;
 /// The Game part of MainScene as its scene file would hold it: the GameController with the big creep (one defence
 /// group per layout: 1-4 rings at radius 2.5 round the current planet's catcher, each as wide as the gap after it,
 /// turned by one ring a tap), the creep pools (spawn radius 4), boosters, pause, wave view, teaching hand and
-/// background. Dispose ends the session as the game does and destroys it all.
+/// triggers, and background. Dispose ends the session as the game does and destroys it all.
 /// </summary>
 public sealed class PlayScene : IDisposable
 {
@@ -132,11 +133,12 @@ public sealed class PlayScene : IDisposable
         Set(hand, "tapPositions", help.Hand.TapPositions.Select(p => new TapPosition { BoosterType = p.BoosterType, Position = p.Position }).ToList());
         var triggers = Child(ui, "Triggers").AddComponent<TeachingTriggersController>();
         triggers.Hand = hand;
-        foreach (var name in new[] { "correctTriggers", "incorrectTriggers", "criticalCorrectTriggers", "criticalIncorrectTriggers" })
+        var names = new[] { "correctTriggers", "incorrectTriggers", "criticalCorrectTriggers", "criticalIncorrectTriggers" };
+        for (var i = 0; i < names.Length; i++)
         {
-            var container = Child(triggers.gameObject, name).AddComponent<TriggerContainer>();
-            Set(container, "triggers", new List<TeachingTrigger>());
-            Set(triggers, name, container);
+            var container = Child(triggers.gameObject, names[i]).AddComponent<TriggerContainer>();
+            Set(container, "triggers", Triggers(big.DefencesGroupCollection.DefencesGroups[0], i % 2 == 1, i < 2 ? 3.3f : 2.4f));
+            Set(triggers, names[i], container);
         }
         var teaching = Child(ui, "Teaching").AddComponent<TeachingWaveConditionView>();
         teaching.Label = teaching.gameObject.AddComponent<UILabel>();
@@ -461,6 +463,22 @@ public sealed class PlayScene : IDisposable
     }
 
     /// <summary>
+    /// Teaching triggers of level 0's layout (Half): a band of boxes at this radius over its ring (or its gap), turning
+    /// with it; the outer bands warn, the inner (critical) ones stop time.
+    /// </summary>
+    private static List<TeachingTrigger> Triggers(DefencesGroup group, bool gap, float radius)
+    {
+        return Enumerable.Range(0, 6).Select(i =>
+        {
+            var part = Child(group.gameObject, "Trigger" + radius + gap + i);
+            part.transform.localRotation = Quaternion.Euler(0, 0, (gap ? 195 : 15) + 30 * i);
+            part.transform.localPosition = part.transform.localRotation * Vector3.right * radius;
+            part.AddComponent<BoxCollider>().size = new Vector3(0.2f, radius * 0.55f, 1f);
+            return part.AddComponent<TeachingTrigger>();
+        }).ToList();
+    }
+
+    /// <summary>
     /// A ring arc from one angle to another, made of box parts step degrees apart.
     /// </summary>
     private static T Defence<T>(GameObject parent, string name, int from, int to, float radius, int step = 10) where T : CreepDefence
@@ -691,6 +709,8 @@ public class PlayTests
     {
         var done = TeachingDoneIds.Instanse.ToList();
         var manager = Singleton<TeachingStorylineManager>.Instance;
+        var boosters = Game.Instance.Player.Boosters;
+        var counts = new[] { boosters[BoosterType.Defence], boosters[BoosterType.BombDefence] };
         TeachingDoneIds.Instanse.Clear();
         manager.Clear();
         try
@@ -700,21 +720,34 @@ public class PlayTests
             {
                 scene.Start();
                 var texts = new List<string>();
-                for (var i = 0; i < 1800 && !texts.Contains("PASS THE SHUTTLE"); i++)
+                var times = new HashSet<float>();
+                for (var i = 0; i < 3600 && !manager.IsStorylineScenarioComplete(TeachingStorylineScenario05.ID); i++)
                 {
-                    if (texts.LastOrDefault() != scene.TeachingLabel.text)
+                    var text = scene.TeachingLabel.text;
+                    var time = Singleton<TimeManager>.Instance.TimeModifier;
+                    if (texts.LastOrDefault() != text)
                     {
-                        texts.Add(scene.TeachingLabel.text);
+                        texts.Add(text);
                     }
-                    if (scene.TeachingLabel.text == "TAP TO ROTATE" && i % 20 == 0)
+                    times.Add(time);
+                    // The player plays as PlayScene.Play does and follows the hand: taps while asked to or while a
+                    // critical trigger stops time (the turn sweeps the stopped meteors), and taps the booster it shows.
+                    if (text == "ACTIVATE SHIELD" && time == 0 && i % 20 == 0)
+                    {
+                        scene.Booster(manager.IsStorylineScenarioActive(TeachingStorylineScenario04.ID) ? BoosterType.BombDefence : BoosterType.Defence).OnClick();
+                    }
+                    else if ((text is "TAP TO ROTATE" or "WELL DONE!" || time == 0) && i % 20 == 0)
                     {
                         PlayScene.Tap();
                     }
                     scene.Play(1f / 60);
                 }
-                Assert.Equal(new[] { "TAP TO ROTATE", "BLOCK METEORS", "PASS THE SHUTTLE" }, texts.Where(t => t.Length > 0));
+                Assert.Equal(new[] { "TAP TO ROTATE", "BLOCK METEORS", "PASS THE SHUTTLE", "ACTIVATE SHIELD", "WELL DONE!" }, texts.Where(t => t.Length > 0));
+                Assert.Contains(0.2f, times);
                 Assert.Equal(SessionState.Started, Game.Instance.SessionState);
-                Assert.False(manager.IsEnded());
+                Assert.True(manager.IsEnded());
+                Assert.Equal(1, Singleton<TimeManager>.Instance.TimeModifier);
+                Assert.Contains("Teaching Ended!", string.Join("\n", GameBoot.Log.Skip(log)));
             }
 
             // Data-driven teaching: level 2 pauses on its texts until the named booster is clicked and
@@ -750,6 +783,8 @@ public class PlayTests
             TeachingDoneIds.Instanse.Clear();
             done.ForEach(TeachingDoneIds.Instanse.Add);
             manager.Clear();
+            boosters[BoosterType.Defence] = counts[0];
+            boosters[BoosterType.BombDefence] = counts[1];
         }
     }
 
