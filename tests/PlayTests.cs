@@ -196,8 +196,8 @@ public sealed class PlayScene : IDisposable
         get { return Controller.SpawnController.PoolsDic.Values.SelectMany(p => p.GetTakenSlots()); }
     }
 
-    /// <summary>The scene's game-over panel subscene (revive and rate popups), loaded; unload it after.</summary>
-    public GameOverPanelSubsceneController GameOverPanel()
+    /// <summary>The scene's game-over panel subscene (revive and rate popups), loaded with these popup prefabs; unload it after.</summary>
+    public GameOverPanelSubsceneController GameOverPanel(params string[] popups)
     {
         var panel = Child(Root, "GameOverPanel").AddComponent<GameOverPanelSubsceneController>();
         panel.Collider = panel.gameObject.AddComponent<BoxCollider>();
@@ -208,7 +208,7 @@ public sealed class PlayScene : IDisposable
         panel.RateController = Child(panel.gameObject, "Rate").AddComponent<RateController>();
         panel.ReviveController.gameObject.SetActive(false);
         panel.RateController.gameObject.SetActive(false);
-        Singleton<SubsceneManager>.Instance.LoadSubscenes(new List<Subscene> { new Subscene(MainSceneSubscenes.GameOverPanel, new List<UIPanel>(), new List<GameObject> { panel.gameObject }, new List<PopupDeclaration>()) });
+        Singleton<SubsceneManager>.Instance.LoadSubscenes(new List<Subscene> { new Subscene(MainSceneSubscenes.GameOverPanel, new List<UIPanel>(), new List<GameObject> { panel.gameObject }, new List<PopupDeclaration>()) }, popups);
         return panel;
     }
 
@@ -757,24 +757,38 @@ public class PlayTests
     public void J14_GameOverSavesTheResultsCountsTheScoreUpAndGoesBackToTheMenu()
     {
         var subscenes = Singleton<SubsceneManager>.Instance;
-        using var scene = new PlayScene();
-        var panel = scene.GameOverPanel();
+        var player = Game.Instance.Player;
+        var results = player.LevelResults;
+        var stars = Enumerable.Range(0, 3).Select(i => results[i][LevelStatisticKey.StarsCount]).ToList();
+        var opened = results[2].IsAchieved;
+        var done = TeachingDoneIds.Instanse.ToList();
+        var teaching = Singleton<TeachingStorylineManager>.Instance;
+        // Tutorial over (its scenarios stopped); 4 of the 5 stars that open the third planet: 1 on the first, 3 on the second.
+        teaching.EndTeaching();
+        teaching.Clear();
+        results[0].SetValue(LevelStatisticKey.StarsCount, 1);
+        results[1].SetValue(LevelStatisticKey.StarsCount, 3);
+        results[2].SetValue(LevelStatisticKey.StarsCount, 0);
+        results[2].IsAchieved = false;
+        using var scene = new PlayScene(0);
+        var panel = scene.GameOverPanel(ExternalSubscenes.NewPlanet);
         try
         {
             var log = GameBoot.Log.Count;
-            var player = Game.Instance.Player;
-            var games = player.LevelResults[2][LevelStatisticKey.GamesCount];
+            var games = results[0][LevelStatisticKey.GamesCount];
             var gift = player.GiftProgress.CurrentProgress;
             var allScore = player.Statistic[PlayerStatisticKey.AllScore];
             scene.Start();
-            scene.Play(6);
+            // Played to the second star on the first planet (10 meteors caught, 2 ships let by), then left.
+            scene.Play(60, () => Game.Instance.CurrentStarsCount == 2);
+            Assert.Equal(2, Game.Instance.CurrentStarsCount);
             for (var i = 0; i < 900 && Game.Instance.SessionState == SessionState.Started; i++)
             {
                 GameBoot.Frames(1);
             }
             Assert.Equal(SessionState.Ended, Game.Instance.SessionState);
             var coins = Game.Instance.CurrentCoins;
-            Assert.InRange(coins, 1, 29);
+            Assert.InRange(coins, 14, 29);
             var end = scene.Scenes(CreepSceneName.Game, out var start);
             var loader = CreepSceneLoader.Instance;
             var current = end.ScoreController.Current.Value;
@@ -790,8 +804,9 @@ public class PlayTests
             // Too few coins to revive: the session is counted; the game-over screen counts the score up beside the
             // leaderboard (no one signed in: the player's best alone).
             Assert.Equal(CreepSceneName.GameOver, loader.CurrentScene.Name);
-            Assert.Equal(games + 1, player.LevelResults[2][LevelStatisticKey.GamesCount]);
-            var best = player.LevelResults[2][LevelStatisticKey.MaxCoins];
+            Assert.Equal(games + 1, results[0][LevelStatisticKey.GamesCount]);
+            Assert.Equal(2, results[0][LevelStatisticKey.StarsCount]);
+            var best = results[0][LevelStatisticKey.MaxCoins];
             Assert.True(best >= coins);
             Assert.Equal(gift + coins, player.GiftProgress.CurrentProgress);
             Assert.Equal(allScore + coins, player.Statistic[PlayerStatisticKey.AllScore]);
@@ -801,6 +816,13 @@ public class PlayTests
             Assert.Equal(best, end.ScoreController.Leaderboard.SelfScore.Score);
             Assert.True(end.ScoreController.Leaderboard.LoginButton.activeSelf);
 
+            // The fifth star opened the third planet: its popup is up, and closes.
+            Assert.True(subscenes.IsSubsceneActive(ExternalSubscenes.NewPlanet));
+            subscenes.GetSubsceneController<NewPlanetPopupController>(ExternalSubscenes.NewPlanet).OnCloseButtonClick();
+            GameBoot.Frames(60);
+            Assert.False(subscenes.IsSubsceneActive(ExternalSubscenes.NewPlanet));
+
+            // Back to the menu, which moves on to the new planet.
             end.OnBackToMenuClick();
             GameBoot.Frames(1);
             for (var i = 0; i < 600 && loader.PrevScene != null; i++)
@@ -810,12 +832,22 @@ public class PlayTests
             Assert.Equal(CreepSceneName.Start, loader.CurrentScene.Name);
             Assert.True(start.Content[0].activeSelf);
             Assert.False(end.Content[0].activeSelf);
+            Assert.Equal(2, SharedPlayer.CurrentLevel);
+            Assert.True(results[2].IsAchieved);
             Assert.Empty(GameBoot.ExceptionsSince(log));
         }
         finally
         {
             Singleton<InteractiveUIManager>.Instance.UnblockUI();
             subscenes.UnloadSubscenes();
+            for (var i = 0; i < 3; i++)
+            {
+                results[i].SetValue(LevelStatisticKey.StarsCount, stars[i]);
+            }
+            results[2].IsAchieved = opened;
+            TeachingDoneIds.Instanse.Clear();
+            done.ForEach(TeachingDoneIds.Instanse.Add);
+            teaching.Clear();
         }
     }
 }
