@@ -157,6 +157,8 @@ public class PlayRuleTests
         {
             boosters[BoosterType.BombDefence] = 3;
             scene.Start();
+            // No creeps: the random ones could end the session or be caught mid-hit by the pause.
+            scene.Controller.SpawnLocked = true;
             var bomb = scene.Booster(BoosterType.BombDefence);
             bomb.OnClick();
             Assert.Equal(2, boosters[BoosterType.BombDefence]);
