@@ -221,7 +221,8 @@ namespace Assets.Scripts.Scenes.MainScene.Creeps.CreepTypes
             {
                 Smash.Pause(state);
             }
-            foreach (ISyncScenarioItem scenarioItem in _scenarioItems)
+            // Over a copy: resuming a finished hit scenario runs its last item at once, which removes it from the list.
+            foreach (ISyncScenarioItem scenarioItem in _scenarioItems.ToArray())
             {
                 if (state) {
                     scenarioItem.Pause();
