@@ -39,6 +39,7 @@ using Assets.ArgoFramework.Scripts.Core.Helpers;
 using Assets.ArgoFramework.Scripts.Core.Versification;
 using Assets.Scripts.Tracking;
 using UnityEngine;
+using UnityEngine.Internal;
 using Xunit;
 
 /// <summary>
@@ -845,6 +846,13 @@ public class PlayTests
             Assert.True(best >= coins);
             Assert.Equal(gift + coins, player.GiftProgress.CurrentProgress);
             Assert.Equal(allScore + coins, player.Statistic[PlayerStatisticKey.AllScore]);
+            // An app pause writes the player: loaded back from its file, it holds the session's result.
+            Engine.Pause(true);
+            Engine.Pause(false);
+            var saved = StartScreenRuleTests.deviceManager(out var device).CurrentPlayer;
+            UnityEngine.Object.Destroy(device);
+            Assert.Equal(games + 1, saved.LevelResults[0][LevelStatisticKey.GamesCount]);
+            Assert.Equal(allScore + coins, saved.Statistic[PlayerStatisticKey.AllScore]);
             Assert.Equal(coins.ToString(), current.text);
             GameBoot.Frames(60);
             Assert.Equal(best.ToString(), end.ScoreController.Best.Value.text);

@@ -134,7 +134,7 @@ public class StartScreenRuleTests
     /// <summary>
     /// A player manager of another device (its own data folder), made as the singleton makes one, but asleep.
     /// </summary>
-    private static CreepPlayerManager deviceManager(out GameObject go)
+    internal static CreepPlayerManager deviceManager(out GameObject go)
     {
         go = new GameObject("OtherDevice");
         go.SetActive(false);

@@ -48,6 +48,14 @@ namespace Assets.ArgoFramework.Scripts.Core.Players
         private void Start()
         {
             GetSocialManager().CurrentUserChanged += onCurrentUserChanged;
+            // The player is written when the app pauses; a quit is preceded by a pause.
+            Singleton<ArgoApp>.Instance.ApplicationPause += pause =>
+            {
+                if (pause)
+                {
+                    SaveCurrentPlayer();
+                }
+            };
         }
 
         public void SaveCurrentPlayer()
