@@ -28,12 +28,14 @@ public static class Host
     }
 
     /// <summary>
-    /// Starts the game-server stand-in on a free port of 127.0.0.1 over the given folder and points the game at it.
+    /// Starts the game-server stand-in on a free port of 127.0.0.1 over the given folder and points the game's backend
+    /// and its time server at it.
     /// </summary>
     public static GameBackend.GameServer StartServer(string folder)
     {
         var server = new GameBackend.GameServer(folder, 0).Start();
         Environment.SetEnvironmentVariable(AzureCommon.AzureHelper.SERVER_URL_VARIABLE, server.Url);
+        Environment.SetEnvironmentVariable(Assets.ArgoFramework.Scripts.Core.TimeUtils.WebTime.SERVER_URL_VARIABLE, server.Url);
         return server;
     }
 

@@ -20,5 +20,6 @@ public class BootTests
         Assert.True(IoCContainer.Contains<IOverlieController>());
         Assert.True(IoCContainer.Contains<IStorylineScenariosManager>());
         Assert.Contains(GameBoot.BootLog, line => line.Contains("MainScene"));
+        Assert.Contains(GameBoot.BootLog, line => line.Contains("Time on the server is now"));
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for the game's backend (its Azure mobile service and file storage): an HTTP server on 127.0.0.1 serving
-// a folder of files by catalog and path, api/FriendScores and api/Device/GetValueOption from its own data.
+// a folder of files by catalog and path, api/FriendScores and api/Device/GetValueOption from its own data, and the time
+// server's utc/now.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -91,6 +92,7 @@ namespace GameBackend
                         .Select(a => a.Split('=', 2)).ToDictionary(a => Uri.UnescapeDataString(a[0]), a => a.Length > 1 ? Uri.UnescapeDataString(a[1]) : "");
                     if (path.Equals("api/FriendScores", StringComparison.OrdinalIgnoreCase)) friendScores(request.HttpMethod, args, response);
                     else if (path.Equals("api/Device/GetValueOption", StringComparison.OrdinalIgnoreCase)) getValueOption(args, response);
+                    else if (path.Equals("utc/now", StringComparison.OrdinalIgnoreCase)) reply(response, 200, DateTime.UtcNow.ToString("o"));
                     else file(path, request.HttpMethod, response);
                 }
                 catch (Exception e) when (!(e is HttpListenerException))

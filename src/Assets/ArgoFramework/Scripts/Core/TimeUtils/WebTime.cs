@@ -15,6 +15,10 @@ namespace Assets.ArgoFramework.Scripts.Core.TimeUtils
     /// </summary>
     public class WebTime : ILogContext
     {
+        /// <summary>
+        /// The environment variable that, when set, gives the time server's base address (ending in '/').
+        /// </summary>
+        public const string SERVER_URL_VARIABLE = "TIME_SERVER_URL";
         static readonly DateTime localTimeAtStart = DateTime.UtcNow;
         static DateTime? lastServerTime;
         static float lastServerUpdateTime;
@@ -56,7 +60,7 @@ namespace Assets.ArgoFramework.Scripts.Core.TimeUtils
             // request. Network errors retry without limit; an unparsable response ends the loop.
             while (!lastServerTime.HasValue)
             {
-                WWW www = WWWHelper.CreateWWW("http://www.timeapi.org/utc/now");
+                WWW www = WWWHelper.CreateWWW((Environment.GetEnvironmentVariable(SERVER_URL_VARIABLE) ?? "http://www.timeapi.org/") + "utc/now");
                 yield return www;
                 if (www.error == null)
                 {
