@@ -410,19 +410,17 @@ public class ServiceTests
     }
 
     /// <summary>
-    /// The iCloud join no platform configuration makes: a plugin giving the iCloud provider its settings.
+    /// The caller's iCloud settings (the interface has no members).
     /// </summary>
-    class ICloudJoin : ICloudPlugin, IICloudCloudSettings
+    class CallerICloudSettings : IICloudCloudSettings
     {
-        public string Identifier { get { return "ICLOUD"; } }
-        public ICloudProvider CreateCloudProvider() { return new ICloudCloudProvider(this); }
     }
 
     [Fact]
     public void J27_CloudDataInitSetAndGetThroughICloud()
     {
         GameBoot.Ensure();
-        var cloud = Device<CloudManager>(PlatformType.IOS, new PlatformConfiguration("com.examplestudio.defendtheplanet", new IPlugin[] { new ICloudJoin() }));
+        var cloud = Device<CloudManager>(PlatformType.IOS, new PlatformConfiguration("com.examplestudio.defendtheplanet", new IPlugin[] { new ICloudCloudPlugin(new CallerICloudSettings()) }));
         iCloudManager.Available = true;
         bool? inited = null, set = null;
         StringCloudData got = null;
