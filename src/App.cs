@@ -48,6 +48,6 @@ public class App : Singleton<App>
 		BaseLayoutRatio = baseLayoutW/baseLayoutH;
 		// Reduces to baseLayoutH * LayoutRatio: 1136x640 on a 4:3 screen gives 640 * 1.333 ≈ 853.
 		LayoutW = baseLayoutW/BaseLayoutRatio*LayoutRatio;
-		LayoutH = baseLayoutH/BaseLayoutRatio*LayoutRatio;
+		LayoutH = LayoutW/LayoutRatio;
 	}
 }
