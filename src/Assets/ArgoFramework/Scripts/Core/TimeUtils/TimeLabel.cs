@@ -17,6 +17,11 @@ namespace Assets.ArgoFramework.Scripts.Core.TimeUtils
             WebTime.OnTimeUpdated += onTimeUpdated;
         }
 
+        private void OnDestroy()
+        {
+            WebTime.OnTimeUpdated -= onTimeUpdated;
+        }
+
         private void onTimeUpdated(System.DateTime utc)
         {
             Time.text = utc.ToString("F");
