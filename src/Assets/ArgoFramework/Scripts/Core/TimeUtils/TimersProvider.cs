@@ -50,7 +50,7 @@ namespace Assets.ArgoFramework.Scripts.Core.TimeUtils
         private void Update()
         {
             // Callbacks run only after the scan, so a callback that adds or removes timers does
-            // not change items mid-loop. Finished timers are removed by id after all callbacks
+            // not change items mid-loop. Finished timers are removed by reference after all callbacks
             // have run.
             List<Action> playCallbacks = new List<Action>();
             List<TimersProviderItem> removeTimers = new List<TimersProviderItem>();
@@ -90,7 +90,7 @@ namespace Assets.ArgoFramework.Scripts.Core.TimeUtils
 
             foreach (TimersProviderItem removeItem in removeTimers)
             {
-                RemoveTimer(removeItem.id);
+                items.Remove(removeItem);
             }
         }
 
