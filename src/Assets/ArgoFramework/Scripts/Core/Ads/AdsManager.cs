@@ -272,11 +272,11 @@ namespace Assets.ArgoFramework.Scripts.Core.Ads {
 
         /// <summary>
         /// Every network in either the old or the new set is notified, so networks that were
-        /// dropped also get to switch off. The old set is used as scratch for the union and then
-        /// cleared, while the new set is kept as is.
+        /// dropped also get to switch off. A copy of the old set is used as scratch for the union
+        /// and then cleared, while the new set is kept as is.
         /// </summary>
         public void SetInterstitialProviders(HashSet<AdsProviderType> adsProviders) {
-            var unionProviders = enabledInterstitials;
+            var unionProviders = new HashSet<AdsProviderType>(enabledInterstitials);
             enabledInterstitials = adsProviders;
             unionProviders.UnionWith(adsProviders);
 
@@ -293,7 +293,7 @@ namespace Assets.ArgoFramework.Scripts.Core.Ads {
         /// Same union-and-notify pattern as SetInterstitialProviders, for rewarded video.
         /// </summary>
         public void SetRewardedVideosProviders(HashSet<AdsProviderType> adsProviders) {
-            var unionProviders = enabledRewardedVideos;
+            var unionProviders = new HashSet<AdsProviderType>(enabledRewardedVideos);
             enabledRewardedVideos = adsProviders;
             unionProviders.UnionWith(adsProviders);
 
@@ -311,7 +311,7 @@ namespace Assets.ArgoFramework.Scripts.Core.Ads {
         /// Same union-and-notify pattern as SetInterstitialProviders, for banners.
         /// </summary>
         public void SetBannerProviders(HashSet<AdsProviderType> adsProviders) {
-            var unionProviders = enabledBanners;
+            var unionProviders = new HashSet<AdsProviderType>(enabledBanners);
             enabledBanners = adsProviders;
             unionProviders.UnionWith(adsProviders);
 
