@@ -29,7 +29,7 @@ namespace Assets.ArgoFramework.Scripts.Core.AppLogger
 	    public void RefreshList(List<LogMessage> items)
 		{
 			Clear();
-			this.items = items;
+			this.items = new List<LogMessage>(items);
 			for (var i = 0;
 				 i < items.Count; ++i)
 			{
