@@ -151,6 +151,7 @@ namespace Assets.ArgoFramework.Scripts.Core.ArgoMath
             Smooth = Convert.ToBoolean(dic[_Smooth_KEY]);
 			LoopStartIndex = Convert.ToInt32(dic[_LoopStartIndex_KEY]);
             SubFunctions = ((List<object>)dic[_SubFunctions_KEY]).FromObjectList<BoundedFloatFunction>();
+            MarkAsChanged();
         }
 
         #endregion
