@@ -30,7 +30,7 @@ namespace Assets.ArgoFramework.Scripts.Core.Helpers
             // This is the gap between the background's edge and the visible half-width at the
             // background's depth. Each border then adds its own visible half-width, so borders at
             // different depths line up with the view edge.
-            float borderPosShift = backGroundWidth - deltaZ * backGroundTan;
+            float borderPosShift = backGroundWidth / 2 - deltaZ * backGroundTan;
             foreach (var rightBorder in rightBorders)
             {
                 // Each border is measured at its own depth, so deltaZ is reused and overwritten
