@@ -388,6 +388,7 @@ public class ServiceTests
         Assert.True(Until(() => updater.Executed));
         var folder = System.IO.Path.Combine(Application.persistentDataPath, "roll-the-wall-android");
         Assert.True(System.IO.File.Exists(System.IO.Path.Combine(folder, "games1", "rollthewall.bundle")));
+        Assert.True(System.IO.File.Exists(System.IO.Path.Combine(folder, "games1", "credits", "readme.txt")));
         Assert.Contains("games1", System.IO.File.ReadAllText(System.IO.Path.Combine(folder, "Checksum.json")));
         var banner = Assert.Single(games.GamesPool.GetComponentsInChildren<UITexture>(true));
         Assert.True(panel.activeSelf);

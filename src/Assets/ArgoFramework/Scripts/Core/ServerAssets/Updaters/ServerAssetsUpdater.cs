@@ -200,8 +200,8 @@ namespace Assets.ArgoFramework.Scripts.Core.ServerAssets.Updaters
 
                     while ((entry = zipStream.GetNextEntry()) != null)
                     {
-                        // Directory entries are skipped; files are written straight to their
-                        // target paths.
+                        // Directory entries are skipped; each file's folder is created before the
+                        // file is written to its target path.
                         if (!entry.IsFile) continue;
 
                         // Each entry path is resolved and checked so names such as "../../x"
@@ -213,6 +213,7 @@ namespace Assets.ArgoFramework.Scripts.Core.ServerAssets.Updaters
                             continue;
                         }
 
+                        Directory.CreateDirectory(Path.GetDirectoryName(targetPath));
                         using (var fileStream = File.Create(targetPath))
                         {
                             while (true)
