@@ -25,7 +25,7 @@ public class AGSRequestPlayerResponse : AGSRequestResponse { public AGSPlayer pl
 public class AGSUpdateAchievementResponse : AGSRequestResponse { }
 public class AGSRequestAchievementsResponse : AGSRequestResponse { public List<AGSAchievement> achievements; }
 public class AGSRequestLeaderboardsResponse : AGSRequestResponse { public List<AGSLeaderboard> leaderboards; }
-public class AGSRequestScoresResponse : AGSRequestResponse { public List<AGSScore> scores; }
+public class AGSRequestScoresResponse : AGSRequestResponse { public string leaderboardId; public List<AGSScore> scores; }
 public class AGSSubmitScoreResponse : AGSRequestResponse { }
 
 public class AGSRequestScoreForPlayerResponse : AGSRequestResponse
@@ -156,6 +156,7 @@ public static class AGSLeaderboardsClient
         Later.Run(() => RequestScoresCompleted?.Invoke(new AGSRequestScoresResponse
         {
             error = error,
+            leaderboardId = leaderboardId,
             scores = error != null ? new List<AGSScore>() : ranked(leaderboardId, scope)
                 .Select((s, i) => new AGSScore { rank = i + 1, scoreValue = s.Value, player = GameCircleSocial.Player(s.Key) }).ToList()
         }));

@@ -15,6 +15,7 @@ namespace Assets.Extensions.Argo.Amazon.SocialProviders.Features.Leaderboards.Re
     {
         private readonly int from;
         private readonly int count;
+        private readonly SocialLeaderboard leaderboard;
         private readonly bool isSubscribed;
         private readonly List<SocialScore> scores = new List<SocialScore>();
 
@@ -37,6 +38,7 @@ namespace Assets.Extensions.Argo.Amazon.SocialProviders.Features.Leaderboards.Re
 
             this.from = from;
             this.count = count;
+            this.leaderboard = leaderboard;
 
             AGSLeaderboardsClient.RequestScoresCompleted += onRequestScoresCompleted;
             isSubscribed = true;
@@ -51,6 +53,9 @@ namespace Assets.Extensions.Argo.Amazon.SocialProviders.Features.Leaderboards.Re
 
         private void onRequestScoresCompleted(AGSRequestScoresResponse response)
         {
+            if (response.leaderboardId != leaderboard.LeaderboardID)
+                return;
+            AGSLeaderboardsClient.RequestScoresCompleted -= onRequestScoresCompleted;
             // An offset at or past the end of the list fails the request rather than returning an
             // empty list.
             if (response.IsError() || from >= response.scores.Count)
