@@ -43,6 +43,9 @@ namespace Assets.Extensions.Argo.Amazon.SocialProviders.Features.Leaderboards.Re
                 AGSLeaderboardsClient.RequestScoreForPlayer(leaderboard.LeaderboardID, userIDs[i],
                     LeaderboardScope.GlobalAllTime, userDatas[i]);
             }
+
+            if (userIDs.Length == 0)
+                Complete(true);
         }
 
         public override List<SocialScore> Scores
@@ -66,7 +69,7 @@ namespace Assets.Extensions.Argo.Amazon.SocialProviders.Features.Leaderboards.Re
             // Removing the tag makes any repeated response with it get ignored.
             userDatas.Remove(response.userData);
 
-            // With an empty user list no lookup is sent, so completion never happens here.
+            // With an empty user list no lookup is sent, so the constructor completes the request instead.
             if (userDatas.Count == 0)
                 Complete(true);
         }
