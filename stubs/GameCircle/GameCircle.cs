@@ -26,7 +26,7 @@ public class AGSUpdateAchievementResponse : AGSRequestResponse { }
 public class AGSRequestAchievementsResponse : AGSRequestResponse { public List<AGSAchievement> achievements; }
 public class AGSRequestLeaderboardsResponse : AGSRequestResponse { public List<AGSLeaderboard> leaderboards; }
 public class AGSRequestScoresResponse : AGSRequestResponse { public string leaderboardId; public List<AGSScore> scores; }
-public class AGSSubmitScoreResponse : AGSRequestResponse { }
+public class AGSSubmitScoreResponse : AGSRequestResponse { public string leaderboardId; }
 
 public class AGSRequestScoreForPlayerResponse : AGSRequestResponse
 {
@@ -181,7 +181,7 @@ public static class AGSLeaderboardsClient
             var id = GameCircleSocial.account.playerId;
             board[id] = Math.Max(score, board.TryGetValue(id, out var s) ? s : long.MinValue);
         }
-        Later.Run(() => SubmitScoreCompleted?.Invoke(new AGSSubmitScoreResponse { error = error }));
+        Later.Run(() => SubmitScoreCompleted?.Invoke(new AGSSubmitScoreResponse { error = error, leaderboardId = leaderboardId }));
     }
 
     /// <summary>The leaderboard's scores, best first; a friends scope keeps the account and its friends only.</summary>

@@ -10,6 +10,7 @@ namespace Assets.Extensions.Argo.Amazon.SocialProviders.Features.Leaderboards.Re
             IGameCircleSocialSettings>
     {
         private bool isSubscribed;
+        private readonly string submittedLeaderboardID;
 
         public GCSocialUpdateScoreRequest(string leaderboardID, long value, GCSocialLeaderboardProvider provider) :
             base(provider)
@@ -20,6 +21,7 @@ namespace Assets.Extensions.Argo.Amazon.SocialProviders.Features.Leaderboards.Re
                 return;
             }
 
+            submittedLeaderboardID = leaderboardID;
             AGSLeaderboardsClient.SubmitScoreCompleted += onScoreSubmited;
             isSubscribed = true;
 
@@ -28,8 +30,9 @@ namespace Assets.Extensions.Argo.Amazon.SocialProviders.Features.Leaderboards.Re
 
         private void onScoreSubmited(AGSSubmitScoreResponse response)
         {
-            // Any submit response completes this request, including one raised for another pending
-            // submit.
+            // Only a submit response for this request's leaderboard completes this request.
+            if (response.leaderboardId != submittedLeaderboardID)
+                return;
             Complete(!response.IsError());
         }
 
