@@ -96,16 +96,20 @@ namespace Assets.Extensions.Argo.AzureService.AzureServices.Implimentations
                         // This line logs even after an error, with an empty result.
                         DebugController.Log(string.Format("loaded {0}, www return: {1}", uriBuilder, result));
 
-                        // The JSON is built by hand. Only double quotes in the data are escaped,
-                        // while the error and callbackID go in raw, so a backslash or quote in
-                        // them gives JSON that does not parse.
+                        // The JSON is built by hand. Backslashes and double quotes in every value
+                        // are escaped.
                         receiver.SendMessage("invokeApiComplete", string.Format(@"{{""{0}"":""{1}"", ""{2}"":""{3}"", ""{4}"":""{5}""}}",
-                            AzureApiResult._CALLBACK_ID_KEY, callbackID,
-                            AzureApiResult._DATA_KEY, result.Replace(@"""", @"\"""),
-                            AzureApiResult._ERROR_KEY, error));
+                            AzureApiResult._CALLBACK_ID_KEY, EscapeJson(callbackID),
+                            AzureApiResult._DATA_KEY, EscapeJson(result),
+                            AzureApiResult._ERROR_KEY, EscapeJson(error)));
                     }
                 )
             }).Play();
+        }
+
+        private static string EscapeJson(string value)
+        {
+            return value == null ? null : value.Replace(@"\", @"\\").Replace(@"""", @"\""");
         }
     }
 }
