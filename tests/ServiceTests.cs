@@ -424,15 +424,18 @@ public class ServiceTests
         var cloud = Device<CloudManager>(PlatformType.IOS, new PlatformConfiguration("com.examplestudio.defendtheplanet", new IPlugin[] { new ICloudCloudPlugin(new CallerICloudSettings()) }));
         iCloudManager.Available = true;
         bool? inited = null, set = null;
-        StringCloudData got = null;
+        StringCloudData got = null, other = null;
         cloud.Init(response => inited = response.IsSuccess);
         Assert.True(Until(() => inited == true) && cloud.Enable);
         cloud.SetData(new StringCloudData("best", "777"), response => set = response.IsSuccess);
         Assert.True(Until(() => set == true));
         Assert.Equal("777", iCloudManager.Values["best"]);
+        iCloudManager.Values["other"] = "1";
         cloud.GetData<StringCloudData>("best", response => got = response.Item);
-        Assert.True(Until(() => got != null));
+        cloud.GetData<StringCloudData>("other", response => other = response.Item);
+        Assert.True(Until(() => got != null && other != null));
         Assert.Equal("777", got.Value);
+        Assert.Equal("1", other.Value);
         iCloudManager.Values.Clear();
     }
 }

@@ -11,9 +11,11 @@ namespace Assets.Extensions.Argo.IOSNative.CloudProviers.Request
     {
         private TCloudData data;
         private bool isSubscrebed;
+        private readonly string requestedKey;
 
         public ICloudCloudGetDataRequest(string key, ICloudCloudProvider provider) : base(provider)
         {
+            requestedKey = key;
             if (!Provider.Enable)
             {
                 Complete(false);
@@ -42,11 +44,15 @@ namespace Assets.Extensions.Argo.IOSNative.CloudProviers.Request
         }
 
         /// <summary>
-        /// Completes as successful on the first data event received after subscribing. The payload
+        /// Completes as successful on the first data event for the requested key. The payload
         /// is converted to TCloudData by ICloudDataProvider.
         /// </summary>
         protected virtual void OnCloudDataReceivedAction(iCloudData cloudData)
         {
+            if (cloudData.key != requestedKey)
+            {
+                return;
+            }
             data = ICloudDataProvider.Create<TCloudData>(cloudData);
             Complete(true);
         }
