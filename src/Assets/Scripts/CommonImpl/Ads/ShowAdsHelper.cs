@@ -127,17 +127,18 @@ namespace Assets.Scripts.CommonImpl.Ads
 		public static bool CouldShowBanner()
 		{
 			// currentSession is only raised by tryShowAds, so banners depend on interstitial
-			// attempts. The check uses adsInSessionShowed and AdsInDayShowed, not the banner
+			// attempts. The check uses bannersInSessionShowed and BannersInDayShowed, the banner
 			// counters. A negative max means unlimited.
 			bool couldShow = ((IsFirstSession && currentSession > ShowingAdsStragy.CurrentBanner.NewUserSessionsWithoutAdsCount) ||
 				(!IsFirstSession && currentSession > ShowingAdsStragy.CurrentBanner.SessionsWithoutAdsCount)) &&
 				(ShowingAdsStragy.CurrentBanner.MaxAdsInSessionCount < 0 ||
-				adsInSessionShowed < ShowingAdsStragy.CurrentBanner.MaxAdsInSessionCount) &&
+				bannersInSessionShowed < ShowingAdsStragy.CurrentBanner.MaxAdsInSessionCount) &&
 				(ShowingAdsStragy.CurrentBanner.MaxAdsInDayCount < 0 ||
-					AdsInDayShowed < ShowingAdsStragy.CurrentBanner.MaxAdsInDayCount);
+					BannersInDayShowed < ShowingAdsStragy.CurrentBanner.MaxAdsInDayCount);
 			if (couldShow)
 			{
 				bannersInSessionShowed++;
+				BannersInDayShowed++;
 			}
 			return couldShow;
 		}
