@@ -89,18 +89,11 @@ namespace Assets.Scripts.Scenes.ExternalGameOverScene
                 10);
             this.userWidgetsPool.GenerateSlots(20);
 
-            Singleton<CreepSocialManager>.Instance.CurrentUserChanged += pt =>
-                {
-                    if (pt == this.platformType)
-                    {
-                        this.UpdateData(false);
-                    }
-                };
-
             // The number of whole rows that fit. For example, height 400 with rows of 90 gives 4.
             this.ScrollView.CanShowCount = (int)Mathf.Floor(this.ScrollView.Height / this.userWidgetPrefab.Height);
 
             Singleton<CreepSocialManager>.Instance.CurrentUserChanged += this.onCurrentUserChanged;
+            Singleton<CreepSocialManager>.Instance.CurrentUserChanged += this.onCurrentUserChangedUpdate;
             CreepSocialManagerEventer.ClearScoreCache += this.onClearCache;
             // Called directly so the self score exists before any UpdateData, because UpdateData
             // reads SelfScore.User.
@@ -108,8 +101,31 @@ namespace Assets.Scripts.Scenes.ExternalGameOverScene
 
             Singleton<Game>.Instance.PlayerChanged += x =>
                 {
+                    if (this == null)
+                    {
+                        return;
+                    }
                     this.onCurrentUserChanged(this.platformType);
                 };
+        }
+
+        private void onCurrentUserChangedUpdate(SocialPlatformType pt)
+        {
+            if (pt == this.platformType)
+            {
+                this.UpdateData(false);
+            }
+        }
+
+        private void OnDestroy()
+        {
+            // At quit the social manager may already be gone.
+            if (Singleton<CreepSocialManager>.Instance != null)
+            {
+                Singleton<CreepSocialManager>.Instance.CurrentUserChanged -= this.onCurrentUserChanged;
+                Singleton<CreepSocialManager>.Instance.CurrentUserChanged -= this.onCurrentUserChangedUpdate;
+            }
+            CreepSocialManagerEventer.ClearScoreCache -= this.onClearCache;
         }
 
         private void Update()
