@@ -54,9 +54,9 @@ namespace Assets.Scripts.Scenes.Gifts
         }
 
         /// <summary>
-        /// 12 bytes: two 4-byte ints, but the 8-byte ticks make the real write 16 bytes.
+        /// 16 bytes: two 4-byte ints and the 8-byte ticks.
         /// </summary>
-        public int StreamSize { get { return 12; } }
+        public int StreamSize { get { return 16; } }
 
         /// <summary>
         /// Порядковый номер подарка
@@ -144,8 +144,8 @@ namespace Assets.Scripts.Scenes.Gifts
             foreach (var condition in SettingsSingleton<GiftSettings, GiftSettings.Path>.Instance.Conditions)
             {
                 // The first condition always seeds the field; after that only a later start that
-                // the gift index has strictly passed replaces it.
-                if (_condition == null || (_condition.FromIndex < condition.FromIndex && GiftIndex > condition.FromIndex))
+                // the gift index has reached replaces it.
+                if (_condition == null || (_condition.FromIndex < condition.FromIndex && GiftIndex >= condition.FromIndex))
                 {
                     _condition = condition;
                 }
