@@ -45,11 +45,11 @@ namespace Assets.Scripts.Scenes.Levels.Waves.Conditions.Help
 
 			foreach (var tapPosition in TapPositions)
 			{
-				// Shifts each tap position outward by half the extra screen width, keeping its
-				// sign, so positions authored for the manual width stay anchored to the screen
-				// edges. Example: active width 1280, manual width 1024 moves x = 400 to 528 and x
-				// = -400 to -528. A position with x = 0 never moves.
-				tapPosition.Position.x += Mathf.Abs(ArgoHelper.GetActiveWidth(uiRoot) - uiRoot.manualWidth) / 2f
+				// Shifts each tap position by half the width difference (outward when wider, inward
+				// when narrower), keeping its sign, so positions authored for the manual width stay
+				// anchored to the screen edges. Example: active width 1280, manual width 1024 moves
+				// x = 400 to 528 and x = -400 to -528. A position with x = 0 never moves.
+				tapPosition.Position.x += (ArgoHelper.GetActiveWidth(uiRoot) - uiRoot.manualWidth) / 2f
 					* Math.Sign(tapPosition.Position.x);
 			}
 
