@@ -27,6 +27,7 @@ namespace Assets.Scripts.Scenes.Levels.Waves.Conditions.Teaching.Prototype {
 
 		private ISyncScenarioItem textScenario;
 		private ISyncScenarioItem clickScenario;
+		private ISyncScenarioItem loopClickScenario;
 		private ISyncScenarioItem handScenario;
 
 		public bool IsShown {
@@ -36,10 +37,11 @@ namespace Assets.Scripts.Scenes.Levels.Waves.Conditions.Teaching.Prototype {
 		private void Awake() {
 			var uiRoot = GetComponentInParent<UIRoot>();
 			foreach (var tapPosition in tapPositions) {
-				// Shifts each tap point outward by half the difference between the active and the
-				// authored width, keeping its side of centre; a point at x = 0 stays put because
-				// its sign is zero. Example: active 1280, manual 1136 moves x = 200 to 272.
-				tapPosition.Position.x += Mathf.Abs(uiRoot.GetActiveWidth() - uiRoot.manualWidth) / 2f *
+				// Shifts each tap point by half the difference between the active and the authored
+				// width (outward when wider, inward when narrower), keeping its side of centre; a
+				// point at x = 0 stays put because its sign is zero. Example: active 1280, manual
+				// 1136 moves x = 200 to 272.
+				tapPosition.Position.x += (uiRoot.GetActiveWidth() - uiRoot.manualWidth) / 2f *
 				                          Math.Sign(tapPosition.Position.x);
 			}
 
@@ -93,10 +95,14 @@ namespace Assets.Scripts.Scenes.Levels.Waves.Conditions.Teaching.Prototype {
 			lastBoosterType = boosterType;
 			lastDelay = delay;
 			isClicking = true;
-			// When a click is already running, only the stored booster and delay are updated;
-			// checkIsClicking picks them up when that click ends.
-			if (!clickScenario.IsNullOrComplete()) return;
+			// When a looping click is already running, only the stored booster and delay are updated;
+			// checkIsClicking picks them up when that click ends. Any other running click scenario is stopped.
+			if (!clickScenario.IsNullOrComplete()) {
+				if (clickScenario == loopClickScenario) return;
+				clickScenario.Stop();
+			}
 			clickScenario = getClickScenario(lastBoosterType, ClickDuration, lastDelay);
+			loopClickScenario = clickScenario;
 			// The trailing action restarts clicking after each cycle, so the loop keeps going
 			// until StopClicking clears isClicking.
 			new SyncScenario(clickScenario, new ActionScenarioItem(checkIsClicking)).Play();
