@@ -20,6 +20,8 @@ using Assets.Scripts.Scenes.Levels.Waves.Conditions.Creeps;
 using Assets.Scripts.Scenes.Levels.Waves.Conditions.Help;
 using Assets.Scripts.Scenes.Levels.Waves.Conditions.Teaching;
 using Assets.Scripts.Scenes.Levels.Waves.Conditions.Teaching.Prototype;
+using Assets.Scripts.Scenes.Levels.Waves.SpawnStrategies.Boosters;
+using Assets.Scripts.Scenes.Levels.Waves.SpawnStrategies.WaveStrategies;
 using Assets.Scripts.Scenes.MainScene.Teaching;
 using Assets.Scripts.Scenes.MainScene;
 using Assets.Scripts.Scenes.MainScene.Boosters;
@@ -574,6 +576,14 @@ public class PlayTests
             boosters[BoosterType.Defence] = 2;
             boosters[BoosterType.BombDefence] = 1;
             scene.Start();
+            // A collapse creep taken back before its deferred spawn change ran leaves the wave's spawning as it was.
+            var waveTemplate = SettingsSingleton<LevelSettings, LevelSettings.Path>.Instance.CurrentSettings.LevelTemplates[1].InfinityWave.SpawnStrategy;
+            var wave = new RealTimeSpawnStrategy(waveTemplate);
+            var collapse = new CollapseCreepSpawnStrategy(waveTemplate.CreepSpawnStrategies.Single(c => c.BoosterType == CreepBoosterType.Collapse), wave);
+            collapse.FirstSpawn(5, 1, 0);
+            scene.Creeps.Single(c => c.SpawnStrategy == collapse).ReleaseSlot();
+            Assert.Equal((1, 1f), (wave.SpawnCount, wave.CoolDownModifier));
+
             var shield = scene.Booster(BoosterType.Defence);
             var bomb = scene.Booster(BoosterType.BombDefence);
             Assert.Equal("2", shield.CountLabel.text);

@@ -115,13 +115,14 @@ namespace Assets.Scripts.Scenes.Levels.Waves.SpawnStrategies.Boosters
         public override void Release(CreepBase creepBase)
         {
             base.Release(creepBase);
+            var changeApplied = !_needChangeSpawn;
             // Clears a pending change, so a deferred booster that is released before it takes
             // effect does not alter the spawn later.
             _needChangeSpawn = false;
             _spawned = false;
-            // Reverses changeSpawn whether or not it ran. A deferred booster released before
-            // PrepareSpawnAny still divides and subtracts.
-            if (Template.AccelerateBooster)
+            // Reverses changeSpawn only if it ran. A deferred booster released before
+            // PrepareSpawnAny leaves the spawn settings untouched.
+            if (changeApplied && Template.AccelerateBooster)
             {
                 _waveSpawnStrategy.CoolDownModifier /= _coolDownModifier;
                 _waveSpawnStrategy.SpawnCount -= _countModifier;
