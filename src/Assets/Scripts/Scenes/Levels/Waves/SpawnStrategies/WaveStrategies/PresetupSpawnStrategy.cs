@@ -146,7 +146,7 @@ namespace Assets.Scripts.Scenes.Levels.Waves.SpawnStrategies.WaveStrategies
 				}
 			}
 
-			// Counts non-Meteor entries up to the number of special parts.
+			// Each non-Meteor entry in turn takes the angle of the next special part, while special parts are left.
 			int k = 0;
 			for(int i = 0; i < _spawns.Count; i++)
 			{
@@ -155,12 +155,17 @@ namespace Assets.Scripts.Scenes.Levels.Waves.SpawnStrategies.WaveStrategies
 					continue;
 				}
 
-				k++;
-
 				if(k >= angleStrategy.CurrentStrategy.SpecPartIndicies.Count)
 				{
 					break;
 				}
+
+				int part = angleStrategy.CurrentStrategy.Parts[angleStrategy.CurrentStrategy.SpecPartIndicies[k]];
+				if(part >= 0)
+				{
+					_spawns[i].AngleIndex = AnglesHelper.RealAngelIndex(part);
+				}
+				k++;
 			}
 		}
 	}
