@@ -35,6 +35,10 @@ namespace Assets.Scripts.Scenes.MainScene.Boosters {
             Singleton<Game>.Instance.PlayerChanged += UpdateStartWithAnimation;
         }
 
+        private void OnDisable() {
+            updateOnStart = null;
+        }
+
         void onBoostersBuyerd(ProductType productType) {
             UpdateStartWithAnimation(false);
         }
