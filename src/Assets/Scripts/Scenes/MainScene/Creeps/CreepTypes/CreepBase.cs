@@ -118,6 +118,7 @@ namespace Assets.Scripts.Scenes.MainScene.Creeps.CreepTypes
                 CoinsLabel.gameObject.SetActive(false);
                 CoinsLabel.transform.localScale = new Vector3(CoinsLabel.transform.localScale.x * localScale.x / scale.x, CoinsLabel.transform.localScale.y * localScale.y / scale.y, CoinsLabel.transform.localScale.z * localScale.z / scale.z);
             }
+            Smash = null;
             SmashPool = Singleton<Game>.Instance.GameController.SpawnController.GetSmashPool(SharedPlayer.CurrentLevel, Pool.CreepType);
             if (SmashPool != null)
             {
