@@ -31,12 +31,13 @@ namespace Assets.Scripts.Scenes.MainScene.Teaching
         public static TeachingTriggersController Instance { get; private set; }
 
         /// <summary>
-        /// Public Start, so Unity also calls it once on the first frame; it clears caught objects
-        /// and turns the triggers on.
+        /// Public Start, so Unity also calls it once on the first frame; it clears caught objects and
+        /// the last state and turns the triggers on.
         /// </summary>
         public void Start()
         {
             catchedObjects.Clear();
+            state = TeachingPosition.None;
             {
                 enabled =
                 true;
