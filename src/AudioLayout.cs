@@ -242,8 +242,11 @@ public class AudioLayout : MonoBehaviour
                 // the list empties as items stop.
                 if (nextItemIndex != -1)
                 {
-                    usedItemNumbers.Add(nextItemIndex);
-                    LayoutItems[usedItemNumbers[usedItemNumbers.Count - 1]].FadeOut();
+                    if (nextItemIndex != usedItemNumbers[i])
+                    {
+                        usedItemNumbers.Add(nextItemIndex);
+                    }
+                    LayoutItems[nextItemIndex].FadeOut();
                 }
             }
         }
