@@ -65,6 +65,14 @@ public class SocialUserScoreWidget : MonoBehaviour
     avatar.material.name += " Clone";
   }
 
+  protected virtual void OnDestroy()
+  {
+    if (currentUserScore != null && currentUserScore.User != null)
+    {
+      currentUserScore.User.OnAvatarLoaded -= onAvatarLoaded;
+    }
+  }
+
   public void UpdateData(SocialScore socialScore, string label, bool highlight = false, bool showMedal = false, int? fakeRank = null)
   {
     UpdateData(GetUserScoreOrNull(socialScore), label, highlight, showMedal, fakeRank);
