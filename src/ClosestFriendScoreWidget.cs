@@ -77,6 +77,22 @@ public class ClosestFriendScoreWidget : SocialUserScoreWidget
     onCurrentUserChanged(Game.Instance.FriendScoresManager.PlatformType);
   }
 
+  protected override void OnDestroy()
+  {
+    base.OnDestroy();
+    // At quit the singletons may already be gone.
+    if (Game.Instance != null)
+    {
+      Game.Instance.CurrentCoinsChanged -= onCurrentScoreChanged;
+      Game.Instance.FriendScoresManager.ClosestFriendUpdated -= onClosestFriendUpdated;
+      Game.Instance.FriendScoresManager.NearFriendsLoaded -= onNearFriendsLoaded;
+    }
+    if (Singleton<CreepSocialManager>.Instance != null)
+    {
+      Singleton<CreepSocialManager>.Instance.CurrentUserChanged -= onCurrentUserChanged;
+    }
+  }
+
   private void onCurrentUserChanged(SocialPlatformType pt)
   {
     SocialPlatformType currentType = Game.Instance.FriendScoresManager.PlatformType;
