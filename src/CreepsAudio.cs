@@ -82,7 +82,7 @@ public class CreepsAudio: PrefabSingleton<CreepsAudio, CreepsAudio.CreepsAudioSi
             Play(trackName, 0);
             Animate(trackName, volume, 0.25f, EaseType.Linear);
             // The old track is stopped and its slot released only after its fade-out reaches zero.
-            Animate(lastTrack, 0, 0.25f, EaseType.Linear, new Callback(Instance.gameObject, "Stop", lastTrack));
+            Animate(lastTrack, 0, 0.25f, EaseType.Linear, new Callback(Instance.gameObject, "StopIfNotCurrent", lastTrack));
         }
     }
 
@@ -149,6 +149,12 @@ public class CreepsAudio: PrefabSingleton<CreepsAudio, CreepsAudio.CreepsAudioSi
             tween.Play();
         }
         return tween;
+    }
+
+    private void StopIfNotCurrent(String trackName)
+    {
+        if (trackName != currentTrack)
+            Stop(trackName);
     }
 
     private ArgoAudioSource getPlaingSource(String name)

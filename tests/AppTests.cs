@@ -145,6 +145,15 @@ public class AppTests
         Assert.Equal(0.08f, click.Source.volume, 3);
         Assert.Equal(1f, tracks[0].volume, 3);
         UIAudioPlayer.Instance.StopSoundLoop(click);
+
+        // Back to the game track before the menu track's cross-fade ends: the game track keeps playing.
+        music.ChangeCurrentTrack("MenuTheme", 1);
+        GameBoot.Frames(5);
+        music.ChangeToGameplayTrack();
+        GameBoot.Frames(30);
+        tracks = Object.FindObjectsOfType<AudioSource>().Where(s => s.isPlaying && s.loop && s.clip.name.EndsWith("Theme")).ToArray();
+        Assert.Equal("GameTheme", Assert.Single(tracks).clip.name);
+        Assert.Equal(1f, tracks[0].volume, 3);
         music.ChangeCurrentTrack("MenuTheme", 1);
     }
 
