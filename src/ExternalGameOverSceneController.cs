@@ -168,13 +168,7 @@ public class ExternalGameOverSceneController : ExternalSceneController<ExternalG
 		Singleton<Game>.Instance.FriendScoresManager.NearFriendsLoaded += ScoreController.Leaderboard.OnNearFriendsLoaded;
 		processGameOver(typecastOrDefault(null));
 
-		SettingsSingleton<AzureVersionLoader, AzureVersionLoader.Path>.Instance.VersionChanged += () =>
-		{
-			// Checks only while this scene is current and a transition is still running, since
-			// PrevScene is null otherwise.
-			if (Equals(CreepSceneLoader.Instance.CurrentScene) && CreepSceneLoader.Instance.PrevScene != null)
-				NewVersionButton.VerifyVersion();
-		};
+		SettingsSingleton<AzureVersionLoader, AzureVersionLoader.Path>.Instance.VersionChanged += onVersionChanged;
 		Singleton<Game>.Instance.PlayerChanged += onPlayerChanged;
 
 		for (int i = 0; i < LevelsController.Instance.Planets.Length; i++)
@@ -258,6 +252,26 @@ public class ExternalGameOverSceneController : ExternalSceneController<ExternalG
 		
 		yield return Singleton<SubsceneManager>.Instance.UpdateView(SubsceneViewActionType.SHOW, "Prefabs/Subscenes/NewPlanetRoot");
 		Singleton<InteractiveUIManager>.Instance.UnblockUI();
+	}
+
+	private void onVersionChanged()
+	{
+		// Checks only while this scene is current and a transition is still running, since
+		// PrevScene is null otherwise.
+		if (Equals(CreepSceneLoader.Instance.CurrentScene) && CreepSceneLoader.Instance.PrevScene != null)
+			NewVersionButton.VerifyVersion();
+	}
+
+	private void OnDestroy()
+	{
+		// At quit the singletons may already be gone.
+		if (Singleton<Game>.Instance != null)
+		{
+			Singleton<Game>.Instance.FriendScoresManager.NearFriendsLoaded -= ScoreController.Leaderboard.OnNearFriendsLoaded;
+			Singleton<Game>.Instance.PlayerChanged -= onPlayerChanged;
+		}
+		if (SettingsSingleton<AzureVersionLoader, AzureVersionLoader.Path>.Instance != null)
+			SettingsSingleton<AzureVersionLoader, AzureVersionLoader.Path>.Instance.VersionChanged -= onVersionChanged;
 	}
 
 	private void onPlayerChanged(bool playerDataChanged)
