@@ -9,9 +9,16 @@ public class GameModeFieldListener : MonoBehaviour
     public List<GameMode> GameMode;
     protected void Awake()
     {
-        // Never unsubscribed, so the game singleton keeps a reference to this object.
+        // Unsubscribed in OnDestroy, so the game singleton drops its reference to this object.
         Singleton<Game>.Instance.GameModeChanged += OnValueChanged;
         OnValueChanged();
+    }
+
+    protected void OnDestroy()
+    {
+        // At quit the game singleton may already be gone.
+        if (Singleton<Game>.Instance != null)
+            Singleton<Game>.Instance.GameModeChanged -= OnValueChanged;
     }
 
     void OnValueChanged()
