@@ -111,6 +111,19 @@ public abstract class ItemsCarouselScrollController<T> : ItemsScrollController<T
         scaleScenarioItems[CurrentIndex].Play();
     }
 
+    private void shrinkLastCentered()
+    {
+        for (int index = 0; index < items.Count; index++)
+        {
+            if (items[index].transform == lastCentered)
+            {
+                currentIndex = index;
+                setNewScenarioForCurrentItem(normalScale, scaleOutTime, scaleOutFunction.SimulateFunction);
+                return;
+            }
+        }
+    }
+
     private void OnFinished()
     {
         // Centring ended with nothing centred, so there is nothing to report.
@@ -144,9 +157,16 @@ public abstract class ItemsCarouselScrollController<T> : ItemsScrollController<T
         // Rescaling, sound and OnCentered(finished) happen only when the nearest item changes.
         if (lastCentered == null || lastCentered.gameObject != centeredItem.gameObject)
         {
-            // This must run before CurrentItem is reassigned, because it shrinks whatever item
-            // CurrentIndex points at.
-            setNewScenarioForCurrentItem(normalScale, scaleOutTime, scaleOutFunction.SimulateFunction);
+            // This must run before CurrentItem is reassigned, because it moves CurrentIndex to the
+            // previously centred item to shrink it.
+            if (lastCentered == null)
+            {
+                setNewScenarioForCurrentItem(normalScale, scaleOutTime, scaleOutFunction.SimulateFunction);
+            }
+            else
+            {
+                shrinkLastCentered();
+            }
 
             lastCentered = centeredItem.transform;
 
@@ -172,10 +192,15 @@ public abstract class ItemsCarouselScrollController<T> : ItemsScrollController<T
     {
         // Writes the field directly. The CurrentIndex setter calls SetCurrent and would re-enter
         // this method.
+        shrinkLastCentered();
         currentIndex = index;
         if (animated)
         {
             CenterOnChild.CenterOn(CurrentItem.gameObject);
+        }
+        else
+        {
+            lastCentered = CurrentItem.transform;
         }
         setNewScenarioForCurrentItem(maxScale, scaleInTime, scaleInFunction.SimulateFunction);
     }
