@@ -62,7 +62,8 @@ public class Popup : MonoBehaviour
 		
 		prepareDialog();
 
-		Fade.gameObject.SetActive(FadeEffect);		
+		if (null != Fade)
+			Fade.gameObject.SetActive(FadeEffect);		
 	}
 
 	public virtual void Show()
