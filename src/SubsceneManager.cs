@@ -149,14 +149,16 @@ public class SubsceneManager : Singleton<SubsceneManager>
 			{
 				if (time != null)
 				{
-					// The callback goes to the tween, so it is not called when time is null, and
-					// with FADE it is given to both tweens.
+					// The callback goes to the tween, and with FADE it is given to both tweens;
+					// when time is null it is called directly instead.
 					yield return Singleton<SyncCode>.Instance.WaitOperations(AlphaTween.Play(panels, 1f, time.Value, EaseType.Linear, TweenEndValueType.To, callback));
 				}
 				else
 				{
 					foreach (IValueProvider<float> valueProvider in ValueProviderBuilder.Instance.GetProviders<float>(TweenType.Alpha, panels))
 						valueProvider.Value = 1f;
+					if (callback != null)
+						callback.Invoke();
 				}
 			}
 
@@ -258,8 +260,7 @@ public class SubsceneManager : Singleton<SubsceneManager>
 	}
 
 	/// <summary>
-	/// Returns the first ISubsceneObjectController found even when it is not a T, in which case the
-	/// result is null.
+	/// Returns the first controller component of type T found, or null when there is none.
 	/// </summary>
 	public T GetSubsceneController<T>(string subsceneName) where T : class, ISubsceneObjectController
 	{
@@ -271,7 +272,7 @@ public class SubsceneManager : Singleton<SubsceneManager>
 		{
 			foreach (MonoBehaviour item in controller.GetComponents<MonoBehaviour>())
 			{
-				if (item is ISubsceneObjectController)
+				if (item is T)
 				{
 					return item as T;
 				}
