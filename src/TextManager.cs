@@ -128,7 +128,7 @@ public class TextManager : MonoBehaviour
         {
             return localization[file][key];
         }
-        else if (file == "table1" || file == "table2" || file == "table3")
+        else if ((file == "table1" || file == "table2" || file == "table3") && localization.ContainsKey(file) && localization[file].ContainsKey(key < 1 ? 1 : key - 1))
         {
             DebugController.LogWarning("File : " + file + ", Loc key is : " + key);
             if ((key - 1) < 0)
