@@ -17,7 +17,14 @@ public class CurrentCoinsFieldListener : FieldListener
 
     protected override void Subscribe()
     {
-        // Never unsubscribed, so the game singleton keeps a reference to this listener.
+        // Unsubscribed in OnDestroy, so the game singleton drops its reference to this listener.
         Singleton<Game>.Instance.CurrentCoinsChanged += OnValueChanged;
+    }
+
+    protected void OnDestroy()
+    {
+        // At quit the game singleton may already be gone.
+        if (Singleton<Game>.Instance != null)
+            Singleton<Game>.Instance.CurrentCoinsChanged -= OnValueChanged;
     }
 }
