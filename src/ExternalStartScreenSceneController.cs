@@ -196,13 +196,7 @@ public class ExternalStartScreenSceneController : ExternalSceneController<Extern
         Singleton<CreepBillingManager>.Instance.LevelBuyed += onLevelBuyed;
         // The handler fires only while this scene is the current one and a previous scene exists,
         // which keeps the version prompt off the very first show.
-        SettingsSingleton<AzureVersionLoader, AzureVersionLoader.Path>.Instance.VersionChanged += () => {
-            if (Equals(CreepSceneLoader.Instance.CurrentScene))
-            {
-                if (CreepSceneLoader.Instance.PrevScene != null)
-                    NewVersionButton.VerifyVersion();
-            }
-        };
+        SettingsSingleton<AzureVersionLoader, AzureVersionLoader.Path>.Instance.VersionChanged += onVersionChanged;
 
         // Applies the stored level before the carousels and motor handlers are wired, so the first
         // state shown matches SharedPlayer.CurrentLevel.
@@ -221,6 +215,31 @@ public class ExternalStartScreenSceneController : ExternalSceneController<Extern
             PrefabSingleton<LevelsController, LevelsController.PrefabPath>.Instance.Planets[i].ValidateMaterial(i);
 
         yield break;
+    }
+
+    private void onVersionChanged()
+    {
+        if (Equals(CreepSceneLoader.Instance.CurrentScene))
+        {
+            if (CreepSceneLoader.Instance.PrevScene != null)
+                NewVersionButton.VerifyVersion();
+        }
+    }
+
+    private void OnDestroy()
+    {
+        // At quit the singletons may already be gone.
+        if (Singleton<CreepBillingManager>.Instance != null)
+            Singleton<CreepBillingManager>.Instance.LevelBuyed -= onLevelBuyed;
+        if (SettingsSingleton<AzureVersionLoader, AzureVersionLoader.Path>.Instance != null)
+            SettingsSingleton<AzureVersionLoader, AzureVersionLoader.Path>.Instance.VersionChanged -= onVersionChanged;
+        if (PrefabSingleton<LevelsController, LevelsController.PrefabPath>.Instance != null)
+        {
+            PrefabSingleton<LevelsController, LevelsController.PrefabPath>.Instance.InertialMotor.OnStoppedMoving -= onStoppedRotation;
+            PrefabSingleton<LevelsController, LevelsController.PrefabPath>.Instance.InertialMotor.OnDragStarted -= onStartRotation;
+        }
+        if (Singleton<Game>.Instance != null)
+            Singleton<Game>.Instance.PlayerChanged -= onPlayerChanged;
     }
 
     protected override IEnumerator show(ExternalStartScreenSceneContext context)
