@@ -39,6 +39,14 @@ namespace Assets.Scripts.Scenes.MainScene.Boosters {
             updateOnStart = null;
         }
 
+        private void OnDestroy() {
+            // At quit the singletons may already be gone.
+            if (Singleton<CreepBillingManager>.Instance != null)
+                Singleton<CreepBillingManager>.Instance.BoostersBuyerd -= onBoostersBuyerd;
+            if (Singleton<Game>.Instance != null)
+                Singleton<Game>.Instance.PlayerChanged -= UpdateStartWithAnimation;
+        }
+
         void onBoostersBuyerd(ProductType productType) {
             UpdateStartWithAnimation(false);
         }
