@@ -168,15 +168,15 @@ public class AtlasManager : Singleton<AtlasManager>, ILogContext
     private void printUnusedSprites()
     {
         DebugController.Log<AtlasManager>(">>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>> SPRITE USAGE START <<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<", null);
-        foreach (var foo in unusedSprites)
+        foreach (var atlas in unusedSprites)
         {
-            if (suitableAtlasNames.Contains(foo.Key))
+            if (suitableAtlasNames.Contains(atlas.Key))
             {
-                foreach (var bar in foo.Value)
+                foreach (var sprite in atlas.Value)
                 {
-                    if (bar.Value==false)
+                    if (sprite.Value==false)
                     {
-                        DebugController.Log<AtlasManager>("Unused " + foo.Key + " : " + bar.Key, null);
+                        DebugController.Log<AtlasManager>("Unused " + atlas.Key + " : " + sprite.Key, null);
                     }
                 }
             }
