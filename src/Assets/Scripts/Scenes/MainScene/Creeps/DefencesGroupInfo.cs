@@ -46,7 +46,7 @@ namespace Assets.Scripts.Scenes.MainScene.Creeps {
             // Assuming RealAngelIndex yields 0–71, with 4 ranges index 40 maps to 40 * 4 / 72 = 2.
             // The multiplication comes before the division so that integer division does not
             // collapse every result to 0.
-            return AnglesHelper.RealAngelIndex(index) * (RangesCount) / 72;
+            return AnglesHelper.RealAngelIndex(index) * (RangesCount) / AnglesHelper.ANGLES_COUNT;
         }
 
 
