@@ -136,7 +136,7 @@ namespace Assets.ArgoFramework.Scripts.Core.Configuration.BinarySerialization
 
         private static void _WriteByte(DictionarySerializer serializer, BinaryWriter writer, object obj)
         {
-            writer.Write((byte)((byte)obj));
+            writer.Write((byte)obj);
         }
 
         private static void _WriteBinary(DictionarySerializer serializer, BinaryWriter writer, object obj)
