@@ -99,14 +99,12 @@ namespace Assets.Scripts.Scenes.ExternalGameOverScene
             // reads SelfScore.User.
             this.onCurrentUserChanged(this.platformType);
 
-            Singleton<Game>.Instance.PlayerChanged += x =>
-                {
-                    if (this == null)
-                    {
-                        return;
-                    }
-                    this.onCurrentUserChanged(this.platformType);
-                };
+            Singleton<Game>.Instance.PlayerChanged += this.onPlayerChanged;
+        }
+
+        private void onPlayerChanged(bool playerDataChanged)
+        {
+            this.onCurrentUserChanged(this.platformType);
         }
 
         private void onCurrentUserChangedUpdate(SocialPlatformType pt)
@@ -124,6 +122,10 @@ namespace Assets.Scripts.Scenes.ExternalGameOverScene
             {
                 Singleton<CreepSocialManager>.Instance.CurrentUserChanged -= this.onCurrentUserChanged;
                 Singleton<CreepSocialManager>.Instance.CurrentUserChanged -= this.onCurrentUserChangedUpdate;
+            }
+            if (Singleton<Game>.Instance != null)
+            {
+                Singleton<Game>.Instance.PlayerChanged -= this.onPlayerChanged;
             }
             CreepSocialManagerEventer.ClearScoreCache -= this.onClearCache;
         }
