@@ -62,7 +62,7 @@ namespace Assets.ArgoFramework.Scripts.Core.Helpers
             transform.localScale = matrix.GetScale();
         }
 
-        public static void SetByTransform(this Matrix4x4 matrix, Transform transform)
+        public static void SetByTransform(this ref Matrix4x4 matrix, Transform transform)
         {
             matrix.SetTRS(transform.localPosition, transform.localRotation, transform.localScale);
         }
