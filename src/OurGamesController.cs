@@ -359,9 +359,13 @@ public class OurGamesController : MonoBehaviour
         {
             onStartShow();
         }
-        // Already at the target: the state is left unchanged and the UI is not blocked.
+        // Already at the target, as after a drag to the end: the state is taken without a move, and the UI is not
+        // blocked.
         if (transform.localPosition.y == position.y)
         {
+            currentState = state;
+            BlockAllCollider.enabled = state == ShowingState.ShowAds;
+            GamesPool.SetActive(state == ShowingState.ShowAds);
             yield break;
         }
 

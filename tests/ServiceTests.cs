@@ -9,6 +9,8 @@ using Assets.ArgoFramework.Scripts.Core.PlatformConfigurations;
 using Assets.ArgoFramework.Scripts.Core.Plugins;
 using Assets.ArgoFramework.Scripts.Core.Clouds;
 using Assets.ArgoFramework.Scripts.Core.Clouds.Datas;
+using Assets.ArgoFramework.Scripts.Core.Events.Impl.AreaEvents;
+using Assets.ArgoFramework.Scripts.Core.Events.Impl.GlobalEvents;
 using Assets.Extensions.Argo.IOSNative.CloudProviers;
 using Assets.ArgoFramework.Scripts.Core.Singletons;
 using Assets.ArgoFramework.Scripts.Core.SocialPlatforms;
@@ -404,6 +406,20 @@ public class ServiceTests
         top.SendMessage("OnClick");
         Assert.Contains("design:Creeps:Advertising:OurGames:RollTheWall:Clicked", GameAnalytics.Events.Skip(events));
         Assert.Contains("Log: Application.OpenURL: market://details?id=com.example.rollthewall", GameBoot.Log.Skip(log));
+        open.SendMessage("OnClick");
+        GameBoot.Frames(60);
+        Assert.False(games.GamesPool.activeSelf);
+
+        // Dragged down past the shown position and released there, the panel is open as the button opens it.
+        foreach (var (state, y) in new[] { (SwipeTouchEventType.START, 0f), (SwipeTouchEventType.PROGRESS, -400f), (SwipeTouchEventType.END, 0f) })
+        {
+            GlobalEventManager.Instance.Raise(new SwipeAreaEvent("ShowHideOurGamesArea", state, SwipeTouchEventDirection.DOWN, new Vector2(0, y)));
+        }
+        GameBoot.Frames(5);
+        Assert.Equal(-300, panel.transform.localPosition.y);
+        Assert.True(games.BlockAllCollider.enabled);
+        top.SendMessage("OnClick");
+        Assert.Equal(2, GameBoot.Log.Skip(log).Count(line => line == "Log: Application.OpenURL: market://details?id=com.example.rollthewall"));
         open.SendMessage("OnClick");
         GameBoot.Frames(60);
         Assert.False(games.GamesPool.activeSelf);
