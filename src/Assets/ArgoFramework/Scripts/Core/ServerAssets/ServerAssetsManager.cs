@@ -15,6 +15,7 @@ namespace Assets.ArgoFramework.Scripts.Core.ServerAssets
     public class ServerAssetsManager : Singleton<ServerAssetsManager>
     {
         private Thread thread;
+        private bool threadRunning;
         private readonly object sync = new object();
         private readonly Queue<ServerAssetsUpdater> updaters = new Queue<ServerAssetsUpdater>();
 
@@ -31,12 +32,18 @@ namespace Assets.ArgoFramework.Scripts.Core.ServerAssets
                 () =>
                 {
                     // The thread ends as soon as the queue is empty; the next UpdateAssets call
-                    // starts a new one.
-                    while (updaters.Count > 0)
+                    // starts a new one. The queue is checked under the lock, so an updater queued
+                    // meanwhile is either taken here or starts that new thread.
+                    while (true)
                     {
                         ServerAssetsUpdater updater;
                         lock (sync)
                         {
+                            if (updaters.Count == 0)
+                            {
+                                threadRunning = false;
+                                return;
+                            }
                             updater = updaters.Dequeue();
                         }
                         DebugController.Log(GetType(), string.Format("start update {0}", updater.GetType().Name));
@@ -66,12 +73,13 @@ namespace Assets.ArgoFramework.Scripts.Core.ServerAssets
             {
                 updaters.Enqueue(updater);
 
-                if (!thread.IsAlive)
+                if (!threadRunning)
                 {
                     // A finished thread cannot be restarted, so a fresh one is made unless this
                     // one was never started.
                     if ((thread.ThreadState & ThreadState.Unstarted) == 0) thread = createThread();
                     thread.Start();
+                    threadRunning = true;
                     DebugController.Log(GetType(), string.Format("start thread"));
                 }
             }
