@@ -8,6 +8,7 @@ using Assets.ArgoFramework.Scripts.Core.Audio;
 using Assets.ArgoFramework.Scripts.Core.Configuration;
 using Assets.ArgoFramework.Scripts.Core.Events.Impl.GlobalEvents;
 using Assets.ArgoFramework.Scripts.Core.IoC;
+using Assets.ArgoFramework.Scripts.Core.Singletons;
 using Assets.ArgoFramework.Scripts.Core.SubsceneManager.Events;
 using Assets.ArgoFramework.Scripts.Core.SyncCodes.SyncScenario;
 using Assets.ArgoFramework.Scripts.Core.SyncCodes.SyncScenario.Implementations;
@@ -55,6 +56,34 @@ public class FrameworkRuleTests
         Assert.IsType<DefaultLandscapeAppResolutionProvider>(IoCContainer.GetInstance<IAppResolutionProvider>());
         Assert.False(IoCContainer.Contains<IDisposable>());
         Assert.Null(IoCContainer.GetInstance<IDisposable>());
+    }
+
+    /// <summary>
+    /// A prefab singleton that a scene holds, which the framework finds before it loads the prefab.
+    /// </summary>
+    public class SceneHeldSingleton : PrefabSingleton<SceneHeldSingleton, SceneHeldSingleton.Path>
+    {
+        public class Path : IPrefabPath
+        {
+            public string GetPrefabPath() { return null; }
+        }
+
+        protected override void Init(GameObject root)
+        {
+        }
+    }
+
+    [Fact]
+    public void APrefabSingletonThatASceneHeldIsFoundInTheNextSceneAfterTheFirstGoes()
+    {
+        GameBoot.Ensure();
+        var first = new GameObject("FirstScene").AddComponent<SceneHeldSingleton>();
+        Assert.Same(first, SceneHeldSingleton.Instance);
+        UnityEngine.Object.Destroy(first.gameObject);
+        GameBoot.Frames(1);
+        var next = new GameObject("NextScene").AddComponent<SceneHeldSingleton>();
+        Assert.Same(next, SceneHeldSingleton.Instance);
+        UnityEngine.Object.Destroy(next.gameObject);
     }
 
     [Fact]

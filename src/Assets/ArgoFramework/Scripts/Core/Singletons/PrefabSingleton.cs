@@ -25,6 +25,12 @@ namespace Assets.ArgoFramework.Scripts.Core.Singletons
         private static bool	applicationIsQuitting = false;
 
         /// <summary>
+        /// Set when the application quits, before objects are destroyed, so that only a destroy during quit sets
+        /// applicationIsQuitting; a scene's own singleton destroyed by a scene load is found or created again.
+        /// </summary>
+        private static bool applicationQuitStarted = false;
+
+        /// <summary>
         /// Shared by every subclass with the same T and P, because static fields are per closed
         /// generic type.
         /// </summary>
@@ -105,9 +111,14 @@ namespace Assets.ArgoFramework.Scripts.Core.Singletons
 
         protected PrefabSingleton() { }
 
+        private void OnApplicationQuit()
+        {
+            applicationQuitStarted = true;
+        }
+
         /// <summary>
-        /// Any destroy of this component, including a duplicate's, stops Instance from ever
-        /// creating or returning an object again.
+        /// A destroy during quit, including a duplicate's, stops Instance from ever creating or returning an
+        /// object again.
         /// </summary>
         private void OnDestroy()
         {
@@ -115,7 +126,10 @@ namespace Assets.ArgoFramework.Scripts.Core.Singletons
             //ApplicationQuit event because singleton may not exist
             //at the time of call. When comes event ApplicationQuit then
             //singleton's method can't be called.
-            applicationIsQuitting = true;
+            if (applicationQuitStarted)
+            {
+                applicationIsQuitting = true;
+            }
         }
     }
 }
